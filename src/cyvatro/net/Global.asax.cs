@@ -1,0 +1,630 @@
+using System;
+using System.Web;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.Threading;
+using System.Security.Principal;
+using System.Management;
+
+using Microsoft.Win32;
+using System.Web.SessionState;
+using System.Text;
+using System.DirectoryServices;
+using System.Reflection;
+using System.Web.UI;
+
+namespace cyvatro.net
+{
+    /// <summary>
+    /// Application lifetime hooks. They own the shared change signal that HitRealTime waits on and
+    /// the background cleanup thread.
+    /// </summary>
+    public class Global : System.Web.HttpApplication
+    {
+        internal static TRealTime realTimeSource;
+        internal static ManualResetEvent realTimeSignal;
+        internal static Thread cleanupThread = null;
+
+        protected void Application_Start(object sender, EventArgs e)
+        {
+            String strDataSource; PasswordHelper atg;
+            try
+            { 
+                // The controller is built first because PerformWaitCycle and HitRealTime read
+                // THostingController.Stopping.
+                new THostingController();
+                Application.Add(ResourceStrings.CYVATRO_VERSION,
+                    System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                Application.Add(ResourceStrings.CYVATRO_VERSION_FULL,
+                    System.Reflection.Assembly.GetExecutingAssembly().GetName().ToString());
+                Application.Add(ResourceStrings.APPCONFIG_SERVER,
+                    unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SERVER));
+                Application.Add(ResourceStrings.APPCONFIG_MACHINE,
+                    unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_MACHINE));
+                // This stored value is replaced a few lines below by the output of atg.ot.
+                Application.Add(ResourceStrings.APPCONFIG_CONN,
+                    unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN));
+                Application.Add(ResourceStrings.APPCONFIG_SECURITY_DOMAIN,
+                    unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SECURITY_DOMAIN));
+                Application.Add(ResourceStrings.APPCONFIG_SECURITY_GROUP,
+                    unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SECURITY_GROUP));
+                strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+                atg = new PasswordHelper();
+                // Overwrites the earlier entry under the same key with the value passed through
+                // atg.ot.
+                Application.Add(ResourceStrings.APPCONFIG_CONN, atg.ot(strDataSource));
+                try
+                {
+                    
+                    ManualResetEvent mre = new ManualResetEvent(false);
+                    // The signal must exist before the Changed handler can run, since the handler
+                    // sets it.
+                    realTimeSignal = mre;
+                    realTimeSource = new TRealTime(GetRealTimeUrl());
+
+                    realTimeSource.Changed += new TRealTime.ChangedEventHandler(
+                        delegate(object sender1, EventArgs args1)
+                        {
+                            try
+                            {
+                                // The lock keeps the timestamp remove/add pair from being seen
+                                // half done by other requests.
+                                Application.Lock();
+                                Application.Remove(ResourceStrings.res_0085);
+                                Application.Add(ResourceStrings.res_0085, DateTime.Now);
+                                // Wakes every HitRealTime request now waiting.
+                                realTimeSignal.Set();
+                            }
+                            finally
+                            {
+                                Application.UnLock();
+                            }
+                        });
+
+                    realTimeSource.Start();
+
+                    //app user defined resource
+                    Application.Add(ResourceStrings.APPCONFIG_RESOURCES,
+                        unit_aspnetFunctions.GetEmbeddedResource(ResourceStrings.embres_loc));
+
+                }
+                catch (Exception c)
+                {
+                    // If the real time source fails to start, the fallback resource set is loaded
+                    // and startup goes on with a warning.
+                    Application.Add(ResourceStrings.APPCONFIG_RESOURCES,
+                        unit_aspnetFunctions.GetEmbeddedResource(ResourceStrings.embres_glb));
+
+                    EventLog.WriteEntry(ResourceStrings._aEventLog_Source,
+                        ResourceStrings.msg1_1 + c.Message,
+                        EventLogEntryType.Warning,
+                        111);
+                }
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                      ResourceStrings.msg1_5,
+                        ResourceStrings.msg1_6,
+                        EventLogEntryType.Information,
+                        0);
+
+                ThreadStart tsMessageSink = new ThreadStart(CleanupTMessages);
+                Thread tMessageSink = new Thread(tsMessageSink);
+                // The cleanup loop runs on its own thread so Application_Start can return.
+                tMessageSink.Start();
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source, ResourceStrings.msg1_5,
+                        ResourceStrings.msg1_10, EventLogEntryType.Information, 0);
+            }
+            catch (Exception ex)
+			{
+				if (ex.InnerException != null)
+				{
+					unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+							ResourceStrings.msg1_5,
+							ResourceStrings.msg1_1 + ex.Message + Environment.NewLine
+							+ ResourceStrings.msg1_2 + ex.InnerException.ToString() + Environment.NewLine
+							+ ResourceStrings.msg1_4,
+							EventLogEntryType.Error,
+							95);
+
+				}
+				else
+				{
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+							ResourceStrings.msg1_5,
+                            ResourceStrings.msg1_1 + ex.Message + Environment.NewLine
+							+ ResourceStrings.msg1_4,
+							EventLogEntryType.Error,
+							95);
+				}
+                // Any startup failure ends the whole worker process with exit code 95, matching
+                // the event id logged above.
+                Environment.Exit(95);
+            }
+        }
+
+        internal static string GetRealTimeUrl()
+        {
+            string strMachine;
+            string strConnSetting, strConn;
+            PasswordHelper atg;
+
+            strMachine = System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.APPCONFIG_MACHINE].ToString();
+
+            strConnSetting = System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.APPCONFIG_CONN].ToString();
+            atg = new PasswordHelper();
+            strConn = atg.ot(strConnSetting);
+
+            // The URL is the machine setting plus a separator resource plus the value returned by
+            // atg.ot.
+            strMachine = strMachine + ResourceStrings.res_0086 + strConn;
+            return strMachine;
+        }
+
+
+        protected void Session_Start(object sender, EventArgs e)
+        {
+            StringBuilder sbPressureValve = BuildRequestInfo();
+            sbPressureValve.Append('\n');
+            sbPressureValve.Append(String.Format(
+               ResourceStrings.msg1_39,
+               unit_aspnetFunctions.DnsQuery(Request.UserHostAddress)));
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                ResourceStrings.msg1_5,
+                sbPressureValve.ToString(),
+                EventLogEntryType.Information,
+                5);
+
+            // This marker is written into every new session.
+            Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_0087);
+        }
+
+        protected void Application_BeginRequest(Object sender, EventArgs e)
+        {
+
+        }
+
+        protected void Application_EndRequest(Object sender, EventArgs e)
+        {
+
+        }
+
+        protected void Application_AuthenticateRequest(Object sender, EventArgs e)
+        {
+
+        }
+
+        protected void Application_Error(Object sender, EventArgs e)
+        {
+            Exception ex = HttpContext.Current.Error;
+            StringBuilder sbPressureValve = BuildRequestInfo();
+            sbPressureValve.Append('\n');
+            sbPressureValve.Append(ResourceStrings.msg1_48 + ex.Message.ToString());
+            if (ex.InnerException != null)
+            {
+                sbPressureValve.Append('\n');
+                sbPressureValve.Append(ex.InnerException.Message);
+                sbPressureValve.Append('\n');
+                sbPressureValve.Append('\n');
+                sbPressureValve.Append(ResourceStrings.msg1_49 + ex.InnerException.ToString());
+                sbPressureValve.Append('\n');
+                sbPressureValve.Append('\n');
+            }
+            sbPressureValve.Append(ResourceStrings.msg1_50 + ex.Source);
+            sbPressureValve.Append('\n');
+            // Form and query values are written to the event log as they arrive.
+            sbPressureValve.Append(ResourceStrings.msg1_51 + Request.Form.ToString());
+            sbPressureValve.Append('\n');
+            sbPressureValve.Append(ResourceStrings.msg1_52 + Request.QueryString.ToString());
+            sbPressureValve.Append('\n');
+            // TargetSite can be null, and ToString would then throw inside the error handler.
+            sbPressureValve.Append(ResourceStrings.msg1_53 + ex.TargetSite.ToString());
+            sbPressureValve.Append('\n');
+            sbPressureValve.Append(ResourceStrings.msg1_54 + ex.StackTrace);
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+             ResourceStrings.msg1_5,
+               sbPressureValve.ToString(),
+                EventLogEntryType.Error,
+               100);
+
+            // Transfer keeps the original URL while the error page is shown.
+            Server.Transfer(ResourceStrings.res_0084);
+
+        }
+
+        internal StringBuilder BuildRequestInfo()
+        {
+            string strRemoteAddr, strRemoteHost;
+            StringBuilder stbtl = new StringBuilder();
+            stbtl.Append(Application[ResourceStrings.CYVATRO_VERSION_FULL].ToString() + Environment.NewLine +
+                Application[ResourceStrings.CYVATRO_VERSION].ToString());
+            stbtl.Append('\n');
+            if (Request != null)
+            {
+                try
+                {
+
+                    strRemoteAddr = Request.UserHostAddress;
+                    strRemoteHost = Request.UserHostName;
+                    stbtl.Append(String.Format(ResourceStrings.msg1_35, strRemoteHost));
+                    stbtl.Append('\n');
+                    stbtl.Append(String.Format(ResourceStrings.msg1_21, strRemoteAddr));
+                    stbtl.Append('\n');
+                }
+                catch { }
+            }
+			try
+			{
+				// Session is not available in every pipeline stage, so the access is guarded.
+				if (Session != null && Session[ResourceStrings.res_0088] != null)
+				{
+					stbtl.Append(
+						String.Format(ResourceStrings.msg1_60, Session[ResourceStrings.res_0088].ToString()));
+					stbtl.Append('\n');
+				}
+			}
+			catch { }
+            return stbtl;
+        }
+
+        protected void Session_End(Object sender, EventArgs e)
+        {
+            // A session end is logged only when a user entry was stored.
+            if (Session[ResourceStrings.res_0088] != null)
+            {
+                StringBuilder sbPressureValve = new StringBuilder();
+                sbPressureValve.Append(String.Format(
+                   ResourceStrings.res_0089,
+                   Session[ResourceStrings.res_0088].ToString()));
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                    ResourceStrings.msg1_5,
+                    sbPressureValve.ToString(),
+                    EventLogEntryType.Information,
+                    5);
+            }
+        }
+
+        protected void Application_End(Object sender, EventArgs e)
+        {
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                ResourceStrings.msg1_5,
+                ResourceStrings.res_0090,
+                EventLogEntryType.Information,
+                0);
+        }
+
+        /// <summary>
+        /// Waits Waittime seconds in one-second steps so a stop request is noticed within about one
+        /// second. For example, 180 gives up to three minutes.
+        /// </summary>
+        public static void PerformWaitCycle(int Waittime)
+        {
+            //wait one second for the wait cycles count down one second per cycle
+            int WaitTime = 1000;
+
+            //condense the wait cycto performing 1 second waits specified times
+            for (int i = 0; i < Waittime; i++)
+            {
+                Thread.Sleep(WaitTime);
+
+                if (THostingController.Stopping)
+                {
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                        ResourceStrings.msg1_5,
+                        ResourceStrings.msg1_138,
+                        EventLogEntryType.Information,
+                        0);
+
+                    return;
+                }
+                if (!Thread.CurrentThread.IsAlive)
+                {
+                    return;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Check the running state of the collector service and insert state info.
+        /// </summary>
+        public void CheckHitCollector(bool EventQueryBased)
+        {
+            string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+            PasswordHelper atg = new PasswordHelper();
+            string strConn = atg.ot(strDataSource);
+
+
+            DataAccess dataAccess = new DataAccess(strConn);
+            // Closing before opening allows the connection to be in any state on entry.
+            dataAccess.eq.Close();
+            dataAccess.eq.Open();
+            SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+            // The result of Read is not checked, so an empty result makes the column read throw.
+            oDataReader.Read();
+            string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
+
+            //prevent scanning for services with ip value as empty and therefore causing wild service errors.
+            if (strIPAddress == String.Empty)
+
+                return;
+
+            string wmiTargetClass = ResourceStrings.res_0091;
+            string strScopePath = String.Format(ResourceStrings.msg1_140,
+                       strIPAddress);
+
+            //scans the SC manager remotely for the service being added or started
+            ManagementEventWatcher req = new ManagementEventWatcher
+                (new WqlEventQuery(wmiTargetClass));
+            ManagementScope scope = new ManagementScope(strScopePath);
+            //query MS management framework for changes
+            scope.Connect();
+
+            //scanning scope for changes
+            req.Scope = scope;
+            req.EventArrived +=
+                new EventArrivedEventHandler(this.OnThvChanged);
+            // The watcher is never stopped here and keeps calling OnThvChanged for as long as it
+            // lives.
+            req.Start();
+        }
+
+        /// <summary>
+        /// Handles WMI service change events. A state other than res_0093 adds a new state row;
+        /// res_0093 updates the existing row for this address.
+        /// </summary>
+        private void OnThvChanged(Object sender, EventArrivedEventArgs e)
+        {
+            try
+            {
+                string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+                PasswordHelper atg = new PasswordHelper();
+                string strConn = atg.ot(strDataSource);
+
+
+                DataAccess dataAccess = new DataAccess(strConn);
+                dataAccess.eq.Close();
+                dataAccess.eq.Open();
+                SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+                oDataReader.Read();
+                string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
+
+                //prevent scanning for services with ip value as empty and therefore causing wild service errors.
+                if (strIPAddress == String.Empty)
+                    return;
+                // The address is resolved before being stored, so rows hold the DnsQuery result.
+                strIPAddress = unit_aspnetFunctions.DnsQuery(strIPAddress);
+                foreach (PropertyData oLoop in e.NewEvent.Properties)
+                {
+                    ManagementBaseObject oInst = null;
+                    if ((oLoop.Value is ManagementBaseObject) &&
+                       (oLoop.Name == ResourceStrings.propnm_TargetInstance) && ((oInst = oLoop.Value as ManagementBaseObject).ClassPath.ClassName == ResourceStrings.res_0092))
+                    {
+                        //sieze/start/stop/pause
+                        string sServiceState = oInst.Properties[ResourceStrings.propnm_State].Value.ToString();
+                        if (sServiceState.ToLower().Trim() != ResourceStrings.res_0093)
+                        {
+                            //insert a row
+                            dataAccess.eq.Close();
+                            dataAccess.eq.Open();
+                            dataAccess.eq.Close();
+                            dataAccess.eq.Open();
+                            dataAccess.fo.CommandText = ResourceStrings.res_0094;
+
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_NTyp,
+                                    int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_XTyp,
+                                    int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_ETyp,
+                                    int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.fo.ExecuteNonQuery();
+                            dataAccess.eq.Close();
+                        }
+                        else
+                        {
+                            //update a row
+                            dataAccess.eq.Close();
+                            dataAccess.eq.Open();
+                            dataAccess.fo.CommandText = String.Format(ResourceStrings.res_0095,
+                                strIPAddress.Replace("'", "''"));
+                            dataAccess.fo.ExecuteNonQuery();
+                            dataAccess.eq.Close();
+                        }
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                // Failures are logged as warnings, so a bad event never reaches the WMI callback
+                // thread.
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                     ResourceStrings.msg1_5,
+                     ResourceStrings.msg1_145 + exc.Message,
+                     EventLogEntryType.Warning,
+                     233);
+            }
+        }
+
+        /// <summary>
+        /// Check the running state of the collector service and insert state info.
+        /// </summary>
+        public static void CheckHitCollector()
+        {
+            try
+            {
+                string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+                PasswordHelper atg = new PasswordHelper();
+                string strConn = atg.ot(strDataSource);
+
+
+                DataAccess dataAccess = new DataAccess(strConn);
+                dataAccess.eq.Close();
+                dataAccess.eq.Open();
+                SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+                oDataReader.Read();
+                string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
+
+                //prevent scanning for services with ip value as empty and therefore causing wild service errors.
+                if (strIPAddress == String.Empty)
+                    return;
+                ManagementScope oManagementScope = new System.Management.ManagementScope();
+                // The raw configured address is used for the WMI scope, before it is replaced by
+                // the DNS result.
+                oManagementScope.Path.Server = strIPAddress;
+
+                strIPAddress = unit_aspnetFunctions.DnsQuery(strIPAddress);
+
+                ObjectQuery oObjectQuery = new ObjectQuery
+                (ResourceStrings.res_0096);
+                ManagementObjectSearcher oSearcher =
+                    new ManagementObjectSearcher(oManagementScope, oObjectQuery);
+                // Stays true only if the query returns no instances. The warning below then
+                // reports that nothing was found.
+                Boolean bThereWasAMonitorableServiceInstance = true;
+                foreach (ManagementObject oManagementObject in oSearcher.Get())
+                {
+                    try
+                    {
+                        bThereWasAMonitorableServiceInstance = false;
+                        // Boolean.Parse throws on a non true/false value; the catch below logs it
+                        // and goes on to the next instance.
+                        bool CheckTv = Boolean.Parse(oManagementObject[ResourceStrings.propnm_vState].ToString());
+                        if (!CheckTv)
+                        {
+                            //insert a row
+                            dataAccess.eq.Close();
+                            dataAccess.eq.Open();
+                            dataAccess.fo.CommandText = ResourceStrings.res_0097;
+
+                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_rwVa,
+                                    String.Format(ResourceStrings.res_0098,
+                                        ThvWB.Properties.Resources.thvState,
+                                        ThvWB.Properties.Resources.thvRunning,
+                                        ThvWB.Properties.Resources.thvState));
+
+                            SqlDataReader oSDR = dataAccess.fo.ExecuteReader(CommandBehavior.Default);
+                            // The insert runs only when no existing row matches, so repeated polls
+                            // do not add duplicates.
+                            if (!oSDR.HasRows)
+                            {
+                                dataAccess.eq.Close();
+                                dataAccess.eq.Open();
+                                dataAccess.fo.CommandText = ResourceStrings.res_0094;
+
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_NTyp,
+                                        int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_XTyp,
+                                        int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_ETyp,
+                                        int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.fo.ExecuteNonQuery();
+                            }
+                            dataAccess.eq.Close();
+
+                        }
+                    }
+                    catch (Exception eex)
+                    {
+                        unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                             ResourceStrings.msg1_5,
+                             ResourceStrings.msg1_155 + eex.Message,
+                             EventLogEntryType.Warning,
+                             233);
+                    }
+                }
+                if (bThereWasAMonitorableServiceInstance)
+                {
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                          ResourceStrings.msg1_5,
+                          ResourceStrings.msg1_157 + strIPAddress,
+                          EventLogEntryType.Warning,
+                          233);
+                }
+            }
+            catch (Exception ex)
+            {
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                     ResourceStrings.msg1_5,
+                     ResourceStrings.msg1_158 + ex.Message,
+                     EventLogEntryType.Warning,
+                     233);
+            }
+        }
+
+        /// <summary>
+        /// Purges messages older than the configured age, then checks the collector, waits 180
+        /// seconds and calls itself again until stopping.
+        /// </summary>
+        public static void CleanupTMessages() {
+            string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+            PasswordHelper atg = new PasswordHelper();
+            string strConn = atg.ot(strDataSource);
+
+
+            DataAccess dataAccess = new DataAccess(strConn);
+            dataAccess.eq.Open();
+            int neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                (ResourceStrings.APPCONFIG_MAX_TMESSAGE_AGEDAY)) * -1;
+            DateTime TDAge;
+
+            TDAge = DateTime.Now.AddDays(neg);
+            dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+            int Dizolatized = dataAccess.fm.ExecuteNonQuery();
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                    ResourceStrings.msg1_5,
+                   ResourceStrings.msg1_160 + Dizolatized.ToString() +
+                            ResourceStrings.msg1_161 + neg.ToString(),
+                    EventLogEntryType.Information,
+                    0);
+            // The connection is reopened between the two purge runs.
+            dataAccess.eq.Close();
+            dataAccess.eq.Open();
+            neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                (ResourceStrings.APPCONFIG_MAX_LTMESSAGE_AGEDAY)) * -1;
+            TDAge = DateTime.Now.AddDays(neg);
+            // The same command runs again with the second age setting, so the two settings may
+            // give different cutoffs.
+            dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+            Dizolatized = dataAccess.fm.ExecuteNonQuery();
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                    ResourceStrings.msg1_5,
+                   ResourceStrings.msg1_160 + Dizolatized.ToString() +
+                            ResourceStrings.msg1_167 + neg.ToString(),
+                    EventLogEntryType.Information,
+                    0);
+            dataAccess.eq.Close();
+            CheckHitCollector();
+            PerformWaitCycle(180);
+            if (Thread.CurrentThread.IsAlive)
+            {
+                if (!THostingController.Stopping)
+                {
+
+                    // Each cycle adds a stack frame. The closing log line runs once per frame as
+                    // the calls unwind.
+                    CleanupTMessages();
+                }
+            }
+            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+              ResourceStrings.msg1_5,
+             ResourceStrings.msg1_168,
+              EventLogEntryType.Information,
+              0);
+        }
+    }
+}

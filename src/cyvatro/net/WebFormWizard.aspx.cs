@@ -1,0 +1,175 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Text;
+using HitWaitControl;
+
+namespace cyvatro.net
+{
+    public class WebFormWizard : System.Web.UI.Page
+    {
+        protected HtmlForm formWizard;
+        protected WebUserControlMainTop UserControl1;
+        protected Label LabelModule;
+        protected Panel PanelMain;
+        protected Label LabelSystem;
+        protected TextBox TextBoxSystem;
+        protected Button ButtonDelete;
+        protected Button ButtonInsert;
+        protected CheckBoxList CheckBoxListModules;
+        protected HitWaitBox HitWaitBox1;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Session["Loggedon"].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "FALSE")
+                Response.Redirect("WebFormDefault.aspx");
+            System.Text.StringBuilder sbStyleSheet = new StringBuilder();
+            unit_aspnetFunctions.ChangeStyleSheet(ref sbStyleSheet, unit_aspnetFunctions.GetApplicationSetting("StyleSheet"));
+            ClientScript.RegisterStartupScript(this.GetType(), "ChangeStyleSheet", sbStyleSheet.ToString());
+            LabelModule.Text = "Check All Relevant Software";
+        }
+        protected void ButtonDelete_PreRender(object sender, EventArgs e)
+        {
+            ((Button)sender).Attributes.Add("onclick", "wait('images/wait.gif')");
+        }
+        protected void ButtonInsert_Click(object sender, EventArgs e)
+        {
+            
+            foreach (ListItem li in CheckBoxListModules.Items)
+            {
+                if (li.Enabled)
+                    Insert(TextBoxSystem.Text, int.Parse(li.Value));
+            }
+            if (Session["SQLError"] != null)
+            {
+                Alerts.Log(Session["SQLError"].ToString());
+                Session.Remove("SQLError");
+            }
+        }
+        void Delete(String System, int ModuleID)
+        {
+            
+            System = GetFQDN(System);
+            DataAccess dm = new DataAccess(Application["ConnectionString"].ToString());
+            dm.c.CommandText = "update dbo.ModuleInventory Set CurrentInventoryID = @CurrentVersionID where ModuleID = @ModuleID and [System] = @System";
+            dm.c.Parameters.AddWithValue("@ModuleID", ModuleID);
+            dm.c.Parameters.AddWithValue("@System", System);
+            extracted(dm, "DELETE");
+        }
+        public String GetFQDN(String System)
+        {
+            global::System.Net.IPHostEntry hostEntry;
+            String result = System;
+            try
+            {
+                global::System.Net.IPHostEntry ipHostEntry = global::System.Net.Dns.GetHostEntry(System);
+                hostEntry = ipHostEntry;
+                String hostName = hostEntry.HostName;result = hostName;
+            }
+            catch
+            { }
+            return result;
+        }        
+        void Insert(String System, int ModuleID)
+        {
+            System = GetFQDN(System);
+            DataAccess dm = new DataAccess(Application["ConnectionString"].ToString());
+            String osArch = String.Empty;
+            String osName = String.Empty;
+            TWebFormModules.GetOSInfo(System, out osArch, out osName);
+            dm.localAPC.CommandText = "Update Server set OSArch = @OSArch, OSName = @OSName where System = @System";
+            dm.localAPC.Parameters.Clear();
+            dm.localAPC.Parameters.AddWithValue("@System", System);
+            dm.localAPC.Parameters.AddWithValue("@OSName", osName);
+            dm.localAPC.Parameters.AddWithValue("@OSArch", osArch);
+            if (dm.localConnection.State == global::System.Data.ConnectionState.Closed)
+            {
+                dm.localConnection.Open();
+                dm.localAPC.ExecuteNonQuery();
+            }
+            dm.localAPC.Parameters.Clear();
+
+            if (ModuleID == 1)
+            {
+                dm.localAPC.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
+                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.localAPC.Parameters.AddWithValue("@System", System);
+            }
+            if (ModuleID == 9)
+            {
+                dm.localAPC.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
+                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.localAPC.Parameters.AddWithValue("@System", System);
+            }
+            if (ModuleID == 3)
+            {
+                dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
+                dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.localAPC.Parameters.AddWithValue("@Action", "New");
+                dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
+
+                extracted(dm, "INSERT");
+                dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
+                dm.localAPC.Parameters.Clear();
+                dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
+                dm.localAPC.Parameters.AddWithValue("@Action", "New");
+            }
+            extracted(dm, "INSERT");
+        }
+        private void extracted(DataAccess dm, String Action)
+        {
+            Exception SQLException = null;
+            if (dm.localConnection.State == System.Data.ConnectionState.Closed)
+            { dm.localConnection.Open(); }
+            try
+            {
+                if (Action.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "insert")
+                {
+                    dm.localAPC.ExecuteNonQuery();
+                }
+                else
+                {
+                    if (dm.c.ExecuteNonQuery() < 1)
+                    {
+                        Session.Add("SQLError", "Record Not Inserted");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SQLException = ex;
+                Session.Add("SQLError", Action + " Action Failed :" + SQLException.Message);
+            }
+            finally
+            {
+                dm.localConnection.Close();
+            }
+        }        
+        protected void ButtonDelete_Click(object sender, EventArgs e)
+        {
+            
+            foreach (ListItem li in CheckBoxListModules.Items)
+            {
+                if (li.Enabled)
+                    Delete(TextBoxSystem.Text, int.Parse(li.Value));
+            }
+            if (Session["SQLError"] != null)
+            {
+                Alerts.Log(Session["SQLError"].ToString());
+                Session.Remove("SQLError");
+            }
+        }
+    }
+}
