@@ -49,11 +49,15 @@ namespace cyvatro.net
                     unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SECURITY_DOMAIN));
                 Application.Add(ResourceStrings.APPCONFIG_SECURITY_GROUP,
                     unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SECURITY_GROUP));
+                Application.Add("CompanyName", unit_aspnetFunctions.GetApplicationSetting("CompanyName"));
+                Application.Add("ApplicationName", unit_aspnetFunctions.GetApplicationSetting("ApplicationName"));
+                Application.Add("DBVersion", unit_aspnetFunctions.GetApplicationSetting("DBVersion"));
+                Application.Add("DateTimeSessionStart", DateTime.Now);
                 strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
                 atg = new PasswordHelper();
                 // Overwrites the earlier entry under the same key with the value passed through
                 // atg.ot.
-                Application.Add(ResourceStrings.APPCONFIG_CONN, atg.ot(strDataSource));
+                Application[ResourceStrings.APPCONFIG_CONN] = atg.ot(strDataSource);
                 try
                 {
                     
@@ -597,10 +601,9 @@ namespace cyvatro.net
             neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
                 (ResourceStrings.APPCONFIG_MAX_LTMESSAGE_AGEDAY)) * -1;
             TDAge = DateTime.Now.AddDays(neg);
-            // The same command runs again with the second age setting, so the two settings may
-            // give different cutoffs.
-            dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
-            Dizolatized = dataAccess.fm.ExecuteNonQuery();
+            // The message history is purged with the second age setting.
+            dataAccess.fl.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+            Dizolatized = dataAccess.fl.ExecuteNonQuery();
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
                     ResourceStrings.msg1_5,
                    ResourceStrings.msg1_160 + Dizolatized.ToString() +

@@ -108,7 +108,7 @@ namespace cyvatro.net {
 			// Registration is guarded by key so the ForceScript variable is emitted at most once
 			// per page.
 			if (!ClientScript.IsStartupScriptRegistered("forceScript")) {
-				ClientScript.RegisterStartupScript(this.GetType(), "forceScript", "var ForceScript = '" + ScriptName + "';");
+				ClientScript.RegisterStartupScript(this.GetType(), "forceScript", "var ForceScript = '" + ScriptName + "';", true);
 			}
 		} // end AddForceScripOnce
 

@@ -1,0 +1,78 @@
+-- The program's database: one CREATE TABLE per table that its SQL reads or writes. The start
+-- command creates the database from this file when none exists.
+
+-- Alarm messages of the monitored systems, and their history.
+CREATE TABLE WBMessages (
+    MessageID INTEGER PRIMARY KEY,
+    Priority NVARCHAR(50) COLLATE NOCASE,
+    SystemName NVARCHAR(255) COLLATE NOCASE,
+    ObjectName NVARCHAR(255) COLLATE NOCASE,
+    InitialUpdate DATETIME,
+    ObjectID NVARCHAR(255) COLLATE NOCASE,
+    OperatorName NVARCHAR(255) COLLATE NOCASE,
+    AckTime DATETIME,
+    AckOperator NVARCHAR(255) COLLATE NOCASE,
+    SolvedTime DATETIME,
+    SolvedOperator NVARCHAR(255) COLLATE NOCASE,
+    SystemID NVARCHAR(255) COLLATE NOCASE,
+    Description NVARCHAR(4000) COLLATE NOCASE,
+    State NVARCHAR(50) COLLATE NOCASE,
+    SolvedMessage NVARCHAR(4000) COLLATE NOCASE,
+    Locked BIT DEFAULT 0,
+    TimeStamp DATETIME,
+    LockedBy NVARCHAR(255) COLLATE NOCASE
+);
+
+CREATE TABLE WBMesaAlarmMessageHist (
+    MessageID INTEGER,
+    ObjectID NVARCHAR(255) COLLATE NOCASE,
+    SystemID NVARCHAR(255) COLLATE NOCASE,
+    ObjectName NVARCHAR(255) COLLATE NOCASE,
+    SystemName NVARCHAR(255) COLLATE NOCASE,
+    OperatorName NVARCHAR(255) COLLATE NOCASE,
+    DateTime DATETIME,
+    Description NVARCHAR(4000) COLLATE NOCASE,
+    State NVARCHAR(50) COLLATE NOCASE,
+    Locked BIT DEFAULT 0,
+    LockTime DATETIME,
+    LockedBy NVARCHAR(255) COLLATE NOCASE,
+    AckTime DATETIME,
+    AckOperator NVARCHAR(255) COLLATE NOCASE,
+    SolvedMessage NVARCHAR(4000) COLLATE NOCASE,
+    SolvedTime DATETIME,
+    SolvedOperator NVARCHAR(255) COLLATE NOCASE,
+    ShelveTime DATETIME,
+    ShelvePeriod INT,
+    ShelveOperator NVARCHAR(255) COLLATE NOCASE,
+    MessageType INT
+);
+
+-- The real time change signals.
+CREATE TABLE TWatchDog (watchDog DATETIME);
+CREATE TABLE THitWaitBox_WatchDog (watchDog DATETIME);
+
+-- The collector whose service the cleanup thread checks, and the states it found.
+CREATE TABLE THitCollector (IPAddress NVARCHAR(255) COLLATE NOCASE);
+INSERT INTO THitCollector (IPAddress) VALUES ('127.0.0.1');
+
+CREATE TABLE THitCollectorState (
+    NotifyType INT,
+    DateLogged DATETIME,
+    ExtendedType INT,
+    IPAddress NVARCHAR(255) COLLATE NOCASE,
+    EventType INT,
+    MessageText NVARCHAR(4000) COLLATE NOCASE,
+    Status INT,
+    LastDisplay NVARCHAR(50),
+    LastDisplayTime NVARCHAR(50),
+    Condition INT,
+    ConditionDisplay INT
+);
+
+-- The users' profiles, by "domain\user" or "user"; AccessLevel 1 is an administrator, 2 a user.
+CREATE TABLE UserProfile (
+    Qualified NVARCHAR(255) COLLATE NOCASE PRIMARY KEY,
+    FirstName NVARCHAR(255),
+    CurrentGUID UNIQUEIDENTIFIER,
+    AccessLevel INT
+);

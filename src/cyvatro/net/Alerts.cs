@@ -1,0 +1,23 @@
+using System.Web;
+using System.Web.UI;
+
+namespace cyvatro.net
+{
+    /// <summary>
+    /// Messages shown to the user of the current page as a browser alert.
+    /// </summary>
+    public static class Alerts
+    {
+        public static void Show(string message)
+        {
+            Page page = HttpContext.Current.Handler as Page;
+            page.ClientScript.RegisterStartupScript(typeof(Alerts), message,
+                "alert('" + HttpUtility.JavaScriptStringEncode(message) + "');", true);
+        }
+
+        public static void Notify(string message)
+        {
+            Show(message);
+        }
+    }
+}

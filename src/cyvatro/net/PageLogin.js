@@ -1,0 +1,6 @@
+<script type="text/javascript">
+// Clears the redirect cookie of an earlier session and notes this session's start.
+document.cookie = 'cookies_stop_auto_redirect_screen_WebFormLogin=; path=/';
+document.cookie = 'HitWaitBoxSessionStart={DateTimeSessionStart}; path=/';
+var AutoRedirectTo = '{AutoRedirectTo}';
+</script>

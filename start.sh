@@ -1,0 +1,70 @@
+#!/usr/bin/env bash
+# Starts the site on this machine and prints its URL: the SQL Server stand-in (stubs/SqlServer)
+# first, creating the database from sql/schema.sql when none exists, then fastcgi-mono-server4
+# behind nginx on 127.0.0.1. The event log is written as files under var/eventlog.
+# "./start.sh stop" stops all three.
+set -e
+cd "$(dirname "$0")"
+ROOT=$PWD
+VAR=${VAR_DIR:-$ROOT/var}
+SITE_PORT=8080
+FASTCGI_PORT=9000
+SQL_PORT=14330
+
+stop() {
+    for pidfile in "$VAR"/run/*.pid; do
+        [ -f "$pidfile" ] || continue
+        kill "$(cat "$pidfile")" 2>/dev/null || true
+        rm -f "$pidfile"
+    done
+}
+wait_port() {
+    for _ in $(seq 1 100); do
+        (echo > "/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+        sleep 0.2
+    done
+    echo "nothing answers on port $1" >&2
+    return 1
+}
+
+stop
+[ "$1" = stop ] && exit 0
+mkdir -p "$VAR/run" "$VAR/eventlog" "$VAR/data" "$VAR/nginx"
+dotnet build src/cyvatro.net.csproj -nologo -v q > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
+dotnet build stubs/SqlServer -nologo -v q -o "$VAR/sqlserver" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
+
+nohup dotnet "$VAR/sqlserver/SqlServer.dll" $SQL_PORT "$VAR/data" sql/schema.sql HitWaitBox \
+    > "$VAR/sqlserver.log" 2>&1 &
+echo $! > "$VAR/run/sqlserver.pid"
+wait_port $SQL_PORT
+
+MONO_EVENTLOG_TYPE="local:$VAR/eventlog" MONO_IOMAP=all nohup fastcgi-mono-server4 \
+    /applications=/:"$ROOT/web/" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$VAR/fastcgi.log" 2>&1 &
+echo $! > "$VAR/run/fastcgi.pid"
+
+cat > "$VAR/nginx/nginx.conf" <<CONF
+daemon off;
+pid $VAR/run/nginx.nginxpid;
+error_log $VAR/nginx/error.log;
+events {}
+http {
+    access_log off;
+    client_body_temp_path $VAR/nginx;
+    server {
+        listen 127.0.0.1:$SITE_PORT;
+        root $ROOT/web;
+        location / {
+            fastcgi_index login.aspx;
+            fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        }
+    }
+}
+CONF
+nohup nginx -c "$VAR/nginx/nginx.conf" -p "$VAR/nginx" > "$VAR/nginx/nginx.log" 2>&1 &
+echo $! > "$VAR/run/nginx.pid"
+wait_port $SITE_PORT
+wait_port $FASTCGI_PORT
+echo "http://127.0.0.1:$SITE_PORT/"

@@ -1,0 +1,1 @@
+<%@ Application Inherits="cyvatro.net.Global" Language="C#" %>
