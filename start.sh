@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the site on this machine and prints its URL: the SQL Server stand-in (stubs/SqlServer)
 # first, creating the database from sql/schema.sql when none exists, then fastcgi-mono-server4
-# behind nginx on 127.0.0.1. The event log is written as files under var/eventlog.
+# behind nginx on 127.0.0.1. The event log is written as files under var/eventlog; the Windows
+# logon stand-in (stubs/WindowsLogon) accepts the accounts of var/accounts.
 # "./start.sh stop" stops all three.
 set -e
 cd "$(dirname "$0")"
@@ -32,13 +33,16 @@ stop
 mkdir -p "$VAR/run" "$VAR/eventlog" "$VAR/data" "$VAR/nginx"
 dotnet build src/cyvatro.net.csproj -nologo -v q > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 dotnet build stubs/SqlServer -nologo -v q -o "$VAR/sqlserver" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
+gcc -shared -fPIC -o web/bin/libwindowslogon.so stubs/WindowsLogon/logon.c
+cp stubs/WindowsLogon/cyvatro.net.dll.config web/bin/
+touch "$VAR/accounts"
 
 nohup dotnet "$VAR/sqlserver/SqlServer.dll" $SQL_PORT "$VAR/data" sql/schema.sql HitWaitBox \
     > "$VAR/sqlserver.log" 2>&1 &
 echo $! > "$VAR/run/sqlserver.pid"
 wait_port $SQL_PORT
 
-MONO_EVENTLOG_TYPE="local:$VAR/eventlog" MONO_IOMAP=all nohup fastcgi-mono-server4 \
+LD_LIBRARY_PATH="$ROOT/web/bin" WINDOWS_ACCOUNTS="$VAR/accounts" MONO_EVENTLOG_TYPE="local:$VAR/eventlog" MONO_IOMAP=all nohup fastcgi-mono-server4 \
     /applications=/:"$ROOT/web/" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$VAR/fastcgi.log" 2>&1 &
 echo $! > "$VAR/run/fastcgi.pid"
 

@@ -56,6 +56,27 @@ namespace cyvatro.net.Tests
             return rows;
         }
 
+        /// <summary>Adds an account to the Windows logon stand-in and, with a level, a user
+        /// profile for it.</summary>
+        public void AddUser(string qualified, string password, int? level)
+        {
+            File.AppendAllText(Path.Combine(Var, "accounts"), qualified + " " + password + "\n");
+            if (level != null)
+                Execute("INSERT INTO UserProfile (Qualified, FirstName, CurrentGUID, AccessLevel) VALUES (@q, 'First', @g, @l)",
+                    ("@q", qualified), ("@g", Guid.NewGuid().ToString()), ("@l", level));
+        }
+
+        /// <summary>A browser logged on as a new user of the given access level.</summary>
+        public Browser LogOn(int level)
+        {
+            string user = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            AddUser("LAB\\" + user, "pw", level);
+            var browser = new Browser();
+            browser.Get("login.aspx");
+            browser.Post(("TextBoxDomain", "LAB"), ("TextBoxUsername", user), ("TextBoxPassword", "pw"), ("ButtonLogon", "Log on"));
+            return browser;
+        }
+
         /// <summary>The text of every event-log entry written so far.</summary>
         public string EventLog()
         {

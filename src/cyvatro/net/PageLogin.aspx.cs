@@ -192,6 +192,7 @@ namespace cyvatro.net {
 			Session.Add("FirstName", myReaderUserNotLogon["FirstName"].ToString());
 			Session.Add("ApplicationUserProfileCurrentGUID", myReaderUserNotLogon["CurrentGUID"].ToString());
 			Session.Add("LevelOfAccess", myReaderUserNotLogon["AccessLevel"].ToString());
+			Session.Add("UserLevel", Session["LevelOfAccess"].ToString() == "1" ? "Administrator" : "Viewer");
 
 			// Apply the SQL session Timeout
 			SessionTimeoutStart = DateTime.Now;
@@ -228,7 +229,7 @@ namespace cyvatro.net {
 						if (sConnections == " = ") {
 							sQualifiedConnections = " Qualified " + sConnections + "'" + item.Trim('"') + '\'';
 						} else {
-							sQualifiedConnections = " " + sConnections + "'" + item.Trim('"') + '\'';
+							sQualifiedConnections = " Qualified" + sConnections + "'" + item.Trim('"') + '\'';
 						}
 					} else {
 						sQualifiedConnections = sQualifiedConnections + " or Qualified" + sConnections +
@@ -255,8 +256,8 @@ namespace cyvatro.net {
 
 			Session.Add("DesiredPage", "LiveEdit");
 
-			// Redirect to task list screen
-			Response.Redirect("PageListTask.aspx", false);
+			// Redirect to the main alarm page
+			Response.Redirect("WebFormMain.aspx", false);
 			mydb.con.Close();
 			mydb.con.Dispose();
 			mydb.Dispose();
@@ -276,9 +277,9 @@ namespace cyvatro.net {
 				try {
 					string userHostAddress = Request.UserHostAddress;
 					string userHostName = Request.UserHostName;
-					sb.Append(string.Format("The IP address is {0}", userHostName));
+					sb.Append(string.Format("The IP address is {0}", userHostAddress));
 					sb.Append('\n');
-					sb.Append(string.Format("The users PC is {0}", userHostAddress));
+					sb.Append(string.Format("The users PC is {0}", userHostName));
 					sb.Append('\n');
 				} catch {
 				}
