@@ -57,6 +57,10 @@ http {
     server {
         listen 127.0.0.1:$SITE_PORT;
         root $ROOT/web;
+        # The start page that log off and the error page's restart send the browser to.
+        location ~* ^/default\.aspx\$ {
+            return 302 /login.aspx;
+        }
         location / {
             fastcgi_index login.aspx;
             fastcgi_pass 127.0.0.1:$FASTCGI_PORT;

@@ -76,3 +76,20 @@ CREATE TABLE UserProfile (
     CurrentGUID UNIQUEIDENTIFIER,
     AccessLevel INT
 );
+
+-- The one row of global settings; the program reads it and only ever updates it.
+CREATE TABLE GlobalSettings (
+    sdbScanIntervalSec INT,
+    sdbScanTimeOutSec INT,
+    sdbFirewallRuleName NVARCHAR(255),
+    sdbFirewallPortBlocked INT,
+    sdbLicensedTo NVARCHAR(255),
+    sdbDivertObjectSearchPattern NVARCHAR(255),
+    sdbfirewallObjectIgnorePattern NVARCHAR(255),
+    sdbMaxAllowedHTTPLogErrors FLOAT,
+    sdbForceUserNameToBlock NVARCHAR(255),
+    sdbForceUserPasswordToBlock NVARCHAR(255),
+    sdbDiskSpaceDivertThreshold INT,
+    sdbTimeServer NVARCHAR(255)
+);
+INSERT INTO GlobalSettings VALUES (300, 30, 'HitWaitBox block', 445, '', '*.log', '', 10, '', '', 90, '127.0.0.1');

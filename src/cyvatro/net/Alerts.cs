@@ -15,6 +15,11 @@ namespace cyvatro.net
                 "alert('" + HttpUtility.JavaScriptStringEncode(message) + "');", true);
         }
 
+        public static void ShowMessage(string message)
+        {
+            Show(message);
+        }
+
         public static void Notify(string message)
         {
             Show(message);

@@ -10,6 +10,7 @@ namespace cyvatro.net
     public class DataAccess
     {
         public SqlConnection eq;
+        public SqlConnection MyConnection;
         // Collector address.
         public SqlCommand fn;
         // Collector state statements; the caller sets the text.
@@ -18,6 +19,9 @@ namespace cyvatro.net
         public SqlCommand fm;
         // Purge of the message history older than @TDAge.
         public SqlCommand fl;
+        // The global settings row, and its update.
+        public SqlCommand MyCommand;
+        public SqlCommand Mycommand2;
 
         public DataAccess(string connectionString)
         {
@@ -28,6 +32,19 @@ namespace cyvatro.net
             fm.Parameters.Add(ResourceStrings.drvo_TDAge, SqlDbType.DateTime);
             fl = new SqlCommand("DELETE FROM WBMesaAlarmMessageHist WHERE DateTime < @TDAge", eq);
             fl.Parameters.Add(ResourceStrings.drvo_TDAge, SqlDbType.DateTime);
+            MyConnection = eq;
+            MyCommand = new SqlCommand("SELECT * FROM GlobalSettings", eq);
+            Mycommand2 = new SqlCommand("UPDATE GlobalSettings SET sdbScanTimeOutSec = @insScanTimeOutSec, "
+                + "sdbScanIntervalSec = @insScanIntervalSec, sdbFirewallRuleName = @insFirewallRuleName, "
+                + "sdbFirewallPortBlocked = @insFirewallPortBlocked, sdbDivertObjectSearchPattern = @insDivertObjectSearchPattern, "
+                + "sdbMaxAllowedHTTPLogErrors = @insMaxAllowedHTTPLogErrors, sdbfirewallObjectIgnorePattern = @insFirewallObjectIgnorePattern, "
+                + "sdbForceUserNameToBlock = @ForceUserNameToBlock, sdbForceUserPasswordToBlock = @ForceUserPasswordToBlock, "
+                + "sdbDiskSpaceDivertThreshold = @DiskSpaceDivertThreshold, sdbTimeServer = @TimeServer", eq);
+            foreach (string name in new[] { "@insScanTimeOutSec", "@insScanIntervalSec", "@insFirewallRuleName",
+                "@insFirewallPortBlocked", "@insDivertObjectSearchPattern", "@insFirewallObjectIgnorePattern",
+                "@ForceUserNameToBlock", "@ForceUserPasswordToBlock", "@DiskSpaceDivertThreshold", "@TimeServer" })
+                Mycommand2.Parameters.Add(name, SqlDbType.NVarChar, 4000);
+            Mycommand2.Parameters.Add("@insMaxAllowedHTTPLogErrors", SqlDbType.Float);
         }
     }
 }

@@ -180,6 +180,7 @@ namespace cyvatro.net
 
             // This marker is written into every new session.
             Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_0087);
+            Session.Add("EditorAccessLevel", "NO");
         }
 
         protected void Application_BeginRequest(Object sender, EventArgs e)

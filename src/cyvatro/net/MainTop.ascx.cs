@@ -91,7 +91,7 @@ namespace cyvatro.net
 			switch(int.Parse(e.CommandName, System.Globalization.CultureInfo.InvariantCulture))
 			{
 				case 1:
-					Response.Redirect("");
+					Response.Redirect("WebFormMain.aspx");
 					break;
 
 				case 2:
@@ -110,7 +110,7 @@ namespace cyvatro.net
 					if ((Session["UserLevel"].ToString() == "Overview") | 
                         (Session["UserLevel"].ToString() == "Viewer"))
 					{
-						Response.Redirect("");
+						Response.Redirect("cyvatro.net.aspx");
 					}
 					else
 					{
@@ -132,7 +132,7 @@ namespace cyvatro.net
 					}
 					else
 					{
-						Response.Redirect("");
+						Response.Redirect("WebFormGlobalSettings.aspx");
 					}
 					break;
 
@@ -140,7 +140,7 @@ namespace cyvatro.net
 					if ((Session["UserLevel"].ToString() == "") | 
                         (Session["UserLevel"].ToString() == "Viewer"))
 					{
-						Response.Redirect("");
+						Response.Redirect("TWebFormAdministrativeNotes.aspx");
 					}
 					else
 					{
@@ -155,7 +155,7 @@ namespace cyvatro.net
 					}
 					else
 					{
-						Response.Redirect("");
+						Response.Redirect("WebFormIgnoredMessages.aspx");
 					}
 					break;
 
@@ -166,7 +166,7 @@ namespace cyvatro.net
 					}
 					else
 					{
-						Response.Redirect("");
+						Response.Redirect("WebFormUserSettings.aspx");
 					}
 					break;
 
@@ -177,7 +177,7 @@ namespace cyvatro.net
 					}
 					else
 					{
-						Response.Redirect("");
+						Response.Redirect("TWebFormServicesConfiguration.aspx");
 					}
 					break;
 
@@ -189,7 +189,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -201,7 +201,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -213,7 +213,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -225,7 +225,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -237,7 +237,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -249,7 +249,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -261,7 +261,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -273,7 +273,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -285,7 +285,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -297,7 +297,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -309,7 +309,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -321,7 +321,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -333,7 +333,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -345,7 +345,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -357,7 +357,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -369,7 +369,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -381,7 +381,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -393,7 +393,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 
@@ -405,7 +405,7 @@ namespace cyvatro.net
 					else
 					{
 						Session.Add("", "");
-						Response.Redirect("");
+						Response.Redirect("ModuleGUI.aspx");
 					}
 					break;
 				

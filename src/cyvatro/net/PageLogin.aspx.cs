@@ -192,7 +192,8 @@ namespace cyvatro.net {
 			Session.Add("FirstName", myReaderUserNotLogon["FirstName"].ToString());
 			Session.Add("ApplicationUserProfileCurrentGUID", myReaderUserNotLogon["CurrentGUID"].ToString());
 			Session.Add("LevelOfAccess", myReaderUserNotLogon["AccessLevel"].ToString());
-			Session.Add("UserLevel", Session["LevelOfAccess"].ToString() == "1" ? "Administrator" : "Viewer");
+			Session.Add("UserLevel", Session["LevelOfAccess"].ToString() == "1" ? "Viewer" : "Overview");
+			Session.Add("EditorAccessLevel", Session["LevelOfAccess"].ToString() == "1" ? "YES" : "NO");
 
 			// Apply the SQL session Timeout
 			SessionTimeoutStart = DateTime.Now;
