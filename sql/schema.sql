@@ -93,3 +93,10 @@ CREATE TABLE GlobalSettings (
     sdbTimeServer NVARCHAR(255)
 );
 INSERT INTO GlobalSettings VALUES (300, 30, 'HitWaitBox block', 445, '', '*.log', '', 10, '', '', 90, '127.0.0.1');
+
+-- Message texts to ignore until a date.
+CREATE TABLE IgnoreMessages (
+    id INTEGER PRIMARY KEY,
+    LogEntry NVARCHAR(4000) COLLATE NOCASE,
+    IgnoreUntil DATETIME
+);

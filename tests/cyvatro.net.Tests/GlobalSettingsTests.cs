@@ -50,7 +50,7 @@ namespace cyvatro.net.Tests
             Browser browser = site.LogOn(2);
             string html = browser.Get("WebFormGlobalSettings.aspx");
             Assert.DoesNotContain("TextBoxTimeServer", html);
-            Assert.EndsWith("/WebFormIgnoredMessages.aspx", browser.Location.AbsolutePath);
+            Assert.EndsWith("/login.aspx", browser.Location.AbsolutePath);
         }
     }
 }

@@ -22,6 +22,10 @@ namespace cyvatro.net
         // The global settings row, and its update.
         public SqlCommand MyCommand;
         public SqlCommand Mycommand2;
+        // The ignored messages; the caller sets the text and the parameters of 3 and 4.
+        public SqlDataAdapter MyDataAdapter5;
+        public SqlCommand MyCommand3;
+        public SqlCommand MyCommand4;
 
         public DataAccess(string connectionString)
         {
@@ -45,6 +49,9 @@ namespace cyvatro.net
                 "@ForceUserNameToBlock", "@ForceUserPasswordToBlock", "@DiskSpaceDivertThreshold", "@TimeServer" })
                 Mycommand2.Parameters.Add(name, SqlDbType.NVarChar, 4000);
             Mycommand2.Parameters.Add("@insMaxAllowedHTTPLogErrors", SqlDbType.Float);
+            MyDataAdapter5 = new SqlDataAdapter(new SqlCommand("SELECT id, LogEntry, IgnoreUntil FROM IgnoreMessages ORDER BY id", eq));
+            MyCommand3 = new SqlCommand(string.Empty, eq);
+            MyCommand4 = new SqlCommand(string.Empty, eq);
         }
     }
 }

@@ -340,7 +340,7 @@ namespace cyvatro.net
                 {
 
 
-                    DataGridIgnMessages.SelectedIndex = Row.DataSetIndex;
+                    DataGridIgnMessages.SelectedIndex = Row.ItemIndex;
 
                     RadioButton chkRowTmp = (RadioButton)Row.FindControl("RadioButtonSelectMessage");
                     chkRowTmp.Checked = true;
