@@ -33,7 +33,7 @@ namespace cyvatro.net
             { 
                 // The controller is built first because PerformWaitCycle and HitRealTime read
                 // THostingController.Stopping.
-                new THostingController();
+                System.Web.Hosting.HostingEnvironment.RegisterObject(new THostingController());
                 Application.Add(ResourceStrings.CYVATRO_VERSION,
                     System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
                 Application.Add(ResourceStrings.CYVATRO_VERSION_FULL,
@@ -507,6 +507,7 @@ namespace cyvatro.net
                             dataAccess.eq.Close();
                             dataAccess.eq.Open();
                             dataAccess.fo.CommandText = ResourceStrings.res_0097;
+                            dataAccess.fo.Parameters.Clear();
 
                             dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_rwVa,
                                     String.Format(ResourceStrings.res_0098,
@@ -522,6 +523,7 @@ namespace cyvatro.net
                                 dataAccess.eq.Close();
                                 dataAccess.eq.Open();
                                 dataAccess.fo.CommandText = ResourceStrings.res_0094;
+                                dataAccess.fo.Parameters.Clear();
 
                                 dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_NTyp,
                                         int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());

@@ -26,6 +26,11 @@ namespace cyvatro.net
         private IContainer components;
         private EventLogInstaller EventLogInstaller1;
 
+        public Installer()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Changes the application setting in the web.config.
         /// </summary>
@@ -36,7 +41,7 @@ namespace cyvatro.net
             // get path to current assembly.
             string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // convert path to configfile.
-            string configFile = assemblyPath.Substring(0, assemblyPath.LastIndexOf("\\")) + "\\web.config";
+            string configFile = Path.Combine(Path.GetDirectoryName(assemblyPath), "web.config");
 
             // read the config file.
             StreamReader sr = new StreamReader(configFile);
@@ -94,7 +99,7 @@ namespace cyvatro.net
                 string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 // Takes the parent of the assembly folder, for example C:\site\bin gives C:\site
                 // and the name "site".
-                string folderpath = assemblyPath.Substring(0, assemblyPath.LastIndexOf("\\"));
+                string folderpath = Path.GetDirectoryName(assemblyPath);
                 string foldernaam = Path.GetFileName(folderpath);
                 DelCompMembers(foldernaam);
              }
@@ -113,7 +118,7 @@ namespace cyvatro.net
                 base.Uninstall(savedState);
 
                 string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                string folderpath = assemblyPath.Substring(0, assemblyPath.LastIndexOf("\\"));
+                string folderpath = Path.GetDirectoryName(assemblyPath);
                 string foldernaam = Path.GetFileName(folderpath);
                 DelCompMembers(foldernaam);
 
@@ -138,9 +143,9 @@ namespace cyvatro.net
                 if (Context.Parameters.ContainsKey("pwd"))
                 {
                     string pwd = Context.Parameters["pwd"].ToString();
-                    // Double quotes are replaced because the value is written inside a quoted XML
+                    // Double quotes are escaped because the value is written inside a quoted XML
                     // attribute; a quote left in would end the attribute early.
-                    ChangeAppSettings("HitWaitBoxSecret", pwd.Replace("\"", "\\"));
+                    ChangeAppSettings("HitWaitBoxSecret", pwd.Replace("\"", "&quot;"));
                 }
             }
                    catch (Exception ex)
