@@ -44,7 +44,9 @@ CREATE TABLE WBMesaAlarmMessageHist (
     ShelveTime DATETIME,
     ShelvePeriod INT,
     ShelveOperator NVARCHAR(255) COLLATE NOCASE,
-    MessageType INT
+    -- The system the message belongs to, and its view: 0 current, 1 acknowledged, 2 solved.
+    address NVARCHAR(255) COLLATE NOCASE,
+    type INT DEFAULT 0
 );
 
 -- The real time change signals.
@@ -100,3 +102,13 @@ CREATE TABLE IgnoreMessages (
     LogEntry NVARCHAR(4000) COLLATE NOCASE,
     IgnoreUntil DATETIME
 );
+
+-- The monitored systems' names, and the objects that the monitoring currently ignores.
+CREATE TABLE WBAlias (SystemName NVARCHAR(255) COLLATE NOCASE PRIMARY KEY);
+CREATE TABLE IgnoredObjects (
+    SystemName NVARCHAR(255) COLLATE NOCASE,
+    ObjectID NVARCHAR(255) COLLATE NOCASE
+);
+
+-- The solved messages.
+CREATE VIEW wbmessages2 AS SELECT * FROM WBMessages WHERE SolvedTime IS NOT NULL;

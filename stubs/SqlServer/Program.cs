@@ -74,7 +74,8 @@ static class Translator
         return sql;
     }
 
-    /// <summary>Splits a batch at the semicolons that stand outside strings and brackets.</summary>
+    /// <summary>Splits a batch at the semicolons that stand outside strings and brackets, and
+    /// drops its -- comments.</summary>
     internal static List<string> Split(string batch)
     {
         var list = new List<string>();
@@ -113,6 +114,9 @@ class Session
         EnvChange = 0xE3, LoginAck = 0xAD, ReturnStatus = 0x79;
     const byte IntN = 0x26, BitN = 0x68, FltN = 0x6D, DateTimeN = 0x6F, NVarChar = 0xE7, VarBinary = 0xA5;
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+    // A text value in the form the stand-in stores datetimes in: a column without a declared
+    // type, such as MAX(TimeStamp), is answered as datetime when its values have this form.
+    static readonly Regex StoredDateTime = new Regex(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d(\.\d+)?$");
 
     readonly NetworkStream stream;
     int packetSize = 4096;
@@ -400,8 +404,13 @@ class Session
             {
                 using var cmd = new SqliteCommand(Translator.Rewrite(statement), db);
                 foreach (SqliteParameter p in parameters)
-                    if (cmd.CommandText.IndexOf(p.ParameterName, StringComparison.OrdinalIgnoreCase) >= 0)
-                        cmd.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
+                {
+                    // SQL Server matches parameter names without case, SQLite with it.
+                    var name = new Regex(Regex.Escape(p.ParameterName) + @"\b", RegexOptions.IgnoreCase);
+                    if (!name.IsMatch(cmd.CommandText)) continue;
+                    cmd.CommandText = name.Replace(cmd.CommandText, p.ParameterName);
+                    cmd.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
+                }
                 using SqliteDataReader reader = cmd.ExecuteReader();
                 if (reader.FieldCount > 0)
                 {
@@ -445,7 +454,8 @@ class Session
         {
             object sample = rows.Select(r => r[i]).FirstOrDefault(v => v != DBNull.Value);
             if (declared[i].Contains("bit") || declared[i].Contains("bool")) { types[i] = BitN; sizes[i] = 1; }
-            else if (declared[i].Contains("date") || declared[i].Contains("time")) { types[i] = DateTimeN; sizes[i] = 8; }
+            else if (declared[i].Contains("date") || declared[i].Contains("time")
+                || (declared[i] == "text" && sample is string text && StoredDateTime.IsMatch(text))) { types[i] = DateTimeN; sizes[i] = 8; }
             else if (declared[i].Contains("bigint")) { types[i] = IntN; sizes[i] = 8; }
             else if (declared[i].Contains("tinyint")) { types[i] = IntN; sizes[i] = 1; }
             else if (declared[i].Contains("smallint")) { types[i] = IntN; sizes[i] = 2; }

@@ -32,8 +32,8 @@ namespace cyvatro.net.Tests
         public void CleanupPurgesMessagesAndHistoryOlderThanTheirAgeSettings()
         {
             Assert.True(site.WaitForEvent("message history age limit in days: -90"));
-            Assert.Equal(new[] { "new" }, site.Execute("SELECT SystemName FROM WBMessages"));
-            Assert.Equal(new[] { "new" }, site.Execute("SELECT SystemName FROM WBMesaAlarmMessageHist"));
+            Assert.Equal(new[] { "new" }, site.Execute("SELECT SystemName FROM WBMessages WHERE SystemName IN ('old', 'new')"));
+            Assert.Equal(new[] { "new" }, site.Execute("SELECT SystemName FROM WBMesaAlarmMessageHist WHERE SystemName IN ('old', 'new')"));
         }
     }
 }

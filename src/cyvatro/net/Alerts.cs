@@ -15,6 +15,11 @@ namespace cyvatro.net
                 "alert('" + HttpUtility.JavaScriptStringEncode(message) + "');", true);
         }
 
+        public static void ShowJSPopup(string message)
+        {
+            Show(message);
+        }
+
         public static void ShowMessage(string message)
         {
             Show(message);

@@ -11,6 +11,7 @@ namespace cyvatro.net
     {
         public SqlConnection eq;
         public SqlConnection MyConnection;
+        public SqlConnection cnn;
         // Collector address.
         public SqlCommand fn;
         // Collector state statements; the caller sets the text.
@@ -26,6 +27,16 @@ namespace cyvatro.net
         public SqlDataAdapter MyDataAdapter5;
         public SqlCommand MyCommand3;
         public SqlCommand MyCommand4;
+        // The alarm messages: the systems, the history of one system, and what is done to it.
+        public DataSet dsWbMessages;
+        public SqlDataAdapter cmdWbMessages;
+        public SqlDataAdapter cmdWbDetails;
+        public SqlDataAdapter odbcData;
+        public SqlCommand cmdWbCount;
+        public SqlCommand cmdLockObject;
+        public SqlCommand cmdWbFast;
+        public SqlCommand cmdWbUpdate;
+        public SqlCommand cmdIgnoredMessages;
 
         public DataAccess(string connectionString)
         {
@@ -52,6 +63,28 @@ namespace cyvatro.net
             MyDataAdapter5 = new SqlDataAdapter(new SqlCommand("SELECT id, LogEntry, IgnoreUntil FROM IgnoreMessages ORDER BY id", eq));
             MyCommand3 = new SqlCommand(string.Empty, eq);
             MyCommand4 = new SqlCommand(string.Empty, eq);
+            cnn = eq;
+            dsWbMessages = new DataSet();
+            cmdWbMessages = new SqlDataAdapter(new SqlCommand("SELECT * FROM wbmessages", eq));
+            cmdWbDetails = new SqlDataAdapter(new SqlCommand(string.Empty, eq));
+            cmdWbDetails.SelectCommand.Parameters.Add("@address", SqlDbType.NVarChar, 255);
+            cmdWbDetails.SelectCommand.Parameters.Add("@type", SqlDbType.Int);
+            cmdWbDetails.SelectCommand.Parameters.Add("@limit", SqlDbType.DateTime);
+            odbcData = new SqlDataAdapter(new SqlCommand("SELECT SystemName FROM WBAlias ORDER BY SystemName", eq));
+            cmdWbCount = new SqlCommand("SELECT ISNULL(MAX(TimeStamp), GETDATE()) AS wmessagecount FROM WBMessages", eq);
+            // Affects no row when the message is already locked or unlocked as asked.
+            cmdLockObject = new SqlCommand("UPDATE WBMesaAlarmMessageHist SET Locked = @locked, LockTime = GETDATE(), LockedBy = @LockedBy "
+                + "WHERE MessageID = @MessageID AND Locked <> @locked", eq);
+            cmdLockObject.Parameters.Add("@MessageID", SqlDbType.Int);
+            cmdLockObject.Parameters.Add("@locked", SqlDbType.NVarChar, 1);
+            cmdLockObject.Parameters.Add("@LockedBy", SqlDbType.NVarChar, 255);
+            // An acknowledged message moves from the current messages (type 0) to the acknowledged (1).
+            cmdWbFast = new SqlCommand("UPDATE WBMesaAlarmMessageHist SET AckOperator = @operatorName, AckTime = @ackTime, type = 1 WHERE type = 0", eq);
+            cmdWbUpdate = new SqlCommand("UPDATE WBMesaAlarmMessageHist SET AckOperator = @AckOperator, AckTime = @AckTime, type = 1 WHERE MessageID = @MessageID", eq);
+            cmdWbUpdate.Parameters.Add("@MessageID", SqlDbType.Int);
+            cmdWbUpdate.Parameters.Add("@AckOperator", SqlDbType.NVarChar, 255);
+            cmdWbUpdate.Parameters.Add("@AckTime", SqlDbType.DateTime);
+            cmdIgnoredMessages = new SqlCommand("SELECT SystemName, ObjectID FROM IgnoredObjects ORDER BY SystemName", eq);
         }
     }
 }

@@ -53,6 +53,7 @@ namespace cyvatro.net
                 Application.Add("ApplicationName", unit_aspnetFunctions.GetApplicationSetting("ApplicationName"));
                 Application.Add("DBVersion", unit_aspnetFunctions.GetApplicationSetting("DBVersion"));
                 Application.Add("DateTimeSessionStart", DateTime.Now);
+                Application.Add("MessageHistoryDays", unit_aspnetFunctions.GetApplicationSetting("MessageHistoryDays"));
                 strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
                 atg = new PasswordHelper();
                 // Overwrites the earlier entry under the same key with the value passed through
@@ -181,6 +182,14 @@ namespace cyvatro.net
             // This marker is written into every new session.
             Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_0087);
             Session.Add("EditorAccessLevel", "NO");
+            Session.Add("LoggedOn", "FALSE");
+            // The main page's view of the messages until the user picks another.
+            Session.Add("Profile", string.Empty);
+            Session.Add("FilterString", "*");
+            Session.Add("MessageView", "Current");
+            Session.Add("Ordering", "DESC");
+            Session.Add("ExpandDataGridSP", "3");
+            Session.Add("MessageRowCount", "10");
         }
 
         protected void Application_BeginRequest(Object sender, EventArgs e)

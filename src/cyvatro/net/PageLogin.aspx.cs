@@ -194,6 +194,7 @@ namespace cyvatro.net {
 			Session.Add("LevelOfAccess", myReaderUserNotLogon["AccessLevel"].ToString());
 			Session.Add("UserLevel", Session["LevelOfAccess"].ToString() == "1" ? "Viewer" : "Overview");
 			Session.Add("EditorAccessLevel", Session["LevelOfAccess"].ToString() == "1" ? "YES" : "NO");
+			Session.Add("LoggedOn", "TRUE");
 
 			// Apply the SQL session Timeout
 			SessionTimeoutStart = DateTime.Now;

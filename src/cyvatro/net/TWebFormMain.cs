@@ -709,14 +709,12 @@ namespace cyvatro.net
             }
             else
             {
-                Response.Write(Environment.NewLine +
-                    "openMessageNotification()" + Environment.NewLine);
                 MessageNotificationBuilder.Append(Environment.NewLine +
                     "openMessageNotification()" + Environment.NewLine);
                 MessageNotificationBuilder.Append("messageNotification.blur();" + Environment.NewLine);
                 MessageNotificationBuilder.Append("self.focus();" + Environment.NewLine);
             }
-            ClientScript.RegisterStartupScript(this.GetType(), "openMessageNotificationScript", MessageNotificationBuilder.ToString());
+            ClientScript.RegisterStartupScript(this.GetType(), "openMessageNotificationScript", MessageNotificationBuilder.ToString(), true);
         }
 
         private void PreSetCountdownTimer()
@@ -741,14 +739,13 @@ namespace cyvatro.net
 
         private void ExpandDataGrid(bool useCached, DataGrid myDataGrid, string mySystemName)
         {
-            String subQuery = "SELECT MessageID, ObjectID, SystemID, ObjectName, SystemName, OperatorName, DateTime, State, Locked, LockTime, LockedBy, AckTime, AckOperator, SolvedMessage, SolvedTime, SolvedOperator FROM WBMesaAlarmMessageHist ";
-            String tempDate = "WBMessages";
+            String subQuery = "SELECT MessageID, ObjectID, SystemID, ObjectName, SystemName, OperatorName, DateTime, State, Locked, LockTime, LockedBy, AckTime, AckOperator, SolvedMessage, SolvedTime, SolvedOperator FROM WBMesaAlarmMessageHist susbsond ";
+            String tempDate = "susbsond";
             if (Session["MessageType"] != null)
             {
                 if (Session["MessageType"].ToString() == "1")
                 {
-                    tempDate = "WBMesaAlarmMessageHist";
-                    subQuery = "SELECT MessageID, ObjectID, SystemID, ObjectName, SystemName, DateTime, Description, State, OperatorName, LockedBy as Locked, LockTime, LockedBy, AckTime, AckOperator, SolvedMessage, SolvedTime, SolvedOperator, ShelveTime, ShelvePeriod, ShelveOperator FROM WBMesaAlarmMessageHist ";
+                    subQuery = "SELECT MessageID, ObjectID, SystemID, ObjectName, SystemName, DateTime, Description, State, OperatorName, LockedBy as Locked, LockTime, LockedBy, AckTime, AckOperator, SolvedMessage, SolvedTime, SolvedOperator, ShelveTime, ShelvePeriod, ShelveOperator FROM WBMesaAlarmMessageHist susbsond ";
                 }
             }
 
@@ -778,7 +775,7 @@ namespace cyvatro.net
                         this.GetSortOrder();
                     break;
                 case 4:
-                    myStoredProc = " where WBMessages.addresss = @address ORDER BY DateTime " + this.GetSortOrder();
+                    myStoredProc = " where susbsond.address = @address ORDER BY DateTime " + this.GetSortOrder();
                     break;
                 case 5:
                     myStoredProc =
@@ -849,12 +846,11 @@ namespace cyvatro.net
                     break;
                 default:
                     DropDownListSelectRowcount.SelectedIndex = 8;
-                    Session["MessageRowCount"] =
-                        DataSetDatagridMain.Tables["WBMessages"].Rows.Count;
                     break;
             }
           
-            myDataGrid.PageSize = int.Parse(Session["MessageRowCount"].ToString());
+            myDataGrid.PageSize = DropDownListSelectRowcount.SelectedIndex != 8 ? int.Parse(Session["MessageRowCount"].ToString())
+                : Math.Max(1, DataSetDatagridMain.Tables["WBMessages"].Rows.Count);
             // Just to make sure a valid page index is set
             try
             {
@@ -927,7 +923,7 @@ namespace cyvatro.net
                         // there is a checkbox in each row, lock or unlock only the selected ones
                         Label Priority = item.FindControl("LabelDataGridPriority") as Label;
                         if (Priority.Text.ToUpper(CultureInfo.InvariantCulture) == "INFORMATIONAL" &&
-                            ((Label)item.FindControl("LabelDataGridLockedBy")).Text.ToLower(CultureInfo.InvariantCulture).IndexOf(Session["FromDomain"].ToString().ToLower(CultureInfo.InvariantCulture) + "\\" + Session["UserName"].ToString().ToLower(CultureInfo.InvariantCulture)) == -1)
+                            ((Label)item.FindControl("LabelDataGridLockedBy")).Text.ToLower(CultureInfo.InvariantCulture).IndexOf(Session["Domain"].ToString().ToLower(CultureInfo.InvariantCulture) + "\\" + Session["UserName"].ToString().ToLower(CultureInfo.InvariantCulture)) == -1)
                         {
                             ErrorInFirstOperation = true;
                             continue;
@@ -948,7 +944,7 @@ namespace cyvatro.net
                             }
                         }
 
-                        dataAccess.cmdLockObject.Parameters["@LockedBy"].Value = Session["FromDomain"].ToString()
+                        dataAccess.cmdLockObject.Parameters["@LockedBy"].Value = Session["Domain"].ToString()
                             + '\\' + Session["UserName"].ToString();
                         if (dataAccess.cnn.State != ConnectionState.Open)
                         {
@@ -983,7 +979,6 @@ namespace cyvatro.net
                 {
                     Alerts.ShowJSPopup("Some informational items were already locked in this operation and thus left unchanged (when processing in " +
                         "descending priority, this statement is probably erroneous).");
-                    return;
                 }
             }
         }
@@ -992,11 +987,11 @@ namespace cyvatro.net
         {
             if (Request.Browser.Browser.ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "IE")
             {
-                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('https://www.google.com/search?hl=en&q=HP+TeMIP%2FWait+box+messages', '_SEARCH', 'toolbar=yes,menubar=yes,location=yes,scrollbars=yes');");
+                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('https://www.google.com/search?hl=en&q=HP+TeMIP%2FWait+box+messages', '_SEARCH', 'toolbar=yes,menubar=yes,location=yes,scrollbars=yes');", true);
             }
             else
             {
-                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('', '_SEARCH');");
+                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('', '_SEARCH');", true);
             }
             this.GetWBMessages(false);
         }
@@ -1050,7 +1045,7 @@ namespace cyvatro.net
                     dataAccess.cnn.Open();
                 }
                 dataAccess.cmdWbFast.Parameters.Clear();
-                dataAccess.cmdWbFast.Parameters.AddWithValue("@operatorName", Session["FromDomain"].ToString()
+                dataAccess.cmdWbFast.Parameters.AddWithValue("@operatorName", Session["Domain"].ToString()
                     + '\\' + Session["UserName"].ToString());
                 
                 SqlParameter param = new SqlParameter(@"@ackTime", SqlDbType.DateTime);
@@ -1109,7 +1104,7 @@ namespace cyvatro.net
                                 Label MessageID = item.FindControl("LabelDataGridMessageID") as Label;
                                 int ObjectId = int.Parse(MessageID.Text);
                                 dataAccess.cmdWbUpdate.Parameters["@MessageID"].Value = ObjectId.ToString();
-                                dataAccess.cmdWbUpdate.Parameters["@AckOperator"].Value = Session["FromDomain"].ToString()
+                                dataAccess.cmdWbUpdate.Parameters["@AckOperator"].Value = Session["Domain"].ToString()
                                     + '\\' + Session["UserName"].ToString();
                                 dataAccess.cmdWbUpdate.Parameters["@AckTime"].Value = DateTime.Now;
                                 if (dataAccess.cnn.State != ConnectionState.Open)
@@ -1233,24 +1228,24 @@ namespace cyvatro.net
                     if (Request.Browser.Browser.ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "IE")
                     {
                         // IE: Use width=1,height=1 to avoid flicker
-                        ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.html', '_DETAILS', 'width=1,height=1,toolbar=no,menubar=no,location=no,scrollbars=yes');");
+                        ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.html', '_DETAILS', 'width=1,height=1,toolbar=no,menubar=no,location=no,scrollbars=yes');", true);
                     }
                     else
                     {
                         // Do not use width/height in Firefox, it will open a small window
-                        ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.html', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');");
+                        ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.html', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');", true);
                     }
                     return;
                 }
 
                 if (Request.Browser.Browser.ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "IE")
                 {
-                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');wnSourceTest.moveTo(5000,5000);wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();");
+                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');wnSourceTest.moveTo(5000,5000);wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
                 }
                 else
                 {
                     // Do not use width/height in Firefox, it will open a small window
-                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=yes,scrollbars=yes');wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();");
+                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=yes,scrollbars=yes');wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
                 }
             }
             catch
@@ -1336,11 +1331,11 @@ namespace cyvatro.net
             
             if (Request.Browser.Browser.ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "IE")
             {
-                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('PopUp.aspx', 'messageNotification', 'target=blank, width=300, height=300, resizable=yes, scrollbars=yes,menubar=no,toolbar=no,location=no'); messageNotification.moveTo(5000, 5000)");
+                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('PopUp.aspx', 'messageNotification', 'target=blank, width=300, height=300, resizable=yes, scrollbars=yes,menubar=no,toolbar=no,location=no'); messageNotification.moveTo(5000, 5000)", true);
             }
             else
             {
-                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('PopUp.aspx', 'messageNotification', 'target=blank, width=500, height=600, resizable=yes, scrollbars=yes,menubar=no,toolbar=no,location=no');");
+                ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('PopUp.aspx', 'messageNotification', 'target=blank, width=500, height=600, resizable=yes, scrollbars=yes,menubar=no,toolbar=no,location=no');", true);
             }
             this.ExpandPanel();
         }
@@ -1376,7 +1371,7 @@ namespace cyvatro.net
         private static string RetrieveMainDataGridObjectName(DataGrid DataGridRow) 
         {
             LinkButton MainDataGridObjectName = (LinkButton)FindControlRecursive(
-                DataGridRow, "LinkButtonSystemObjectName");
+                DataGridRow.NamingContainer, "LinkButtonSystemObjectName");
             string MyDataGridObjectName = MainDataGridObjectName.Text.ToLower(CultureInfo.InvariantCulture).Replace("n/a", String.Empty);
             MyDataGridObjectName = MyDataGridObjectName.Replace("unknown", String.Empty);
             return MyDataGridObjectName;
