@@ -112,3 +112,22 @@ CREATE TABLE IgnoredObjects (
 
 -- The solved messages.
 CREATE VIEW wbmessages2 AS SELECT * FROM WBMessages WHERE SolvedTime IS NOT NULL;
+
+-- The events logged on the monitored systems, and the administrators' own events.
+CREATE TABLE EventType (
+    TimeGenerated DATETIME,
+    SourceName NVARCHAR(255) COLLATE NOCASE,
+    Message NVARCHAR(4000) COLLATE NOCASE,
+    EventId INT,
+    SystemName NVARCHAR(255) COLLATE NOCASE,
+    AdminNote NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE AdminEvents (
+    TimeGenerated DATETIME,
+    SourceName NVARCHAR(255) COLLATE NOCASE,
+    Message NVARCHAR(4000) COLLATE NOCASE,
+    EventId INT,
+    SystemName NVARCHAR(255) COLLATE NOCASE,
+    Username NVARCHAR(255) COLLATE NOCASE,
+    AdminNote NVARCHAR(255) COLLATE NOCASE
+);

@@ -112,6 +112,8 @@ namespace cyvatro.net.Tests
         };
         public string Html { get; private set; }
         public Uri Location { get; private set; }
+        public string ContentType { get; private set; }
+        public string Disposition { get; private set; }
 
         public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, path));
 
@@ -130,6 +132,9 @@ namespace cyvatro.net.Tests
         {
             using HttpResponseMessage response = client.Send(request);
             Location = response.RequestMessage.RequestUri;
+            ContentType = response.Content.Headers.ContentType?.MediaType;
+            Disposition = response.Content.Headers.TryGetValues("Content-Disposition", out var values) ? values.First()
+                : response.Headers.TryGetValues("Content-Disposition", out values) ? values.First() : null;
             Html = response.Content.ReadAsStringAsync().Result;
             return Html;
         }

@@ -15,6 +15,16 @@ namespace cyvatro.net
                 "alert('" + HttpUtility.JavaScriptStringEncode(message) + "');", true);
         }
 
+        /// <summary>
+        /// Sends the browser to another page once the current one has loaded.
+        /// </summary>
+        public static void Navigate(string url)
+        {
+            Page page = HttpContext.Current.Handler as Page;
+            page.ClientScript.RegisterStartupScript(typeof(Alerts), "Navigate",
+                "window.location.href = '" + HttpUtility.JavaScriptStringEncode(url) + "';", true);
+        }
+
         public static void ShowJSPopup(string message)
         {
             Show(message);

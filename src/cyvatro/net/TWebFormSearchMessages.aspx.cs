@@ -131,7 +131,7 @@ namespace cyvatro.net
 		#region Laden der Systeme in die DropDowns
 		protected void Page_Load(object sender, System.EventArgs e)
 		{ 
-			if (Session["User"].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) =="ANONYMOUSE")
+			if (Session["Username"].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) =="ANONYMOUSE")
 			{
 				Response.Redirect("TWebFormHelp.aspx");
 			}
@@ -147,7 +147,7 @@ namespace cyvatro.net
 				Response.Cache.SetCacheability(HttpCacheability.NoCache);
 				Response.AppendHeader("Pragma", "no-cache");
 				// DropDowns der Systeme und der Alert-Status ergänzen.
-				DatabaseAccess Connection = new DatabaseAccess(Application["EventLogDB"].ToString());
+				DatabaseAccess Connection = new DatabaseAccess(Application["ConnectionString"].ToString());
 				Connection.cn.Open();
 				SqlDataReader rs = Connection.cm.ExecuteReader(CommandBehavior.CloseConnection);
 				DropDownListSystems.Items.Add(String.Empty);
@@ -247,7 +247,7 @@ namespace cyvatro.net
 
 		protected void ButtonSearch_Click(object sender, System.EventArgs e)
 		{
-			DatabaseAccess Connection = new DatabaseAccess(Application["EventLogDB"].ToString());
+			DatabaseAccess Connection = new DatabaseAccess(Application["ConnectionString"].ToString());
 			// Selektion: aus der EVT oder der Tonne
 			string sTon;
 			string sSQLStatement;
@@ -255,7 +255,7 @@ namespace cyvatro.net
 			{
 				sTon = "EVT";
 				sSQLStatement = "SELECT [TimeGenerated], [SourceName], [Message], [EventId] " +
-					"FROM [EventType]";
+					"FROM [EventType] EVT";
 				if (this.TextBoxEventId.Text != string.Empty) 
 				{
 				   sSQLStatement += " WHERE EventId=@EventId";
@@ -278,7 +278,7 @@ namespace cyvatro.net
 					DataGridSearch.Columns.Add(boundColumn2);
 				}
 				sSQLStatement = "SELECT TimeGenerated, SourceName, Message, EventId, SystemName, Username " +
-					"FROM [AdminEvents]";
+					"FROM [AdminEvents] Ton";
 			}
 			if (this.DropDownListSystems.SelectedValue != String.Empty) 
 			{
@@ -384,7 +384,7 @@ namespace cyvatro.net
 			Response.Clear();
 			Response.Write("<head><meta content=\"text/html; charset=UTF-8\" http-equiv=\"content-type\"></head>\r\n"); // trauriges Flickwerk gegen debilen Leerzwischenraum
 			Response.ContentType = "application/vnd.ms-excel";
-			Response.AddHeader("Content-Disposition", "attachment;filename=" + sXLSName + "_;");
+			Response.AddHeader("Content-Disposition", "attachment;filename=" + sXLSName);
 			// Create a temporary writer that is used to render the DataGrid contents to HTML
 			StringWriter tw = new StringWriter();
 			HtmlTextWriter hw = new HtmlTextWriter(tw);
