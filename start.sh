@@ -2,7 +2,8 @@
 # Starts the site on this machine and prints its URL: the SQL Server stand-in (stubs/SqlServer)
 # first, creating the database from sql/schema.sql when none exists, then fastcgi-mono-server4
 # behind nginx on 127.0.0.1. The event log is written as files under var/eventlog; the Windows
-# logon stand-in (stubs/WindowsLogon) accepts the accounts of var/accounts.
+# logon stand-in (stubs/WindowsLogon) accepts the accounts of var/accounts, and the internet
+# stand-in (stubs/InternetProxy) answers the internet search as its proxy.
 # "./start.sh stop" stops all three.
 set -e
 cd "$(dirname "$0")"
@@ -11,6 +12,7 @@ VAR=${VAR_DIR:-$ROOT/var}
 SITE_PORT=8080
 FASTCGI_PORT=9000
 SQL_PORT=14330
+PROXY_PORT=8089
 
 stop() {
     for pidfile in "$VAR"/run/*.pid; do
@@ -33,6 +35,7 @@ stop
 mkdir -p "$VAR/run" "$VAR/eventlog" "$VAR/data" "$VAR/nginx"
 dotnet build src/cyvatro.net.csproj -nologo -v q > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 dotnet build stubs/SqlServer -nologo -v q -o "$VAR/sqlserver" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
+dotnet build stubs/InternetProxy -nologo -v q -o "$VAR/internetproxy" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 gcc -shared -fPIC -o web/bin/libwindowslogon.so stubs/WindowsLogon/logon.c
 cp stubs/WindowsLogon/cyvatro.net.dll.config web/bin/
 touch "$VAR/accounts"
@@ -41,6 +44,10 @@ nohup dotnet "$VAR/sqlserver/SqlServer.dll" $SQL_PORT "$VAR/data" sql/schema.sql
     > "$VAR/sqlserver.log" 2>&1 &
 echo $! > "$VAR/run/sqlserver.pid"
 wait_port $SQL_PORT
+
+nohup dotnet "$VAR/internetproxy/InternetProxy.dll" $PROXY_PORT > "$VAR/internetproxy.log" 2>&1 &
+echo $! > "$VAR/run/internetproxy.pid"
+wait_port $PROXY_PORT
 
 LD_LIBRARY_PATH="$ROOT/web/bin" WINDOWS_ACCOUNTS="$VAR/accounts" MONO_EVENTLOG_TYPE="local:$VAR/eventlog" MONO_IOMAP=all nohup fastcgi-mono-server4 \
     /applications=/:"$ROOT/web/" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$VAR/fastcgi.log" 2>&1 &

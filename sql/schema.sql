@@ -92,9 +92,12 @@ CREATE TABLE GlobalSettings (
     sdbForceUserNameToBlock NVARCHAR(255),
     sdbForceUserPasswordToBlock NVARCHAR(255),
     sdbDiskSpaceDivertThreshold INT,
-    sdbTimeServer NVARCHAR(255)
+    sdbTimeServer NVARCHAR(255),
+    -- The proxy of the internet search: the internet stand-in on this machine.
+    Proxy NVARCHAR(255),
+    ProxyPort NVARCHAR(10)
 );
-INSERT INTO GlobalSettings VALUES (300, 30, 'HitWaitBox block', 445, '', '*.log', '', 10, '', '', 90, '127.0.0.1');
+INSERT INTO GlobalSettings VALUES (300, 30, 'HitWaitBox block', 445, '', '*.log', '', 10, '', '', 90, '127.0.0.1', 'http://127.0.0.1', '8089');
 
 -- Message texts to ignore until a date.
 CREATE TABLE IgnoreMessages (
@@ -130,4 +133,21 @@ CREATE TABLE AdminEvents (
     SystemName NVARCHAR(255) COLLATE NOCASE,
     Username NVARCHAR(255) COLLATE NOCASE,
     AdminNote NVARCHAR(255) COLLATE NOCASE
+);
+
+-- Logged events of the monitored systems, and the events whose internet search is ignored.
+CREATE TABLE Eventlog (
+    id INTEGER PRIMARY KEY,
+    System NVARCHAR(255) COLLATE NOCASE,
+    OperatingSystem NVARCHAR(255),
+    ServicePack NVARCHAR(255),
+    Description NVARCHAR(4000),
+    EventSource NVARCHAR(255),
+    EventID INT,
+    AdmNote NVARCHAR(4000),
+    TimesLogged INT
+);
+CREATE TABLE IgnoreInternetSearch (
+    Ident NVARCHAR(4000) COLLATE NOCASE,
+    IgnoreUntil DATETIME
 );

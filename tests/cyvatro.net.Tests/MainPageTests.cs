@@ -38,10 +38,14 @@ namespace cyvatro.net.Tests
         static string SystemRow(string html, string system) =>
             Regex.Match(html, "__doPostBack\\(&#39;(GridViewMaster\\$ctl\\d+)\\$LinkButtonSystemObjectName&#39;,&#39;&#39;\\)\">" + system + "<").Groups[1].Value;
 
-        Browser Open()
+        /// <summary>Logs on and opens the main page, at the page of the system's row where one
+        /// is given.</summary>
+        Browser Open(string system = null)
         {
             Browser browser = site.LogOn(1);
             browser.Get("WebFormMain.aspx");
+            if (system != null)
+                browser.Post(("DropDownListSystems", system), ("__EVENTTARGET", "DropDownListSystems"));
             return browser;
         }
 
@@ -49,7 +53,7 @@ namespace cyvatro.net.Tests
         public void ListsTheSystemsWithTheirStatusAndExpandsTheirMessagesNewestFirst()
         {
             int[] ids = AddSystem("sys-list", "(new) critical", ("PROCESS.STATUS", 0), ("OS.UNAVAILABLE", 0), ("CPT.STATUS", 1));
-            string html = Open().Html;
+            string html = Open("sys-list").Html;
             Assert.Matches("<img id=\"[^\"]*ImageStatus[^\"]*\" src=\"resources/st04.gif\" alt=\"\\(new\\) Critical\" />\\s*<span id=\"[^\"]*LabelMasterSystemName[^\"]*\">sys-list</span>", html);
             string[] shown = Shown(html);
             Assert.True(Array.IndexOf(shown, ids[1].ToString()) < Array.IndexOf(shown, ids[0].ToString()));
@@ -60,7 +64,7 @@ namespace cyvatro.net.Tests
         public void SortingTheMessagesTurnsTheirOrderAndTheRowCountPagesThem()
         {
             int[] ids = AddSystem("sys-sort", "(new) warning", ("A", 0), ("B", 0), ("C", 0), ("D", 0), ("E", 0), ("F", 0));
-            Browser browser = Open();
+            Browser browser = Open("sys-sort");
             string row = SystemRow(browser.Html, "sys-sort");
             string html = browser.Post(("__EVENTTARGET", row + "$DataGridMain$ctl01$ctl00"));
             string[] shown = Shown(html).Where(id => ids.Contains(int.Parse(id))).ToArray();
@@ -74,7 +78,7 @@ namespace cyvatro.net.Tests
         public void TheViewChoicesShowTheAcknowledgedMessages()
         {
             int[] ids = AddSystem("sys-view", "acknowledged", ("A", 0), ("B", 1));
-            Browser browser = Open();
+            Browser browser = Open("sys-view");
             string html = browser.Post(("View", "RadioButtonSelectAcknowledged"), ("__EVENTTARGET", "RadioButtonSelectAcknowledged"));
             Assert.Contains(ids[1].ToString(), Shown(html));
             Assert.DoesNotContain(ids[0].ToString(), Shown(html));
@@ -86,7 +90,7 @@ namespace cyvatro.net.Tests
         public void LockLocksTheSelectedMessagesToTheUserAndUnlockFreesThem()
         {
             int[] ids = AddSystem("sys-lock", "(new) critical", ("A", 0), ("B", 0));
-            Browser browser = Open();
+            Browser browser = Open("sys-lock");
             browser.Post((Checkbox(browser.Html, ids[0]), "on"), ("ButtonLock", "Lock"));
             string lockedBy = site.Execute("SELECT Locked, LockedBy FROM WBMesaAlarmMessageHist WHERE MessageID = @id", ("@id", ids[0])).Single();
             Assert.Matches("^1\\|lab\\\\user", lockedBy);
@@ -99,7 +103,7 @@ namespace cyvatro.net.Tests
         public void AcknowledgeAcknowledgesTheSelectedMessages()
         {
             int[] ids = AddSystem("sys-ack", "(new) critical", ("PROCESS.STATUS", 0), ("PROCESS.STATUS", 0));
-            Browser browser = Open();
+            Browser browser = Open("sys-ack");
             browser.Post((Checkbox(browser.Html, ids[0]), "on"), ("ButtonAcknowledge", "Acknowledge"));
             Assert.Matches("^1\\|lab\\\\user\\w+\\|\\d", site.Execute("SELECT type, AckOperator, AckTime FROM WBMesaAlarmMessageHist WHERE MessageID = @id", ("@id", ids[0])).Single());
             Assert.Equal("0", site.Execute("SELECT type FROM WBMesaAlarmMessageHist WHERE MessageID = @id", ("@id", ids[1])).Single());
@@ -119,7 +123,7 @@ namespace cyvatro.net.Tests
         public void WithNothingSelectedLockAndAcknowledgeChangeNothing()
         {
             int[] ids = AddSystem("sys-none", "(new) critical", ("PROCESS.STATUS", 0));
-            Browser browser = Open();
+            Browser browser = Open("sys-none");
             browser.Post(("ButtonLock", "Lock"));
             browser.Post(("ButtonAcknowledge", "Acknowledge"));
             Assert.Equal("0|0|", site.Execute("SELECT Locked, type, AckOperator FROM WBMesaAlarmMessageHist WHERE MessageID = @id", ("@id", ids[0])).Single());

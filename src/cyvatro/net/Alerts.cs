@@ -1,10 +1,12 @@
+using System.Diagnostics;
 using System.Web;
 using System.Web.UI;
 
 namespace cyvatro.net
 {
     /// <summary>
-    /// Messages shown to the user of the current page as a browser alert.
+    /// Messages shown to the user of the current page as a browser alert, or written to the event
+    /// log.
     /// </summary>
     public static class Alerts
     {
@@ -23,6 +25,14 @@ namespace cyvatro.net
             Page page = HttpContext.Current.Handler as Page;
             page.ClientScript.RegisterStartupScript(typeof(Alerts), "Navigate",
                 "window.location.href = '" + HttpUtility.JavaScriptStringEncode(url) + "';", true);
+        }
+
+        /// <summary>
+        /// Writes the message to the event log.
+        /// </summary>
+        public static void LogError(string message)
+        {
+            unit_aspnetFunctions.LogEvent("HitWaitBox", "HitWaitBox", message, EventLogEntryType.Warning, 0);
         }
 
         public static void ShowJSPopup(string message)

@@ -37,6 +37,12 @@ namespace cyvatro.net
         public SqlCommand cmdWbFast;
         public SqlCommand cmdWbUpdate;
         public SqlCommand cmdIgnoredMessages;
+        // One logged event, the proxy of the internet search, and its ignore list; the caller
+        // sets the text and the parameters of cmdSelect and cmdInsertIgnore.
+        public SqlConnection conn;
+        public SqlCommand cmdSelect;
+        public SqlCommand cmdSelectSetting;
+        public SqlCommand cmdInsertIgnore;
 
         public DataAccess(string connectionString)
         {
@@ -85,6 +91,10 @@ namespace cyvatro.net
             cmdWbUpdate.Parameters.Add("@AckOperator", SqlDbType.NVarChar, 255);
             cmdWbUpdate.Parameters.Add("@AckTime", SqlDbType.DateTime);
             cmdIgnoredMessages = new SqlCommand("SELECT SystemName, ObjectID FROM IgnoredObjects ORDER BY SystemName", eq);
+            conn = eq;
+            cmdSelect = new SqlCommand(string.Empty, eq);
+            cmdSelectSetting = new SqlCommand("SELECT Proxy, ProxyPort FROM GlobalSettings", eq);
+            cmdInsertIgnore = new SqlCommand(string.Empty, eq);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace cyvatro.net
             DataAccess DataAccessLayer = new DataAccess(Application["ConnectionString"].ToString());
 
             // Reads eventlog in Database
-            int id = int.Parse(Session["LastSelectedID"].ToString(), CultureInfo.InvariantCulture);
+            int id = int.Parse(Session["SelectedMessageID"].ToString(), CultureInfo.InvariantCulture);
             DataAccessLayer.cmdSelect.CommandText = "SELECT * FROM Eventlog WHERE id = @id";
             DataAccessLayer.cmdSelect.Parameters.AddWithValue("@id", id);
             DataAccessLayer.conn.Open();
@@ -232,8 +232,8 @@ namespace cyvatro.net
 
             SqlDataReader r = DataAccessLayer.cmdSelectSetting.ExecuteReader(CommandBehavior.CloseConnection);
             r.Read();
-            string proxy = r["Proxy"].ToString() + "," + r["ProxyPort"].ToString();
-            if (proxy == "undefined,undefined" | proxy == ",")
+            string proxy = r["Proxy"].ToString() + ":" + r["ProxyPort"].ToString();
+            if (proxy == "undefined:undefined" | proxy == ":")
             {
                 proxy = string.Empty;
             }
@@ -495,7 +495,7 @@ namespace cyvatro.net
         {
             string pattern = @"<li class=""content-solution-list-item"">(.+?)*</li>";
 
-            MatchCollection matches2 = Regex.Matches(adres, pattern, RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace);
+            MatchCollection matches2 = Regex.Matches(adres, pattern, RegexOptions.Multiline);
             if (matches2.Count > 0)
             {
                 List<string> uLinks = new List<string>();

@@ -54,6 +54,8 @@ namespace cyvatro.net
                 Application.Add("DBVersion", unit_aspnetFunctions.GetApplicationSetting("DBVersion"));
                 Application.Add("DateTimeSessionStart", DateTime.Now);
                 Application.Add("MessageHistoryDays", unit_aspnetFunctions.GetApplicationSetting("MessageHistoryDays"));
+                Application.Add("DefaultOSNameToMatch", unit_aspnetFunctions.GetApplicationSetting("DefaultOSNameToMatch"));
+                Application.Add("DefaultUserAgent", unit_aspnetFunctions.GetApplicationSetting("DefaultUserAgent"));
                 strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
                 atg = new PasswordHelper();
                 // Overwrites the earlier entry under the same key with the value passed through

@@ -1240,12 +1240,12 @@ namespace cyvatro.net
 
                 if (Request.Browser.Browser.ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "IE")
                 {
-                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');wnSourceTest.moveTo(5000,5000);wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
+                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('FormSearchInternet.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=no,scrollbars=yes');wnSourceTest.moveTo(5000,5000);wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
                 }
                 else
                 {
                     // Do not use width/height in Firefox, it will open a small window
-                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('HelpMessage.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=yes,scrollbars=yes');wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
+                    ClientScript.RegisterStartupScript(this.GetType(), "tInject", "window.open('FormSearchInternet.aspx', '_DETAILS', 'toolbar=no,menubar=no,location=yes,scrollbars=yes');wnSourceTest.blur();wnSourceTest.focus();wnDetails.blur();wnDetails.focus();", true);
                 }
             }
             catch
