@@ -151,3 +151,39 @@ CREATE TABLE IgnoreInternetSearch (
     Ident NVARCHAR(4000) COLLATE NOCASE,
     IgnoreUntil DATETIME
 );
+
+-- The monitored systems, the monitoring modules, and each system's modules and scans.
+CREATE TABLE Server (
+    System NVARCHAR(255) COLLATE NOCASE PRIMARY KEY,
+    OSArch NVARCHAR(50),
+    OSName NVARCHAR(255)
+);
+CREATE TABLE Modules (
+    ModuleID INTEGER PRIMARY KEY,
+    ModuleName NVARCHAR(255) COLLATE NOCASE
+);
+INSERT INTO Modules (ModuleName) VALUES ('ATBatchjobs'), ('Cluster'), ('Database'), ('DiskSpace'), ('DFS'),
+    ('EventLog'), ('GlobalHealth'), ('HTTPContentCheck'), ('Logfiles'), ('NetLogonReplication'), ('Ping'),
+    ('PrintServers'), ('ProcessChecker'), ('ServicesDevices'), ('TaskScheduler'), ('TCPServicesChecker'),
+    ('TimeDifference'), ('TNSPing'), ('VMWareESX'), ('URLChecker');
+CREATE TABLE ModuleInventory (
+    System NVARCHAR(255) COLLATE NOCASE,
+    CurrentInventoryID INT,
+    ModuleID INT
+);
+CREATE TABLE LastScan (
+    System NVARCHAR(255) COLLATE NOCASE,
+    ModuleID INT,
+    ScanSuccessful NVARCHAR(10),
+    DateScanned DATETIME
+);
+
+-- Per user, the systems ('1') or modules ('2') that the user's views show.
+CREATE TABLE UserSettings (
+    UserSettingsID INTEGER PRIMARY KEY,
+    ModuleSetting NVARCHAR(4000),
+    Username NVARCHAR(255) COLLATE NOCASE,
+    SystemSetting NVARCHAR(50),
+    Custom NVARCHAR(1),
+    DROWSSAP NVARCHAR(255)
+);

@@ -117,13 +117,25 @@ namespace cyvatro.net.Tests
 
         public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, path));
 
-        /// <summary>Posts the last page's form to the page's URL, with its hidden fields, the given
-        /// fields and, for a button, its name.</summary>
+        /// <summary>Posts the last page's form to the page's URL as a browser does, with its hidden
+        /// and text fields, checked boxes and selected options, then the given fields and, for a
+        /// button, its name.</summary>
         public string Post(params (string Name, string Value)[] fields)
         {
             var form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
+            {
+                string Attribute(string name) => WebUtility.HtmlDecode(Regex.Match(m.Value, " " + name + "=\"([^\"]*)\"").Groups[1].Value);
+                string type = Attribute("type");
+                if (type == "hidden" || type == "text" || type == "password"
+                    || ((type == "checkbox" || type == "radio") && m.Value.Contains("checked=\"checked\"")))
+                    form[Attribute("name")] = type == "checkbox" && Attribute("value") == "" ? "on" : Attribute("value");
+            }
+            foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                if (option.Success) form[m.Groups[1].Value] = WebUtility.HtmlDecode(option.Groups[1].Value);
+            }
             foreach (var (name, value) in fields) form[name] = value;
             return Send(new HttpRequestMessage(HttpMethod.Post, Location) { Content = new FormUrlEncodedContent(form) });
         }

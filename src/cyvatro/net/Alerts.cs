@@ -35,6 +35,18 @@ namespace cyvatro.net
             unit_aspnetFunctions.LogEvent("HitWaitBox", "HitWaitBox", message, EventLogEntryType.Warning, 0);
         }
 
+        public static void ShowJavascriptMsg(string message)
+        {
+            Show(message);
+        }
+
+        /// <summary>
+        /// The page's user parameters: the settings pages keep none, so nothing is stored.
+        /// </summary>
+        public static void AddUserParameters(string value)
+        {
+        }
+
         public static void ShowJSPopup(string message)
         {
             Show(message);

@@ -5,7 +5,8 @@ using System.Data.SqlClient;
 namespace cyvatro.net
 {
     /// <summary>
-    /// The connection and the prepared commands of the user profiles and the logged events. Every
+    /// The connection and the prepared commands of the user profiles, the logged events and the
+    /// users' settings. Every
     /// command is bound to the connection, so a caller only opens and closes it.
     /// </summary>
     public class DatabaseAccess : IDisposable
@@ -17,6 +18,14 @@ namespace cyvatro.net
         public SqlConnection cn;
         public SqlCommand cm;
         public SqlDataAdapter dacSearch;
+        // The users' settings, and the systems and modules they choose from; the caller sets the
+        // text and the parameters of the modules, save and delete commands.
+        public SqlConnection Unit_Resource_Connection;
+        public SqlDataAdapter Unit_Resource_Adapter;
+        public SqlCommand Unit_Resource_Command;
+        public SqlCommand Unit_Modules_Command;
+        public SqlCommand Unit_Save_Command;
+        public SqlCommand Unit_Delete_Command;
 
         public DatabaseAccess(string connectionString)
         {
@@ -26,6 +35,13 @@ namespace cyvatro.net
             cn = con;
             cm = new SqlCommand("SELECT DISTINCT SystemName, AdminNote FROM EventType ORDER BY SystemName", con);
             dacSearch = new SqlDataAdapter(new SqlCommand(string.Empty, con));
+            Unit_Resource_Connection = con;
+            Unit_Resource_Adapter = new SqlDataAdapter(new SqlCommand(
+                "SELECT UserSettingsID, ModuleSetting, Username, SystemSetting, Custom FROM UserSettings ORDER BY UserSettingsID", con));
+            Unit_Resource_Command = new SqlCommand("SELECT System AS Hostname FROM Server ORDER BY System", con);
+            Unit_Modules_Command = new SqlCommand(string.Empty, con);
+            Unit_Save_Command = new SqlCommand(string.Empty, con);
+            Unit_Delete_Command = new SqlCommand(string.Empty, con);
         }
 
         public void Dispose()

@@ -185,6 +185,7 @@ namespace cyvatro.net
             Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_0087);
             Session.Add("EditorAccessLevel", "NO");
             Session.Add("LoggedOn", "FALSE");
+            Session.Add("ADMINISTRATOR", "FALSE");
             // The main page's view of the messages until the user picks another.
             Session.Add("Profile", string.Empty);
             Session.Add("FilterString", "*");

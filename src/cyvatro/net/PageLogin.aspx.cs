@@ -195,6 +195,7 @@ namespace cyvatro.net {
 			Session.Add("UserLevel", Session["LevelOfAccess"].ToString() == "1" ? "Viewer" : "Overview");
 			Session.Add("EditorAccessLevel", Session["LevelOfAccess"].ToString() == "1" ? "YES" : "NO");
 			Session.Add("LoggedOn", "TRUE");
+			Session.Add("ADMINISTRATOR", Session["LevelOfAccess"].ToString() == "1" ? "TRUE" : "FALSE");
 
 			// Apply the SQL session Timeout
 			SessionTimeoutStart = DateTime.Now;

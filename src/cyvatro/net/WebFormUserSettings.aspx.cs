@@ -219,7 +219,7 @@ namespace cyvatro.net
 
                 if (rowCount == DataGridUsers.SelectedIndex && tempRadioButton != null)
                 {
-                    myUserName = (tempDataGridItem1.FindControl("LabelUsername") as Label).Text;
+                    myUserName = (tempDataGridItem1.FindControl("LabelUserSettingsID") as Label).Text;
                     tempRadioButton.Checked = true;
 
                     if (showAlertOnError == true)
@@ -323,7 +323,6 @@ namespace cyvatro.net
                 ListBoxServers.Items.Add(ListBoxSelectedServers.Items[i].ToString());
             }
             ListBoxSelectedServers.Items.Clear();
-            this.GetData();
         }
 
         protected void ButtonRemoveOneServer_Click(object sender, System.EventArgs e)
@@ -335,7 +334,6 @@ namespace cyvatro.net
 
             this.ListBoxServers.Items.Add(this.ListBoxSelectedServers.SelectedValue.ToString());
             this.ListBoxSelectedServers.Items.Remove(this.ListBoxSelectedServers.SelectedValue);
-            GetData();
         }
 
         protected void ButtonAddAllSystems_Click(object sender, System.EventArgs e)
@@ -504,6 +502,10 @@ namespace cyvatro.net
                 myunit_Resource_Interface.Unit_Save_Command.CommandText = "INSERT INTO UserSettings (ModuleSetting,Username,SystemSetting,Custom) VALUES(@ModuleSetting,@Username,@SystemSetting,@Custom);";
                 myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@Username", TextBoxUsername.Text);
                 myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@SystemSetting", DropDownListUserrole.SelectedValue);
+                string moduleSetting = string.Empty;
+                foreach (ListItem item in (RadioButtonSelectBasedOnSystem.Checked ? ListBoxSelectedServers : ListBoxSelectedModules).Items)
+                    if (item.Text != string.Empty) moduleSetting += (moduleSetting.Length > 0 ? "," : string.Empty) + item.Text;
+                myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@ModuleSetting", moduleSetting);
                 if (RadioButtonSelectBasedOnSystem.Checked)
                 {
                     myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@Custom", int.Parse("1").ToString());
@@ -639,7 +641,6 @@ namespace cyvatro.net
                 ListBoxModules.Items.Add(ListBoxSelectedModules.Items[i].ToString());
             }
             ListBoxSelectedModules.Items.Clear();
-            this.GetData();
         }
 
         protected void ButtonRemoveOne_Click(object sender, System.EventArgs e)
@@ -650,7 +651,6 @@ namespace cyvatro.net
             }
             this.ListBoxModules.Items.Add(this.ListBoxSelectedModules.SelectedValue.ToString());
             this.ListBoxSelectedModules.Items.Remove(this.ListBoxSelectedModules.SelectedValue);
-            GetData();
         }
 
         protected void ButtonAddAll_Click(object sender, System.EventArgs e)
