@@ -665,7 +665,7 @@ internal sealed class SocketConnection : ChannelBase
             int bytesRead = socket.EndReceive(result);
             if (bytesRead > 0)
             {
-                Logger.Receive(buffer, 0, bytesRead);
+                Logger.WriteBytes(buffer, 0, bytesRead);
                 socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, new AsyncCallback(OnReceive), null);
             }
             else if (bytesRead < 0)
@@ -674,7 +674,7 @@ internal sealed class SocketConnection : ChannelBase
             }
             else
             {
-                Logger.OnClose();
+                Logger.Initialize();
             }
         }
         catch (Exception error)
@@ -691,11 +691,11 @@ internal sealed class SocketConnection : ChannelBase
             // the socket makes the pending receive fail.
             if (!closed)
             {
-                Logger.OnError(error, error.Message);
+                Logger.LogError(error, error.Message);
             }
             else
             {
-                Logger.OnClose();
+                Logger.Initialize();
             }
         }
     }
@@ -743,7 +743,7 @@ internal sealed class Packet
         byte[] buffer = new byte[8 + length];
         ByteComparer.aae(buffer, 0, sequence);
         WriteTo(buffer, 4, false);
-        mac = macProvider.__n7d27522719f6a47e4f33d239(buffer);
+        mac = macProvider.ComputeHash(buffer);
     }
 
     public void SendTo(ChannelBase channel, ICipher cipher)
@@ -755,7 +755,7 @@ internal sealed class Packet
         WriteTo(buffer, 0, false);
         if (cipher != null)
         {
-            cipher.__ncff21141aaac0b3dcca2dd83(buffer, 0, size, buffer, 0);
+            cipher.Encrypt(buffer, 0, size, buffer, 0);
         }
         if (mac != null) Array.Copy(mac, 0, buffer, size, mac.Length);
         channel.Send(buffer, 0, buffer.Length);
@@ -821,10 +821,10 @@ internal sealed class Packet
         encoder.hd(header);
         // The header already holds the first block-sized bytes including the 4-byte length, so
         // only the part of the packet beyond that is deciphered from data.
-        if (packet.length > cipher.__nb0218747791328f40cf1d435() - 4)
+        if (packet.length > cipher.GetBlockSize() - 4)
         {
-            byte[] rest = new byte[packet.length - (cipher.__nb0218747791328f40cf1d435() - 4)];
-            cipher.__na1603452902c36fba992cb03(data, offset, rest.Length, rest, 0);
+            byte[] rest = new byte[packet.length - (cipher.GetBlockSize() - 4)];
+            cipher.Decrypt(data, offset, rest.Length, rest, 0);
             // After this, offset points at the received MAC that the check below compares against.
             offset += rest.Length;
             encoder.hd(rest);
@@ -840,10 +840,10 @@ internal sealed class Packet
         packet.payload = body;
         if (macProvider != null)
         {
-            packet.mac = macProvider.__n7d27522719f6a47e4f33d239(plain);
+            packet.mac = macProvider.ComputeHash(plain);
             // The MAC is computed over the same sequence-prefixed plaintext that WriteEncrypted
             // uses, and any mismatch throws.
-            if (ByteComparer.aaj(packet.mac, 0, data, offset, macProvider.__na0efddd4739d2fd921a3eefd()) != 0) throw new ChannelStateException(StringDecoder.DecodeString(-1874463709));
+            if (ByteComparer.aaj(packet.mac, 0, data, offset, macProvider.GetDigestLength()) != 0) throw new ChannelStateException(StringDecoder.DecodeString(-1874463709));
         }
         return packet;
     }
@@ -884,9 +884,9 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
 
     /// <summary>
     /// Appends a received chunk, hands every complete message to the handler in arrival order, then
-    /// compacts; any exception goes to OnError instead of up to the socket callback.
+    /// compacts; any exception goes to LogError instead of up to the socket callback.
     /// </summary>
-    public void Receive(byte[] data, int offset, int count)
+    public void WriteBytes(byte[] data, int offset, int count)
     {
         Message message;
         try
@@ -897,18 +897,18 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
             message = ReadMessage();
             while (message != null)
             {
-                handler.__nc74fac0c40c1c628f4927683(message);
+                handler.Notify(message);
                 message = ReadMessage();
             }
             Compact();
         }
-        catch (Exception error) { OnError(error, error.Message); }
+        catch (Exception error) { LogError(error, error.Message); }
     }
 
     private Message ReadMessage()
     {
         // When a ready event exists, reading blocks for up to 3000 ms until SetReady(true); a
-        // timeout throws, and Receive routes that to OnError.
+        // timeout throws, and WriteBytes routes that to LogError.
         if (readyEvent != null && !readyEvent.WaitOne(3000, false)) throw new Exception(StringDecoder.DecodeString(-1874461436));
         if (writePosition - readPosition < 4) return null;
         int length = ByteComparer.aad(buffer, readPosition);
@@ -921,12 +921,12 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
         int paddingLength = 8 - length % 8;
         int total = length + paddingLength;
         // Returns null until the 4-byte length prefix plus the whole padded body have arrived; the
-        // read position is left untouched so the next Receive retries the same frame.
+        // read position is left untouched so the next WriteBytes retries the same frame.
         if (writePosition - readPosition < 4 + total) return null;
         byte[] data = new byte[total];
         if (cipher != null)
         {
-            cipher.__na1603452902c36fba992cb03(buffer, readPosition + 4, total, data, 0);
+            cipher.Decrypt(buffer, readPosition + 4, total, data, 0);
         }
         else
         {
@@ -948,7 +948,7 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
     }
 
     /// <summary>
-    /// Moves unread bytes to the start of the buffer after each Receive, so the next read always
+    /// Moves unread bytes to the start of the buffer after each WriteBytes, so the next read always
     /// begins at offset zero and the free tail is as large as possible.
     /// </summary>
     private void Compact()
@@ -968,14 +968,14 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
         }
     }
 
-    public void OnError(Exception error, string message)
+    public void LogError(Exception error, string message)
     {
-        handler.__na703f4e96f59f662ec040724(error, message);
+        handler.LogError(error, message);
     }
 
-    public void OnClose()
+    public void Initialize()
     {
-        handler.__n84474c10b7ea0144c9a37035();
+        handler.Initialize();
         if (readyEvent != null) readyEvent.Close();
     }
 }

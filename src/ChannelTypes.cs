@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Reflection;
+using System.Resources;
+
+/// <summary>
+/// A connection that a packet channel sends through; what it receives goes to its sink.
+/// </summary>
+internal abstract class ChannelBase
+{
+    protected IMessageSink Logger;
+
+    internal ChannelBase(IMessageSink sink)
+    {
+        Logger = sink;
+    }
+
+    internal abstract void Send(byte[] data, int offset, int count);
+    internal abstract void SendByte(byte value);
+    internal abstract void Flush();
+    internal abstract void Disconnect();
+    internal abstract bool HasData();
+}
+
+/// <summary>
+/// Texts of a resource set, found by base name in an assembly; a text without an entry stays as
+/// it is.
+/// </summary>
+internal sealed class Translator
+{
+    private readonly ResourceManager resources;
+
+    internal Translator(string baseName, Assembly assembly)
+    {
+        resources = new ResourceManager(baseName, assembly);
+    }
+
+    internal string un(string text)
+    {
+        return resources.GetString(text) ?? text;
+    }
+}
+
+/// <summary>
+/// One received frame: its body without the padding.
+/// </summary>
+internal sealed class Message
+{
+    internal byte[] Body;
+    internal bool Flag;
+
+    internal void jd(byte[] data, int length, int paddingLength, bool flag)
+    {
+        Body = new byte[length];
+        Array.Copy(data, 0, Body, 0, length);
+        Flag = flag;
+    }
+}
+
+/// <summary>
+/// A frame that breaks the channel's rules.
+/// </summary>
+internal sealed class ChannelStateException : Exception
+{
+    internal ChannelStateException(string message) : base(message)
+    {
+    }
+}
+
+/// <summary>
+/// Big-endian integers in byte arrays, and byte ranges compared.
+/// </summary>
+internal static class ByteComparer
+{
+    internal static int aad(byte[] data, int offset)
+    {
+        return data[offset] << 24 | data[offset + 1] << 16 | data[offset + 2] << 8 | data[offset + 3];
+    }
+
+    internal static void aae(byte[] data, int offset, int value)
+    {
+        data[offset] = (byte)(value >> 24);
+        data[offset + 1] = (byte)(value >> 16);
+        data[offset + 2] = (byte)(value >> 8);
+        data[offset + 3] = (byte)value;
+    }
+
+    /// <summary>
+    /// Zero when the two ranges hold the same bytes, else the difference of the first pair that
+    /// differs.
+    /// </summary>
+    internal static int aaj(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            int difference = first[firstOffset + i] - second[secondOffset + i];
+            if (difference != 0) return difference;
+        }
+        return 0;
+    }
+}
+
+/// <summary>
+/// Builds a byte array from big-endian integers and byte runs.
+/// </summary>
+internal sealed class ValueEncoder
+{
+    private readonly MemoryStream bytes = new MemoryStream();
+
+    internal void hh(int value)
+    {
+        byte[] data = new byte[4];
+        ByteComparer.aae(data, 0, value);
+        bytes.Write(data, 0, 4);
+    }
+
+    internal void hd(byte[] data)
+    {
+        bytes.Write(data, 0, data.Length);
+    }
+
+    internal byte[] hb()
+    {
+        return bytes.ToArray();
+    }
+}
+
+/// <summary>
+/// A large integer of a public key.
+/// </summary>
+internal sealed class BigNumber
+{
+}
+
+/// <summary>
+/// The high-resolution clock.
+/// </summary>
+internal static class TickSource
+{
+    internal static long xa()
+    {
+        return Stopwatch.GetTimestamp();
+    }
+}
+
+/// <summary>
+/// Combines data with a repeating key; without a key the data stays as it is.
+/// </summary>
+internal static class Transform
+{
+    internal static byte[] ih(byte[] key, byte[] data)
+    {
+        if (key == null || key.Length == 0) return data;
+        for (int i = 0; i < data.Length; i++) data[i] ^= key[i % key.Length];
+        return data;
+    }
+}
