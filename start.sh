@@ -40,7 +40,7 @@ gcc -shared -fPIC -o web/bin/libwindowslogon.so stubs/WindowsLogon/logon.c
 cp stubs/WindowsLogon/cyvatro.net.dll.config web/bin/
 touch "$VAR/accounts"
 
-nohup dotnet "$VAR/sqlserver/SqlServer.dll" $SQL_PORT "$VAR/data" sql/schema.sql HitWaitBox \
+nohup dotnet "$VAR/sqlserver/SqlServer.dll" $SQL_PORT "$VAR/data" sql/schema.sql HitWaitBox Events_Monitor \
     > "$VAR/sqlserver.log" 2>&1 &
 echo $! > "$VAR/run/sqlserver.pid"
 wait_port $SQL_PORT

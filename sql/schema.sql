@@ -187,3 +187,20 @@ CREATE TABLE UserSettings (
     Custom NVARCHAR(1),
     DROWSSAP NVARCHAR(255)
 );
+
+-- The outages of the services, with their impact on the SLA, and the hosts' administrative down
+-- times (the availability pages also read them from the Events_Monitor catalog).
+CREATE TABLE DisruptionDetails (
+    DowntimeIndex INTEGER PRIMARY KEY,
+    AffectedHostID NVARCHAR(255) COLLATE NOCASE,
+    DowntimeStart DATETIME,
+    DowntimeEnd DATETIME,
+    Impact BIT DEFAULT 1,
+    DowntimeNote4SLA BIT DEFAULT 0
+);
+CREATE TABLE AdministrativeMessages (
+    NoteIndex INTEGER PRIMARY KEY,
+    AffectedHostID NVARCHAR(255) COLLATE NOCASE,
+    DownTimeStart DATETIME,
+    DownTimeEnd DATETIME
+);

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
 using System.Data.SqlClient;
+using cyvatro.net;
 
 namespace sla
 {
@@ -31,7 +32,7 @@ namespace sla
                 Response.Redirect("SLAError.aspx");
             }
 
-            Database = new DataAccess(Application["ES_Connectionstring"].ToString());
+            Database = new DataAccess(Application["ConnectionString"].ToString());
             Database.DBconnection.Close();
             Database.DBconnection.Open();
             
@@ -152,7 +153,7 @@ namespace sla
         {            
             if(Session["UserLevel"].ToString() != "Administrator")
             {
-                Alerts.Show("SLAError.aspx?ReturnCode=LogIn");
+                Response.Redirect("SLAError.aspx?ReturnCode=LogIn");
                 return;
             }            
 
@@ -205,7 +206,7 @@ namespace sla
         protected void GridViewDisruptionDetails_RowEditing(object sender,GridViewEditEventArgs e)
         {
             DataView dvDisDet = (DataView)Session["dv"];
-            DataRow dr = dvDisDet.Table.Rows[e.NewEditIndex];
+            DataRow dr = dvDisDet.Table.Rows[GridViewDisruptionDetails.PageIndex * GridViewDisruptionDetails.PageSize + e.NewEditIndex];
 
             //Setting Impact value            
             dr["Impact"] = !Boolean.Parse(dr["Impact"].ToString());            
@@ -290,7 +291,7 @@ namespace sla
                 Response.Clear();
                 Response.ClearContent();
                 Response.ClearHeaders();
-                Alerts.Show("SLAError.aspx?ReturnCode=Export");                
+                Response.Redirect("SLAError.aspx?ReturnCode=Export");                
             }
         }
             

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -7,7 +8,7 @@ namespace cyvatro.net
     /// The connection and the prepared commands of the message database. Every command is bound
     /// to the connection, so a caller only opens and closes it.
     /// </summary>
-    public class DataAccess
+    public class DataAccess : IDisposable
     {
         public SqlConnection eq;
         public SqlConnection MyConnection;
@@ -43,6 +44,34 @@ namespace cyvatro.net
         public SqlCommand cmdSelect;
         public SqlCommand cmdSelectSetting;
         public SqlCommand cmdInsertIgnore;
+        // The same connection under the names that the module, detail, problem, availability,
+        // services and wizard pages use, and their commands; the caller sets each command's text
+        // and parameters where the command has none.
+        public SqlConnection SqlConnect;
+        public SqlConnection ConnectToDB;
+        public SqlConnection DBconn;
+        public SqlConnection DBconnection;
+        public SqlConnection localConnection;
+        public SqlConnection cOleDbConnHelper;
+        public SqlDataAdapter SqlDataAdap;
+        public SqlDataAdapter cDataAdapterHelper;
+        public SqlCommand SqlDataReader;
+        public SqlCommand SqlInsertCommand;
+        public SqlCommand SqlUpdateCommand;
+        public SqlCommand SqlDeleteCommand;
+        public SqlCommand SqlCredentialsCommand;
+        public SqlCommand SqlPostBackCommand;
+        public SqlCommand ServiceAccountCommand;
+        public SqlCommand ComputerInfoCommand;
+        public SqlCommand NetworkInfoCommand;
+        public SqlCommand cCommandHelper;
+        public SqlCommand cCommandDeleteHelper;
+        public SqlCommand localAPC;
+        public SqlCommand c;
+        public SqlCommand fb;
+        public SqlCommand fj;
+        public SqlCommand fk;
+        public SqlCommand gb;
 
         public DataAccess(string connectionString)
         {
@@ -95,6 +124,33 @@ namespace cyvatro.net
             cmdSelect = new SqlCommand(string.Empty, eq);
             cmdSelectSetting = new SqlCommand("SELECT Proxy, ProxyPort FROM GlobalSettings", eq);
             cmdInsertIgnore = new SqlCommand(string.Empty, eq);
+            SqlConnect = ConnectToDB = DBconn = DBconnection = localConnection = cOleDbConnHelper = eq;
+            SqlDataAdap = new SqlDataAdapter(new SqlCommand(string.Empty, eq));
+            cDataAdapterHelper = new SqlDataAdapter(new SqlCommand("SELECT * FROM ServicesConfig ORDER BY SystemName", eq));
+            SqlDataReader = new SqlCommand("SELECT * FROM TSettings WHERE MODULE = @MODULE", eq);
+            SqlDataReader.Parameters.Add("@MODULE", SqlDbType.NVarChar, 255);
+            SqlInsertCommand = new SqlCommand(string.Empty, eq);
+            SqlUpdateCommand = new SqlCommand(string.Empty, eq);
+            SqlDeleteCommand = new SqlCommand(string.Empty, eq);
+            SqlCredentialsCommand = new SqlCommand("SELECT * FROM Credentials", eq);
+            SqlPostBackCommand = new SqlCommand(string.Empty, eq);
+            ServiceAccountCommand = new SqlCommand("SELECT * FROM Credentials", eq);
+            ComputerInfoCommand = new SqlCommand(string.Empty, eq);
+            NetworkInfoCommand = new SqlCommand("SELECT devicename, port, VTPDomain, vlan FROM NetworkInfo WHERE computername = @computername", eq);
+            NetworkInfoCommand.Parameters.Add("@computername", SqlDbType.NVarChar, 255);
+            cCommandHelper = new SqlCommand(string.Empty, eq);
+            cCommandDeleteHelper = new SqlCommand(string.Empty, eq);
+            localAPC = new SqlCommand(string.Empty, eq);
+            c = new SqlCommand(string.Empty, eq);
+            fb = new SqlCommand(string.Empty, eq);
+            fj = new SqlCommand(string.Empty, eq);
+            fk = new SqlCommand(string.Empty, eq);
+            gb = new SqlCommand(string.Empty, eq);
+        }
+
+        public void Dispose()
+        {
+            eq.Dispose();
         }
     }
 }

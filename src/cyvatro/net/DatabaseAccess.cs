@@ -26,6 +26,14 @@ namespace cyvatro.net
         public SqlCommand Unit_Modules_Command;
         public SqlCommand Unit_Save_Command;
         public SqlCommand Unit_Delete_Command;
+        // The administrative notes and the credentials they use; the caller sets the text and the
+        // parameters of the update and delete commands.
+        public SqlConnection Connection;
+        public SqlDataAdapter AdministrativeNotesAdapter;
+        public SqlCommand UpdateCommand;
+        public SqlCommand DeleteCommand;
+        public SqlCommand CredentialInfoCommand;
+        public SqlCommand ClearTargetsCommand;
 
         public DatabaseAccess(string connectionString)
         {
@@ -42,6 +50,12 @@ namespace cyvatro.net
             Unit_Modules_Command = new SqlCommand(string.Empty, con);
             Unit_Save_Command = new SqlCommand(string.Empty, con);
             Unit_Delete_Command = new SqlCommand(string.Empty, con);
+            Connection = con;
+            AdministrativeNotesAdapter = new SqlDataAdapter(new SqlCommand("SELECT * FROM AdministrativeNotes ORDER BY SystemName", con));
+            UpdateCommand = new SqlCommand(string.Empty, con);
+            DeleteCommand = new SqlCommand(string.Empty, con);
+            CredentialInfoCommand = new SqlCommand("SELECT * FROM Credentials", con);
+            ClearTargetsCommand = new SqlCommand(string.Empty, con);
         }
 
         public void Dispose()

@@ -39,6 +39,21 @@ namespace cyvatro.net
             }
         }
 
+        public string os(string cipherText)
+        {
+            return DecryptString(cipherText);
+        }
+
+        public string Decrypt(string cipherText)
+        {
+            return DecryptString(cipherText);
+        }
+
+        public string DecryptServiceAccountPassword(string cipherText)
+        {
+            return DecryptString(cipherText);
+        }
+
         public string DecryptString(string cipherText)
         {
             byte[] cipher = Convert.FromBase64String(cipherText);

@@ -79,8 +79,8 @@ namespace cyvatro.net
             ((System.ComponentModel.ISupportInitialize)DataTable1).BeginInit();
             DataGridServicesConfig.ItemCreated += new DataGridItemEventHandler(DataGridServicesConfig_ItemCreated);
             DataGridServicesConfig.PageIndexChanged += new DataGridPageChangedEventHandler(DataGridServicesConfig_PageIndexChanged);
-            DataSetServicesConfig.DataSetName = ResourceStrings.DecodeString(-1874469107);
-            DataSetServicesConfig.Locale = new CultureInfo("n" + ResourceStrings.DecodeString(-1874469634));
+            DataSetServicesConfig.DataSetName = StringDecoder.DecodeString(-1874469107);
+            DataSetServicesConfig.Locale = new CultureInfo("n" + StringDecoder.DecodeString(-1874469634));
             DataSetServicesConfig.Tables.Add(DataTable1);
             DataTable1.Columns.Add(DataColumn1);
             DataTable1.Columns.Add(DataColumn2);
@@ -90,11 +90,11 @@ namespace cyvatro.net
             DataTable1.Columns.Add(DataColumn6);
             DataTable1.Columns.Add(DataColumn7);
             DataTable1.TableName = "ServicesConfig";
-            DataColumn1.ColumnName = ResourceStrings.DecodeString(-1874504309);
-            DataColumn2.ColumnName = ResourceStrings.DecodeString(-1874466966);
-            DataColumn3.ColumnName = ResourceStrings.DecodeString(-1874472667);
-            DataColumn4.ColumnName = ResourceStrings.DecodeString(-1874481409);
-            DataColumn7.ColumnName = ResourceStrings.DecodeString(-1874481973);
+            DataColumn1.ColumnName = StringDecoder.DecodeString(-1874504309);
+            DataColumn2.ColumnName = StringDecoder.DecodeString(-1874466966);
+            DataColumn3.ColumnName = StringDecoder.DecodeString(-1874472667);
+            DataColumn4.ColumnName = StringDecoder.DecodeString(-1874481409);
+            DataColumn7.ColumnName = StringDecoder.DecodeString(-1874481973);
             ((System.ComponentModel.ISupportInitialize)DataSetServicesConfig).EndInit();
             ((System.ComponentModel.ISupportInitialize)DataTable1).EndInit();
         }
@@ -294,7 +294,7 @@ namespace cyvatro.net
         private void DataGridServicesConfig_Display()
         {
             ImageHelp.ToolTip = string.Empty;
-            string message = ResourceStrings.DecodeString(-1874505026);
+            string message = StringDecoder.DecodeString(-1874505026);
             Alerts.LogMessage(message);
             DataAccess DBConnectionHelperObject = new DataAccess(Application["MyConnectionString"].ToString());
             // Clearing before Fill keeps rows from the previous fill from piling up in the shared

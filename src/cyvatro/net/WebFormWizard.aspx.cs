@@ -42,7 +42,7 @@ namespace cyvatro.net
             
             foreach (ListItem li in CheckBoxListModules.Items)
             {
-                if (li.Enabled)
+                if (li.Selected)
                     Insert(TextBoxSystem.Text, int.Parse(li.Value));
             }
             if (Session["SQLError"] != null)
@@ -59,6 +59,7 @@ namespace cyvatro.net
             dm.c.CommandText = "update dbo.ModuleInventory Set CurrentInventoryID = @CurrentVersionID where ModuleID = @ModuleID and [System] = @System";
             dm.c.Parameters.AddWithValue("@ModuleID", ModuleID);
             dm.c.Parameters.AddWithValue("@System", System);
+            dm.c.Parameters.AddWithValue("@CurrentVersionID", -1);
             extracted(dm, "DELETE");
         }
         public String GetFQDN(String System)
@@ -81,7 +82,7 @@ namespace cyvatro.net
             DataAccess dm = new DataAccess(Application["ConnectionString"].ToString());
             String osArch = String.Empty;
             String osName = String.Empty;
-            TWebFormModules.GetOSInfo(System, out osArch, out osName);
+            TWebFormModules.GetOSInfo(System, out osName, out osArch);
             dm.localAPC.CommandText = "Update Server set OSArch = @OSArch, OSName = @OSName where System = @System";
             dm.localAPC.Parameters.Clear();
             dm.localAPC.Parameters.AddWithValue("@System", System);
@@ -100,6 +101,7 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 9)
             {
@@ -107,6 +109,7 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 3)
             {
@@ -117,7 +120,6 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@Action", "New");
                 dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
 
-                extracted(dm, "INSERT");
                 dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
                 dm.localAPC.Parameters.Clear();
                 dm.localAPC.Parameters.AddWithValue("@System", System);
@@ -162,7 +164,7 @@ namespace cyvatro.net
             
             foreach (ListItem li in CheckBoxListModules.Items)
             {
-                if (li.Enabled)
+                if (li.Selected)
                     Delete(TextBoxSystem.Text, int.Parse(li.Value));
             }
             if (Session["SQLError"] != null)
