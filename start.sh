@@ -36,7 +36,7 @@ mkdir -p "$VAR/run" "$VAR/eventlog" "$VAR/data" "$VAR/nginx"
 dotnet build src/cyvatro.net.csproj -nologo -v q > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 dotnet build stubs/SqlServer -nologo -v q -o "$VAR/sqlserver" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 dotnet build stubs/InternetProxy -nologo -v q -o "$VAR/internetproxy" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
-gcc -shared -fPIC -o web/bin/libwindowslogon.so stubs/WindowsLogon/logon.c
+gcc -shared -fPIC -o web/bin/libwindowslogon.so stubs/WindowsLogon/logon.c stubs/WindowsLogon/sspi.c
 cp stubs/WindowsLogon/cyvatro.net.dll.config web/bin/
 touch "$VAR/accounts"
 
