@@ -32,6 +32,12 @@ wait_port() {
 
 stop
 [ "$1" = stop ] && exit 0
+for port in $SITE_PORT $FASTCGI_PORT $SQL_PORT $PROXY_PORT; do
+    if (echo > "/dev/tcp/127.0.0.1/$port") 2>/dev/null; then
+        echo "port $port is in use: stop what runs there first" >&2
+        exit 1
+    fi
+done
 mkdir -p "$VAR/run" "$VAR/eventlog" "$VAR/data" "$VAR/nginx"
 dotnet build src/cyvatro.net.csproj -nologo -v q > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
 dotnet build stubs/SqlServer -nologo -v q -o "$VAR/sqlserver" > "$VAR/build.log" || { cat "$VAR/build.log"; exit 1; }
@@ -71,6 +77,8 @@ http {
         location / {
             fastcgi_index login.aspx;
             fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
+            # The real-time poll (HitRealTime.ashx) waits up to 90 seconds for a change.
+            fastcgi_read_timeout 120s;
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
