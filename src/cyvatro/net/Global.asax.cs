@@ -56,14 +56,14 @@ namespace cyvatro.net
                 Application.Add("MessageHistoryDays", unit_aspnetFunctions.GetApplicationSetting("MessageHistoryDays"));
                 Application.Add("DefaultOSNameToMatch", unit_aspnetFunctions.GetApplicationSetting("DefaultOSNameToMatch"));
                 Application.Add("DefaultUserAgent", unit_aspnetFunctions.GetApplicationSetting("DefaultUserAgent"));
-                // The services configuration and the administrative notes read the same database.
-                Application.Add("MyConnectionString", Application[ResourceStrings.APPCONFIG_CONN]);
-                Application.Add("connectAneDB", Application[ResourceStrings.APPCONFIG_CONN]);
                 strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
                 atg = new PasswordHelper();
                 // Overwrites the earlier entry under the same key with the value passed through
                 // atg.ot.
                 Application[ResourceStrings.APPCONFIG_CONN] = atg.ot(strDataSource);
+                // The services configuration and the administrative notes read the same database.
+                Application.Add("MyConnectionString", Application[ResourceStrings.APPCONFIG_CONN]);
+                Application.Add("connectAneDB", Application[ResourceStrings.APPCONFIG_CONN]);
                 try
                 {
                     
