@@ -218,7 +218,8 @@ class Session
         packetSize = BitConverter.ToInt32(payload, 8);
         string catalog = Encoding.Unicode.GetString(payload, BitConverter.ToUInt16(payload, 68), BitConverter.ToUInt16(payload, 70) * 2);
         if (catalog.Length == 0) catalog = "master";
-        db = new SqliteConnection("Data Source=" + Path.Combine(Program.DataFolder, catalog + ".db"));
+        // Unpooled, so that a connection holds only the catalogs that this login attaches.
+        db = new SqliteConnection("Data Source=" + Path.Combine(Program.DataFolder, catalog + ".db") + ";Pooling=False");
         db.Open();
         foreach (string file in Directory.GetFiles(Program.DataFolder, "*.db"))
         {
