@@ -25,11 +25,11 @@
         <asp:Label ID="LabelDateTime" runat="server" Text="From" AssociatedControlID="TextBoxDateBegin" />
         <asp:TextBox ID="TextBoxDateBegin" runat="server" />
         <asp:RangeValidator ID="RangeValidatorDateBegin" runat="server" ControlToValidate="TextBoxDateBegin" Type="Date"
-          MinimumValue="1900-01-01" MaximumValue="2999-12-31" ErrorMessage="Enter a date" EnableClientScript="false" />
+          MinimumValue="1900-01-01" MaximumValue="2999-12-31" ErrorMessage="Enter a date" />
         <asp:Label ID="Label1" runat="server" Text="to" AssociatedControlID="TextBoxDateEnd" />
         <asp:TextBox ID="TextBoxDateEnd" runat="server" />
         <asp:RangeValidator ID="RangeValidatorDateEnd" runat="server" ControlToValidate="TextBoxDateEnd" Type="Date"
-          MinimumValue="1900-01-01" MaximumValue="2999-12-31" ErrorMessage="Enter a date" EnableClientScript="false" />
+          MinimumValue="1900-01-01" MaximumValue="2999-12-31" ErrorMessage="Enter a date" />
       </asp:Panel>
       <asp:Panel ID="Panel4" runat="server">
         <asp:Label ID="LabelOrder" runat="server" Text="Order" AssociatedControlID="DropDownListOrderBy" />

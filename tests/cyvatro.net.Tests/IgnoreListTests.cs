@@ -21,12 +21,16 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
-        public void InsertListsTheEntryAndSelectsIt()
+        public void InsertOnPageTwoWithAnotherEntrySelectedListsTheNewEntryAndSelectsIt()
         {
+            for (int i = 0; i < 16; i++)
+                site.Execute("INSERT INTO IgnoreMessages (LogEntry, IgnoreUntil) VALUES (@e, '2029-05-01 00:00:00.000')", ("@e", "Insert entry " + i));
             Browser browser = OpenAsEditor();
+            browser.Post(("DropDownListIgnoreList", "Insert entry 15"), ("__EVENTTARGET", "DropDownListIgnoreList"));
             string html = browser.Post(("TextBoxFilter", "Disk C: nearly full"), ("TextBoxIgnoreUntil", "2030-01-31"), ("ButtonInsertFilter", "Insert"));
             Assert.Equal(new[] { "2030-01-31 00:00:00.000" }, site.Execute("SELECT IgnoreUntil FROM IgnoreMessages WHERE LogEntry = 'Disk C: nearly full'"));
             Assert.True(Selected(html, "Disk C: nearly full"));
+            Assert.Contains("value=\"Disk C: nearly full\" size=\"60\" name=\"TextBoxFilter\"", html);
         }
 
         [Fact]

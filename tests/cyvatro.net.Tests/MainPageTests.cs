@@ -162,6 +162,14 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
+        public void TheWizardButtonOpensTheWizard()
+        {
+            Browser browser = Open();
+            browser.Post(("ImageButtonWizard.x", "1"), ("ImageButtonWizard.y", "1"));
+            Assert.EndsWith("/WebFormWizard.aspx", browser.Location.AbsolutePath);
+        }
+
+        [Fact]
         public void ANewSessionIsSentToTheLogin()
         {
             var browser = new Browser();

@@ -85,17 +85,29 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
-        public void AddAllAndRemoveOneMoveTheItemsAsNamed()
+        public void TheMoveButtonsMoveAllOrOneItemAndKeepWhatTheOtherListHeld()
         {
-            site.Execute("INSERT INTO UserSettings (ModuleSetting, Username, SystemSetting, Custom) VALUES ('Ping', 'move-user', 'Viewer', '2')");
+            site.Execute("INSERT OR IGNORE INTO Server (System) VALUES ('host-1'), ('host-2')");
+            site.Execute("INSERT INTO UserSettings (ModuleSetting, Username, SystemSetting, Custom) VALUES ('Ping', 'move-user', 'Viewer', '2'), ('host-1', 'move-sys-user', 'Viewer', '1')");
             Browser browser = Open();
-            browser.Post(("DropDownListUser", "move-user"), ("__EVENTTARGET", "DropDownListUser"));
-            string html = browser.Post(("ButtonAddAll", ">>"));
-            Assert.Empty(Options(html, "ListBoxModules"));
-            Assert.Contains("URLChecker", Options(html, "ListBoxSelectedModules"));
-            html = browser.Post(("ListBoxSelectedModules", "URLChecker"), ("ButtonRemoveOne", "<"));
-            Assert.Equal(new[] { "URLChecker" }, Options(html, "ListBoxModules"));
-            Assert.DoesNotContain("URLChecker", Options(html, "ListBoxSelectedModules"));
+            foreach (var (user, from, to, addAll, removeOne, removeAll) in new[] {
+                ("move-user", "ListBoxModules", "ListBoxSelectedModules", "ButtonAddAll", "ButtonRemoveOne", "ButtonRemoveAll"),
+                ("move-sys-user", "ListBoxServers", "ListBoxSelectedServers", "ButtonAddAllSystems", "ButtonRemoveOneServer", "ButtonRemoveAllSystems") })
+            {
+                string html = browser.Post(("DropDownListUser", user), ("__EVENTTARGET", "DropDownListUser"));
+                string[] all = Options(html, from).Concat(Options(html, to)).OrderBy(x => x).ToArray();
+                Assert.NotEmpty(Options(html, to));
+                html = browser.Post((addAll, ">>"));
+                Assert.Empty(Options(html, from));
+                Assert.Equal(all, Options(html, to).OrderBy(x => x));
+                string item = Options(html, to).Last();
+                html = browser.Post((to, item), (removeOne, "<"));
+                Assert.Equal(new[] { item }, Options(html, from));
+                Assert.DoesNotContain(item, Options(html, to));
+                html = browser.Post((removeAll, "<<"));
+                Assert.Empty(Options(html, to));
+                Assert.Equal(all, Options(html, from).OrderBy(x => x));
+            }
         }
 
         [Fact]

@@ -1707,7 +1707,7 @@ namespace cyvatro.net
 
         protected void ImageButtonWizard_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            Response.Redirect("login.aspx");
+            Response.Redirect("WebFormWizard.aspx");
         }
 
         protected void GridViewMaster_PageIndexChanging(object sender, GridViewPageEventArgs e)

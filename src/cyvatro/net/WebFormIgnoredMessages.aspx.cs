@@ -329,8 +329,9 @@ namespace cyvatro.net
                 Alerts.ShowMessage("No Changes made" + e2.Message);
             }
 
-            // The grid is bound again, then the new row is found by its text so it can be selected
-            // and checked.
+            // The old selection is cleared and the grid bound again, then the new row is found by
+            // its text so it can be selected and checked.
+            DataGridIgnMessages.SelectedIndex = -1;
             GetData();
 
             foreach (System.Web.UI.WebControls.DataGridItem Row in DataGridIgnMessages.Items)

@@ -316,8 +316,6 @@ namespace cyvatro.net
 
         protected void ButtonRemoveAllSystems_Click(object sender, System.EventArgs e)
         {
-            ListBoxServers.Items.Clear();
-
             for (int i = 0; i < ListBoxSelectedServers.Items.Count; i++)
             {
                 ListBoxServers.Items.Add(ListBoxSelectedServers.Items[i].ToString());
@@ -338,8 +336,6 @@ namespace cyvatro.net
 
         protected void ButtonAddAllSystems_Click(object sender, System.EventArgs e)
         {
-            this.ListBoxSelectedServers.Items.Clear();
-
             for (int i = 0; i < this.ListBoxServers.Items.Count; i++)
             {
                 this.ListBoxSelectedServers.Items.Add(this.ListBoxServers.Items[i].ToString());
@@ -635,7 +631,6 @@ namespace cyvatro.net
 
         protected void ButtonRemoveAll_Click(object sender, System.EventArgs e)
         {
-            ListBoxModules.Items.Clear();
             for (int i = 0; i < ListBoxSelectedModules.Items.Count; i++)
             {
                 ListBoxModules.Items.Add(ListBoxSelectedModules.Items[i].ToString());
@@ -655,8 +650,6 @@ namespace cyvatro.net
 
         protected void ButtonAddAll_Click(object sender, System.EventArgs e)
         {
-            ListBoxSelectedModules.Items.Clear();
-
             for (int i = 0; i < ListBoxModules.Items.Count; i++)
             {
                 ListBoxSelectedModules.Items.Add(ListBoxModules.Items[i].ToString());
