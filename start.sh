@@ -4,7 +4,7 @@
 # behind nginx on 127.0.0.1. The event log is written as files under var/eventlog; the Windows
 # logon stand-in (stubs/WindowsLogon) accepts the accounts of var/accounts, and the internet
 # stand-in (stubs/InternetProxy) answers the internet search as its proxy.
-# "./start.sh stop" stops all three.
+# "./start.sh stop" stops all four.
 set -e
 cd "$(dirname "$0")"
 ROOT=$PWD

@@ -145,14 +145,12 @@ internal static class TickSource
 }
 
 /// <summary>
-/// Combines data with a repeating key; without a key the data stays as it is.
+/// The transform of the stored strings' data, which is not part of this program.
 /// </summary>
 internal static class Transform
 {
     internal static byte[] ih(byte[] key, byte[] data)
     {
-        if (key == null || key.Length == 0) return data;
-        for (int i = 0; i < data.Length; i++) data[i] ^= key[i % key.Length];
-        return data;
+        throw new NotSupportedException("The transform of the stored strings is not available.");
     }
 }

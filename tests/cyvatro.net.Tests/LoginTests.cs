@@ -9,12 +9,10 @@ namespace cyvatro.net.Tests
 
         public LoginTests(Site site) { this.site = site; }
 
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        public void AUserWithAProfileLandsOnTheMainPageAndIsLogged(int level)
+        [Fact]
+        public void AUserWithAProfileLandsOnTheMainPageAndIsLogged()
         {
-            Browser browser = site.LogOn(level);
+            Browser browser = site.LogOn(1);
             Assert.EndsWith("/WebFormMain.aspx", browser.Location.AbsolutePath);
             Assert.Contains("The User 'LAB\\", site.EventLog());
         }

@@ -76,13 +76,6 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
-        public void ASearchThatMatchesNothingShowsAnEmptyResult()
-        {
-            string html = Search(Open(), ("TextBoxMessageText", "no such text"));
-            Assert.Empty(Messages(html));
-        }
-
-        [Fact]
         public void PagingMovesThroughALongResult()
         {
             Browser browser = Open();

@@ -61,9 +61,6 @@ namespace cyvatro.net
                 // Overwrites the earlier entry under the same key with the value passed through
                 // atg.ot.
                 Application[ResourceStrings.APPCONFIG_CONN] = atg.ot(strDataSource);
-                // The services configuration and the administrative notes read the same database.
-                Application.Add("MyConnectionString", Application[ResourceStrings.APPCONFIG_CONN]);
-                Application.Add("connectAneDB", Application[ResourceStrings.APPCONFIG_CONN]);
                 try
                 {
                     

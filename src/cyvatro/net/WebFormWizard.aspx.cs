@@ -82,7 +82,7 @@ namespace cyvatro.net
             DataAccess dm = new DataAccess(Application["ConnectionString"].ToString());
             String osArch = String.Empty;
             String osName = String.Empty;
-            TWebFormModules.GetOSInfo(System, out osName, out osArch);
+            TWebFormModules.GetOSInfo(System, out osArch, out osName);
             dm.localAPC.CommandText = "Update Server set OSArch = @OSArch, OSName = @OSName where System = @System";
             dm.localAPC.Parameters.Clear();
             dm.localAPC.Parameters.AddWithValue("@System", System);
@@ -101,7 +101,6 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 9)
             {
@@ -109,7 +108,6 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 3)
             {
@@ -120,6 +118,7 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@Action", "New");
                 dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
 
+                extracted(dm, "INSERT");
                 dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
                 dm.localAPC.Parameters.Clear();
                 dm.localAPC.Parameters.AddWithValue("@System", System);

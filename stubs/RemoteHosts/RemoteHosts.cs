@@ -1,15 +1,14 @@
+// Stand-in for the monitored systems' own interfaces, which can't be had here: WS-Management, the
+// remote shell, the remote command channel, the legacy system query and the logon to a server's
+// shares. It is none of them: only pages past a hidden string reach these classes, and no host
+// here serves them, so each call says that it is not available.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 
 namespace cyvatro.net
 {
-    // The monitored systems' own interfaces: WS-Management, the remote shell, the legacy system
-    // query and the logon to a server. Only pages past a hidden string reach them, and no host
-    // here serves them, so each call says that it is not available.
-
     /// <summary>
     /// A WS-Management session with one system, under the given account.
     /// </summary>
@@ -107,37 +106,6 @@ namespace cyvatro.net
         public static void Logon(string system, bool persistent)
         {
             throw new NotSupportedException("The logon to " + system + " is not available.");
-        }
-    }
-
-    /// <summary>
-    /// Files are the same when their names and lengths are.
-    /// </summary>
-    public class FileInfoComparer : IEqualityComparer<FileInfo>
-    {
-        public bool Equals(FileInfo first, FileInfo second)
-        {
-            return string.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase) && first.Length == second.Length;
-        }
-
-        public int GetHashCode(FileInfo file)
-        {
-            return StringComparer.OrdinalIgnoreCase.GetHashCode(file.Name) ^ file.Length.GetHashCode();
-        }
-    }
-
-    /// <summary>
-    /// Reads back the passwords and connection strings that PasswordHelper stored.
-    /// </summary>
-    public class ConnectionStringProtector : IDisposable
-    {
-        public string DecryptString(string cipherText)
-        {
-            return new PasswordHelper().DecryptString(cipherText);
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
