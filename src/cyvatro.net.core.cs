@@ -681,8 +681,8 @@ internal sealed class SocketConnection : ChannelBase
         {
             SocketException socketError = error as SocketException;
             // Error code 995 is the aborted-operation code, for which the receive is started again
-            // instead of being reported.
-            if (socketError != null && socketError.ErrorCode == 995)
+            // instead of being reported, unless Disconnect closed the socket.
+            if (socketError != null && socketError.ErrorCode == 995 && !closed)
             {
                 socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, new AsyncCallback(OnReceive), null);
                 return;

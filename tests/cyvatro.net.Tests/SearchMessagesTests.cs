@@ -61,6 +61,15 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
+        public void AMessageEndingInALineBreakIsShownWithoutIt()
+        {
+            site.Execute("INSERT INTO EventType (TimeGenerated, SourceName, Message, EventId, SystemName, AdminNote) VALUES (@t, 'Disk', 'evt-br stopped<br/>', 4100, 'evt-br', 'watched')",
+                ("@t", new DateTime(2026, 3, 5)));
+            string html = Search(Open(), ("TextBoxMessageText", "evt-br"));
+            Assert.Matches("LabelMessage_\\d+\">evt-br stopped</span>", html);
+        }
+
+        [Fact]
         public void ASearchByEventIdReturnsTheEventsWithIt()
         {
             Browser browser = Open();

@@ -80,8 +80,11 @@ namespace cyvatro.net
                                 Application.Lock();
                                 Application.Remove(ResourceStrings.res_0085);
                                 Application.Add(ResourceStrings.res_0085, DateTime.Now);
-                                // Wakes every HitRealTime request now waiting.
-                                realTimeSignal.Set();
+                                // Wakes every HitRealTime request now waiting; the requests that
+                                // come after wait on a new signal, so none of them clears this one.
+                                ManualResetEvent signalled = realTimeSignal;
+                                realTimeSignal = new ManualResetEvent(false);
+                                signalled.Set();
                             }
                             finally
                             {
@@ -228,8 +231,9 @@ namespace cyvatro.net
             }
             sbPressureValve.Append(ResourceStrings.msg1_50 + ex.Source);
             sbPressureValve.Append('\n');
-            // Form and query values are written to the event log as they arrive.
-            sbPressureValve.Append(ResourceStrings.msg1_51 + Request.Form.ToString());
+            // The form's field names are written to the event log without their values, which
+            // can be passwords; the query values are written as they arrive.
+            sbPressureValve.Append(ResourceStrings.msg1_51 + string.Join(", ", Request.Form.AllKeys));
             sbPressureValve.Append('\n');
             sbPressureValve.Append(ResourceStrings.msg1_52 + Request.QueryString.ToString());
             sbPressureValve.Append('\n');
@@ -586,56 +590,65 @@ namespace cyvatro.net
         }
 
         /// <summary>
-        /// Purges messages older than the configured age, then checks the collector, waits 180
-        /// seconds and calls itself again until stopping.
+        /// Purges messages older than the configured age, then checks the collector and waits 180
+        /// seconds, cycle after cycle until stopping. A cycle that fails is logged as a warning and
+        /// the next one runs after the wait.
         /// </summary>
         public static void CleanupTMessages() {
-            string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-            PasswordHelper atg = new PasswordHelper();
-            string strConn = atg.ot(strDataSource);
-
-
-            DataAccess dataAccess = new DataAccess(strConn);
-            dataAccess.eq.Open();
-            int neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
-                (ResourceStrings.APPCONFIG_MAX_TMESSAGE_AGEDAY)) * -1;
-            DateTime TDAge;
-
-            TDAge = DateTime.Now.AddDays(neg);
-            dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
-            int Dizolatized = dataAccess.fm.ExecuteNonQuery();
-            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                    ResourceStrings.msg1_5,
-                   ResourceStrings.msg1_160 + Dizolatized.ToString() +
-                            ResourceStrings.msg1_161 + neg.ToString(),
-                    EventLogEntryType.Information,
-                    0);
-            // The connection is reopened between the two purge runs.
-            dataAccess.eq.Close();
-            dataAccess.eq.Open();
-            neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
-                (ResourceStrings.APPCONFIG_MAX_LTMESSAGE_AGEDAY)) * -1;
-            TDAge = DateTime.Now.AddDays(neg);
-            // The message history is purged with the second age setting.
-            dataAccess.fl.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
-            Dizolatized = dataAccess.fl.ExecuteNonQuery();
-            unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                    ResourceStrings.msg1_5,
-                   ResourceStrings.msg1_160 + Dizolatized.ToString() +
-                            ResourceStrings.msg1_167 + neg.ToString(),
-                    EventLogEntryType.Information,
-                    0);
-            dataAccess.eq.Close();
-            CheckHitCollector();
-            PerformWaitCycle(180);
-            if (Thread.CurrentThread.IsAlive)
+            while (true)
             {
-                if (!THostingController.Stopping)
+                try
                 {
+                    string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
+                    PasswordHelper atg = new PasswordHelper();
+                    string strConn = atg.ot(strDataSource);
 
-                    // Each cycle adds a stack frame. The closing log line runs once per frame as
-                    // the calls unwind.
-                    CleanupTMessages();
+
+                    DataAccess dataAccess = new DataAccess(strConn);
+                    dataAccess.eq.Open();
+                    int neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                        (ResourceStrings.APPCONFIG_MAX_TMESSAGE_AGEDAY)) * -1;
+                    DateTime TDAge;
+
+                    TDAge = DateTime.Now.AddDays(neg);
+                    dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+                    int Dizolatized = dataAccess.fm.ExecuteNonQuery();
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                            ResourceStrings.msg1_5,
+                           ResourceStrings.msg1_160 + Dizolatized.ToString() +
+                                    ResourceStrings.msg1_161 + neg.ToString(),
+                            EventLogEntryType.Information,
+                            0);
+                    // The connection is reopened between the two purge runs.
+                    dataAccess.eq.Close();
+                    dataAccess.eq.Open();
+                    neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                        (ResourceStrings.APPCONFIG_MAX_LTMESSAGE_AGEDAY)) * -1;
+                    TDAge = DateTime.Now.AddDays(neg);
+                    // The message history is purged with the second age setting.
+                    dataAccess.fl.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+                    Dizolatized = dataAccess.fl.ExecuteNonQuery();
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                            ResourceStrings.msg1_5,
+                           ResourceStrings.msg1_160 + Dizolatized.ToString() +
+                                    ResourceStrings.msg1_167 + neg.ToString(),
+                            EventLogEntryType.Information,
+                            0);
+                    dataAccess.eq.Close();
+                    CheckHitCollector();
+                }
+                catch (Exception ex)
+                {
+                    unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
+                         ResourceStrings.msg1_5,
+                         ResourceStrings.msg1_169 + ex.Message,
+                         EventLogEntryType.Warning,
+                         233);
+                }
+                PerformWaitCycle(180);
+                if (!Thread.CurrentThread.IsAlive || THostingController.Stopping)
+                {
+                    break;
                 }
             }
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,

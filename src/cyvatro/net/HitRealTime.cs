@@ -16,9 +16,6 @@ namespace cyvatro.net
         public void ProcessRequest(HttpContext context)
         {
             _context = context;
-            // Reset clears the shared signal, so it also clears it for every other request that is
-            // waiting.
-            Global.realTimeSignal.Reset();
 
             context.Response.ContentType = "text/plain";
             // The TimeSpan is 0 days, 0 hours, 1 minute and 30 seconds.

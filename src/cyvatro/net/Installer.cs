@@ -143,9 +143,10 @@ namespace cyvatro.net
                 if (Context.Parameters.ContainsKey("pwd"))
                 {
                     string pwd = Context.Parameters["pwd"].ToString();
-                    // Double quotes are escaped because the value is written inside a quoted XML
-                    // attribute; a quote left in would end the attribute early.
-                    ChangeAppSettings("HitWaitBoxSecret", pwd.Replace("\"", "&quot;"));
+                    // The value is escaped for XML because it is written inside a quoted
+                    // attribute; a quote left in would end the attribute early, and a raw & or <
+                    // would break the file.
+                    ChangeAppSettings("HitWaitBoxSecret", System.Security.SecurityElement.Escape(pwd));
                 }
             }
                    catch (Exception ex)

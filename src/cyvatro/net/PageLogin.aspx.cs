@@ -173,12 +173,13 @@ namespace cyvatro.net {
 			mydb.con.Open();
 			SqlDataReader myReaderUserNotLogon = mydb.proc1.ExecuteReader();
 
-			// The connection is closed before the early return because the cleanup at the end is
-			// never reached.
+			// The connection is closed and the impersonation undone before the early return
+			// because the cleanup at the end is never reached.
 			if (myReaderUserNotLogon.HasRows == false) {
 				// We have no user.
 				Alerts.Notify("You have no user profile");
 				mydb.con.Close();
+				unit_aspnetFunctions.UndoImpersonation();
 				return;
 			}
 
@@ -188,7 +189,7 @@ namespace cyvatro.net {
 			Session.Add("GenericTimeout", "False");
 			Session.Add("Domain", TextBoxDomain.Text.ToLower(CultureInfo.InvariantCulture));
 			Session.Add("Username", TextBoxUsername.Text.ToLower(CultureInfo.InvariantCulture));
-			Session.Add("Password", TextBoxPassword.Text);
+			Session.Add("Password", new PasswordHelper().EncryptString(TextBoxPassword.Text));
 			Session.Add("FirstName", myReaderUserNotLogon["FirstName"].ToString());
 			Session.Add("ApplicationUserProfileCurrentGUID", myReaderUserNotLogon["CurrentGUID"].ToString());
 			Session.Add("LevelOfAccess", myReaderUserNotLogon["AccessLevel"].ToString());
@@ -199,7 +200,7 @@ namespace cyvatro.net {
 
 			// Apply the SQL session Timeout
 			SessionTimeoutStart = DateTime.Now;
-			SessionTimeoutEnd = SessionTimeoutStart.AddMinutes(-30);
+			SessionTimeoutEnd = SessionTimeoutStart.AddMinutes(30);
 
 			Session.Add("SessionTimeoutEnd", SessionTimeoutEnd.ToString());
 			Session.Add("SessionTimeoutTimeExtensions", '3');

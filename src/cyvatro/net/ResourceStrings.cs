@@ -95,5 +95,6 @@ namespace cyvatro.net
         internal const string msg1_167 = ", message history age limit in days: ";
         internal const string msg1_166 = "The site is stopping; the real time poll ends.";
         internal const string msg1_168 = "The message cleanup has ended.";
+        internal const string msg1_169 = "A message cleanup cycle failed: ";
     }
 }

@@ -117,9 +117,9 @@ namespace cyvatro.net
                 {
                     conn.Open();
                 }
-                // Executing the command is what registers the notification; the reader is never
-                // read.
-                s_cmd.ExecuteReader();
+                // Executing the command is what registers the notification; the reader is closed
+                // unread, so the next command can run on the connection.
+                s_cmd.ExecuteReader().Close();
             }
             string stringUserTable_hitw = "SELECT watchDog FROM [dbo].[THitWaitBox_WatchDog]";
 
@@ -135,7 +135,7 @@ namespace cyvatro.net
                 {
                     conn.Open();
                 }
-                s_cmd.ExecuteReader();
+                s_cmd.ExecuteReader().Close();
             }
         }
 

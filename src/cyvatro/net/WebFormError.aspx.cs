@@ -43,7 +43,7 @@ namespace cyvatro.net
                 Exception oEx = System.Web.HttpContext.Current.Error;
 
 
-                this.LabelException.Text = "Error Message: "  + oEx.Message;
+                this.LabelException.Text = "Error Message: "  + HttpUtility.HtmlEncode(oEx.Message);
                 
                 LabelApplication.Text = Application["ApplicationPath"].ToString() + Environment.NewLine + Application["VersionString"].ToString();
                 this.LabelTargetSite.Text = "TargetSite " + oEx.TargetSite.ToString();
@@ -51,7 +51,7 @@ namespace cyvatro.net
                 // markup text.
                 if (oEx.InnerException != null)
                 {
-                    this.LabelMessageText.Text = "Message Text: " + oEx.InnerException.Message;
+                    this.LabelMessageText.Text = "Message Text: " + HttpUtility.HtmlEncode(oEx.InnerException.Message);
 
                 }
 

@@ -90,8 +90,8 @@ namespace cyvatro.net
 
 
             // Runs on every request, postbacks included. Only the exact value "NO", compared
-            // without regard to case, is sent away; any other value gets in.
-            if (Session["EditorAccessLevel"].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "NO")
+            // without regard to case, or no value at all is sent away; any other value gets in.
+            if ((Session["EditorAccessLevel"] ?? "NO").ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "NO")
             {
                 Response.Redirect("WebFormIgnoredMessages.aspx");
             }

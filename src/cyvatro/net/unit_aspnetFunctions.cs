@@ -79,7 +79,7 @@ namespace cyvatro.net
             string result = Regex.Replace(input, regex, evaluator);
             if (result.Trim().EndsWith("<br/>"))
             {
-                result = result.Substring(0, result.Length - 2);
+                result = result.Substring(0, result.TrimEnd().Length - "<br/>".Length);
             }
             return result;
         }
