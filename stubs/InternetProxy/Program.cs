@@ -4,7 +4,7 @@
 // from the request's own query:
 //   - www.binerdz.com/featuredproduct/search.php?ErrorCode=..&ErrorSource=..: a table;
 //   - answers.microsoft.com/en-us/acfewiki/query/~/<id>/<source>: a solution list item;
-//   - www.google.com/search?q=..: a result list with one result.
+//   - www.google.com/search?q=..: a result list with one result, the query in bold in it.
 // Any other address is answered 404. Usage: InternetProxy <port>
 using System.Net;
 using System.Net.Sockets;
@@ -59,7 +59,7 @@ static string Page(Uri url)
         case "www.google.com":
             string q = query["q"] ?? "";
             return "<html><body><h1 id=\"title\">Results</h1><div id=\"res\"><div class=\"g\"><a href=\"http://example.invalid/"
-                + Uri.EscapeDataString(q.Trim()) + "\">" + Encode(q.Trim()) + "</a> one result</div></div></body></html>";
+                + Uri.EscapeDataString(q.Trim()) + "\"><b>" + Encode(q.Trim()) + "</b></a> one result</div></div></body></html>";
         default:
             return null;
     }

@@ -37,8 +37,10 @@ namespace cyvatro.net.Tests
             Assert.Contains("The disk is full.", html);
             Assert.Matches("title=\"This system Windows Server 2008 has the error on Windows Server 2012\" style=\"color:Red;\"", html);
             Assert.Contains("<div id=\"DivMicrosoft\">Event 2013 of SrvKnown causes and their fixes.</div>", html);
-            Assert.Contains("<a href=2013 target=\"_blank\">", html);
-            Assert.Matches("<div id=\"DivGoogle\"><p><a href=\"http://example.invalid/Srv[^\"]*\" target=\"blank\">", html);
+            Assert.Contains("<a href=2013 target=\"_blank\">2013</a>", html);
+            string google = Regex.Match(html, "<div id=\"DivGoogle\">.*?</div>", RegexOptions.Singleline).Value;
+            Assert.Matches("<div id=\"DivGoogle\"><p><a href=\"http://example.invalid/Srv[^\"]*\" target=\"blank\">#Link#Srv", google);
+            Assert.DoesNotContain("<b>", google);
         }
 
         [Fact]

@@ -141,24 +141,27 @@ namespace cyvatro.net
         private void SetSearcherCredentials(ManagementObjectSearcher objSearcher, string strDomain)
         {
             string strUser = Session[StringDecoder.DecodeString(-1874475280)].ToString();
+            // The session keeps the password encrypted.
+            string strPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
 
-            if (unit_aspnetFunctions.ImpersonateUser(strDomain, strUser, Session[StringDecoder.DecodeString(-1874469398)].ToString()))
+            if (unit_aspnetFunctions.ImpersonateUser(strDomain, strUser, strPassword))
             {
                 if (!TextBoxSystem.Text.ToLower().Contains(Environment.MachineName.ToLower()))
                 {
                     objSearcher.Scope.Options.Username = strDomain + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString();
-                    objSearcher.Scope.Options.Password = Session[StringDecoder.DecodeString(-1874469398)].ToString();
+                    objSearcher.Scope.Options.Password = strPassword;
                 }
             }
         }
 
         private void CollectWMIInfo(ref string hardwareVendor)
         {
-            unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), Session[StringDecoder.DecodeString(-1874469398)].ToString());
+            string strPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+            unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), strPassword);
 
             WsManSession objWsManSession = new WsManSession(TextBoxSystem.Text,
                 Session["hardwareVendor"].ToString() + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString(),
-                Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                strPassword);
 
             string strIdentity = string.Empty;
             bool wsManAvailable = objWsManSession.TryIdentify(out strIdentity);
@@ -320,6 +323,7 @@ namespace cyvatro.net
 
                         string strServiceAccount = objSqlDataReader[StringDecoder.DecodeString(-1874475280)].ToString();
                         string strServiceAccountPassword = objSqlDataReader[StringDecoder.DecodeString(-1874469398)].ToString();
+                        objSqlDataReader.Close();
 
                         PasswordHelper objPasswordHelper = new PasswordHelper();
                         string strPassword = objPasswordHelper.DecryptServiceAccountPassword(strServiceAccountPassword);
@@ -461,8 +465,8 @@ namespace cyvatro.net
                         TableCPUUsage.Rows[0].Cells[0].Width = new Unit(dblCPUusage.ToString(StringDecoder.DecodeString(-1874479472), CultureInfo.CurrentCulture) + '%');
                         TextBoxCPUQLength.Text = StringDecoder.DecodeString(-1874475535);
 
-                        // Get Memory Usage
-                        Double dblMemoryUsage = Double.Parse(strPercentAvailable);
+                        // Get Memory Usage: the part of the memory that is not available
+                        Double dblMemoryUsage = 100 - Double.Parse(strPercentAvailable);
                         if (dblMemoryUsage > 50)
                         {
                             TableMemoryUsage.Rows[0].Cells[1].Text = string.Empty;
@@ -534,6 +538,8 @@ namespace cyvatro.net
                         objSqlDataReader.Read();
                         string strServiceAccount = objSqlDataReader[StringDecoder.DecodeString(-1874475280)].ToString();
                         string strServiceAccountPassword = objSqlDataReader[StringDecoder.DecodeString(-1874469398)].ToString();
+                        objSqlDataReader.Close();
+                        objDataAccess.DBconn.Close();
 
                         LegacyServerInfoQuery objLegacyServerInfoQuery = new LegacyServerInfoQuery();
                         ArrayList arrLogicalvolumes = new ArrayList();
@@ -691,11 +697,12 @@ namespace cyvatro.net
                     return;
                 }
 
-                unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                string strUserPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), strUserPassword);
 
                 WsManSession objWsManSession = new WsManSession(TextBoxSystem.Text,
                     Session["hardwareVendor"].ToString() + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString(),
-                    Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                    strUserPassword);
 
                 string strIdentity = string.Empty;
                 bool wsManAvailable = objWsManSession.TryIdentify(out strIdentity);
@@ -734,7 +741,7 @@ namespace cyvatro.net
 
                     CheckTerminate();
                     unit_aspnetFunctions.UndoImpersonation();
-                    unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                    unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), strUserPassword);
 
                     try
                     {
@@ -1391,6 +1398,11 @@ namespace cyvatro.net
                 CheckBoxAutoRefresh.Checked = false;
                 DisableAutoRefresh();
             }
+            finally
+            {
+                // CollectWMIInfo returns early on several paths with the impersonation in force.
+                unit_aspnetFunctions.UndoImpersonation();
+            }
         }
 
         protected void Page_Load(object sender, EventArgs e)
@@ -1585,13 +1597,8 @@ namespace cyvatro.net
 
             DisableAutoRefresh();
 
-            string strPassword = Session[StringDecoder.DecodeString(-1874469398)].ToString();
-
-            PasswordHelper objPasswordHelper = new PasswordHelper();
-
-            // Decrypt Password
-            strPassword = objPasswordHelper.Decrypt(strPassword);
-
+            // The password stays on the server: the script that opens the window gets an empty
+            // one in its place.
             StringBuilder openTermWindow = new StringBuilder();
 
             string strBrowserVersion = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
@@ -1604,7 +1611,7 @@ namespace cyvatro.net
                 openTermWindow.Append(StringDecoder.DecodeString(-1874480659) + Session["SelectedComputerName"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session["hardwareVendor"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874475280)].ToString() +
-                    StringDecoder.DecodeString(-1874480703) + strPassword +
+                    StringDecoder.DecodeString(-1874480703) +
                     StringDecoder.DecodeString(-1874480709) + Application["appname"].ToString() +
                     StringDecoder.DecodeString(-1874480724) + Environment.NewLine);
 
@@ -1622,7 +1629,7 @@ namespace cyvatro.net
                 openTermWindow.Append(StringDecoder.DecodeString(-1874489741) + Session["SelectedComputerName"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session["hardwareVendor"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874475280)].ToString() +
-                    StringDecoder.DecodeString(-1874480703) + strPassword +
+                    StringDecoder.DecodeString(-1874480703) +
                     StringDecoder.DecodeString(-1874480709) + Application["appname"].ToString() +
                     StringDecoder.DecodeString(-1874480724) + Environment.NewLine);
 
@@ -1686,13 +1693,8 @@ namespace cyvatro.net
         {
             DisableAutoRefresh();
 
-            string strPassword = Session[StringDecoder.DecodeString(-1874469398)].ToString();
-
-            PasswordHelper objPasswordHelper = new PasswordHelper();
-
-            // Decrypt Password
-            strPassword = objPasswordHelper.Decrypt(strPassword);
-
+            // The password stays on the server: the script that opens the window gets an empty
+            // one in its place.
             StringBuilder openTermWindow = new StringBuilder();
 
             string strBrowserVersion = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
@@ -1705,7 +1707,7 @@ namespace cyvatro.net
                 openTermWindow.Append(StringDecoder.DecodeString(-1874489500) + Session["SelectedComputerName"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session["hardwareVendor"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874475280)].ToString() +
-                    StringDecoder.DecodeString(-1874480703) + strPassword +
+                    StringDecoder.DecodeString(-1874480703) +
                     StringDecoder.DecodeString(-1874489527) + Environment.NewLine);
 
                 openTermWindow.Append(StringDecoder.DecodeString(-1874480731) + Environment.NewLine);
@@ -1722,7 +1724,7 @@ namespace cyvatro.net
                 openTermWindow.Append(StringDecoder.DecodeString(-1874489533) + Session["SelectedComputerName"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session["hardwareVendor"].ToString() +
                     StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874475280)].ToString() +
-                    StringDecoder.DecodeString(-1874480703) + strPassword +
+                    StringDecoder.DecodeString(-1874480703) +
                     StringDecoder.DecodeString(-1874489527) + Environment.NewLine);
 
                 openTermWindow.Append(StringDecoder.DecodeString(-1874480731) + Environment.NewLine);

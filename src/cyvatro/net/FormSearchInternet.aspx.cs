@@ -189,7 +189,8 @@ namespace cyvatro.net
 
             filteredText = Regex.Replace(filteredText, pattern, string.Empty);
 
-            filteredText = filteredText.Trim();
+            // What is left of the remote page is shown as text.
+            filteredText = System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlDecode(filteredText.Trim()));
             filteredText = filteredText.Replace(System.Environment.NewLine, "<br    />");
             return filteredText;
         }
@@ -212,14 +213,18 @@ namespace cyvatro.net
                 string mString = match.Groups[1].Value;
                 string s = string.Empty;
                 Match matchSearch = Regex.Match(mString, @"href=""(.*?)""", RegexOptions.Singleline);
-                if (matchSearch.Success)
+                // Only a web address is taken as the link target.
+                if (matchSearch.Success && Regex.IsMatch(matchSearch.Groups[1].Value, "^https?://", RegexOptions.IgnoreCase))
                 {
                     s = matchSearch.Groups[1].Value;
                 }
 
                 string sfirst = Regex.Replace(mString, @"<a href(.|\n)*?>", "#Link#", RegexOptions.Singleline);
                 string snew = sfirst.Replace("</a>", string.Empty);
-                myList.Add(String.Format("<a href=\"{0}\" target=\"blank\">{1}", s, snew));
+                // The remote page's markup is shown as text: its tags are dropped and the rest is
+                // encoded, as is the link target.
+                snew = System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlDecode(Regex.Replace(snew, @"<(.|\n)*?>", string.Empty)));
+                myList.Add(String.Format("<a href=\"{0}\" target=\"blank\">{1}", System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.HtmlDecode(s)), snew));
             }
             return myList;
         }
@@ -292,7 +297,7 @@ namespace cyvatro.net
                 {
                     string result = item.Replace("&nbsp;", string.Empty);
                     thisresult.Append("<p>");
-                    thisresult.Append(String.Format("<a href={0} target=\"_blank\">", result));
+                    thisresult.Append(String.Format("<a href={0} target=\"_blank\">{0}", System.Web.HttpUtility.HtmlAttributeEncode(result)));
                     thisresult.Append("</a>");
                     thisresult.Append("<p>");
                 }
@@ -623,6 +628,10 @@ namespace cyvatro.net
             catch (Exception ex)
             {
                 Alerts.LogError("Error ButtonIgnore_Click: " + ex.Message);
+            }
+            finally
+            {
+                DataAccessLayer.conn.Close();
             }
         }
 

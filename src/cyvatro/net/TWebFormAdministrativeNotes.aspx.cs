@@ -365,6 +365,7 @@ namespace cyvatro.net
 
             DataSetAdministrativeNotes.Tables["AdministrativeNotesDataTable"].Clear();
             objDB.AdministrativeNotesAdapter.Fill(DataSetAdministrativeNotes, "AdministrativeNotesDataTable");
+            objDB.Connection.Close();
 
             // PageSize must match the 15 used to work out the page and row position in
             // DropDownListSystems_SelectedIndexChanged.
@@ -482,6 +483,7 @@ namespace cyvatro.net
             dr.Read();
             string hwUser = dr["principal"].ToString();
             string hwPwd = dr["isp"].ToString();
+            dr.Close();
 
             // Decrypt the password
             ConnectionStringProtector objCrypto = new ConnectionStringProtector();
@@ -517,11 +519,9 @@ namespace cyvatro.net
                 sbStatus.Clear();
                 sbStatus = RemoteCommandRunner.RunCommand(TextBoxSystem.Text, hwUser, pwd, StringDecoder.DecodeString(-1874470049), 2000);
                 // The remote command's output is divided by 1024 and labelled MB, so it is taken
-                // to be in KB; for example 8388608 becomes "8192.00 MB". decimal.Parse runs on the
-                // raw text before "<p>" and newlines are stripped, so output carrying either
-                // throws into the catch below, and because fallBack is already false no values are
-                // stored.
-                decimal memSize = decimal.Parse(sbStatus.ToString()) / 1024m;
+                // to be in KB; for example 8388608 becomes "8192.00 MB". As with the other outputs,
+                // "<p>" and newlines are stripped before the number is read.
+                decimal memSize = decimal.Parse(sbStatus.ToString().Replace("<p>", string.Empty).Replace(System.Environment.NewLine, string.Empty)) / 1024m;
                 string Memory_Size = memSize.ToString("F") + " MB";
                 Memory_Size = Memory_Size.Replace("<p>", string.Empty).Replace(System.Environment.NewLine, string.Empty);
                 
@@ -660,6 +660,7 @@ namespace cyvatro.net
                                 out sScanDate,
                                 out iStatus);
 
+                            unit_aspnetFunctions.RevertToSelf();
                             fUpdateMachineTable(sProcessorBrand, sOperatingSystem, sCpuCount, sMemorySize, sManufacturer, sModel);
                             BindData();
                             return;
@@ -757,55 +758,63 @@ namespace cyvatro.net
                     ErrorQuery = StringDecoder.DecodeString(-1874470575) + ex.ToString() + StringDecoder.DecodeString(-1874470612);
                     ErrorQuery = ErrorQuery.ToString().Replace(System.Environment.NewLine, "<br/>");
 
+                    unit_aspnetFunctions.RevertToSelf();
                     Alerts.ShowMessage(ErrorQuery);
                     return;
                 }
             }
             else
             {
-                List<string> results = null;
-                string sResourceUri = StringDecoder.DecodeString(-1874470620);
-                string sQuery = StringDecoder.DecodeString(-1874470689);
-                wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                // Only the first enumerated result is read; an empty list makes results[0] throw,
-                // and nothing on this path catches it.
-                string wProcessorBrand = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471195)).ToString();
-                results.Clear();
-
-                sQuery = StringDecoder.DecodeString(-1874470807);
-                wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                string wManufacturer = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471214)).ToString();
-                string wModel = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471230)).ToString();
-                results.Clear();
-
-                sQuery = StringDecoder.DecodeString(-1874470893);
-                wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                string wOperatingSystem = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471251)).ToString();
-                results.Clear();
-
-                List<string> processorList = new List<string>();
-                sQuery = StringDecoder.DecodeString(-1874470442);
-                wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                foreach (string item in results)
+                string wProcessorBrand, wManufacturer, wModel, wOperatingSystem, wCpuCount, wMemorySize;
+                try
                 {
-                    string wProcessorId = WsManSession.ExtractValue(item, StringDecoder.DecodeString(-1874471251)).ToString();
-                    // Distinct values only, as on the WMI path; an empty result list gives a count
-                    // of 0.
-                    if (!processorList.Contains(wProcessorId)) { processorList.Add(wProcessorId); }
+                    List<string> results = null;
+                    string sResourceUri = StringDecoder.DecodeString(-1874470620);
+                    string sQuery = StringDecoder.DecodeString(-1874470689);
+                    wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
+                    // Only the first enumerated result is read; an empty list makes results[0] throw,
+                    // and the error page shows it after the finally below has released the session
+                    // and the impersonation.
+                    wProcessorBrand = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471195)).ToString();
+                    results.Clear();
+
+                    sQuery = StringDecoder.DecodeString(-1874470807);
+                    wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
+                    wManufacturer = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471214)).ToString();
+                    wModel = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471230)).ToString();
+                    results.Clear();
+
+                    sQuery = StringDecoder.DecodeString(-1874470893);
+                    wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
+                    wOperatingSystem = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471251)).ToString();
+                    results.Clear();
+
+                    List<string> processorList = new List<string>();
+                    sQuery = StringDecoder.DecodeString(-1874470442);
+                    wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
+                    foreach (string item in results)
+                    {
+                        string wProcessorId = WsManSession.ExtractValue(item, StringDecoder.DecodeString(-1874471251)).ToString();
+                        // Distinct values only, as on the WMI path; an empty result list gives a count
+                        // of 0.
+                        if (!processorList.Contains(wProcessorId)) { processorList.Add(wProcessorId); }
+                    }
+                    wCpuCount = processorList.Count.ToString();
+                    results.Clear();
+
+                    sQuery = StringDecoder.DecodeString(-1874470502);
+                    wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
+                    // Integer division, as on the WMI path: 2097151 / 1024 gives 2047, stored as
+                    // "2047.00 MB".
+                    int wMemSize = int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024;
+                    wMemorySize = wMemSize.ToString("F") + " MB";
+                    results.Clear();
                 }
-                string wCpuCount = processorList.Count.ToString();
-                results.Clear();
-
-                sQuery = StringDecoder.DecodeString(-1874470502);
-                wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                // Integer division, as on the WMI path: 2097151 / 1024 gives 2047, stored as
-                // "2047.00 MB".
-                int wMemSize = int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024;
-                string wMemorySize = wMemSize.ToString("F") + " MB";
-                results.Clear();
-
-                wsMan.Dispose();
-                unit_aspnetFunctions.RevertToSelf();
+                finally
+                {
+                    wsMan.Dispose();
+                    unit_aspnetFunctions.RevertToSelf();
+                }
 
                 fUpdateMachineTable(wProcessorBrand, wOperatingSystem, wCpuCount, wMemorySize, wManufacturer, wModel);
             }
@@ -840,7 +849,9 @@ namespace cyvatro.net
             if (objDB.Connection.State == ConnectionState.Closed) { objDB.Connection.Open(); }
 
             // Zero rows affected means no row matched the entered system name.
-            if (objDB.UpdateCommand.ExecuteNonQuery() < 1)
+            int rows = objDB.UpdateCommand.ExecuteNonQuery();
+            objDB.Connection.Close();
+            if (rows < 1)
             {
                 Alerts.ShowMessage("Database location can't be updated at this time");
                 return;
@@ -894,7 +905,9 @@ namespace cyvatro.net
 
             if (objDB.Connection.State == ConnectionState.Closed) { objDB.Connection.Open(); }
 
-            if (objDB.UpdateCommand.ExecuteNonQuery() < 1)
+            int rows = objDB.UpdateCommand.ExecuteNonQuery();
+            objDB.Connection.Close();
+            if (rows < 1)
             {
                 Alerts.ShowMessage("Database location can't be updated at this time");
             }
@@ -930,7 +943,9 @@ namespace cyvatro.net
 
             if (objDB.Connection.State == ConnectionState.Closed) { objDB.Connection.Open(); }
 
-            if (objDB.DeleteCommand.ExecuteNonQuery() < 1)
+            int rows = objDB.DeleteCommand.ExecuteNonQuery();
+            objDB.Connection.Close();
+            if (rows < 1)
             {
                 Alerts.ShowMessage("Record could not be deleted at this time.");
             }

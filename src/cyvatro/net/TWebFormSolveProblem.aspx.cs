@@ -294,7 +294,7 @@ namespace cyvatro.net
         internal System.Text.StringBuilder CompareFolders(List<string> Paths)
         {
             unit_aspnetFunctions.ImpersonateUser(Session[StringDecoder.DecodeString(-1874470678)].ToString(), 
-                Session[StringDecoder.DecodeString(-1874475280)].ToString(), Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                Session[StringDecoder.DecodeString(-1874475280)].ToString(), new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString()));
 
             StringBuilder oResult = new StringBuilder();
             if (Paths.Count < 1)
@@ -380,9 +380,7 @@ namespace cyvatro.net
                     }
                     sComputer = sProblem.Substring(sProblem.IndexOf(StringDecoder.DecodeString(-1874516263)) + 6, 1) + StringDecoder.DecodeString(-1874494450);
 
-                    string sAdmUser = Session[StringDecoder.DecodeString(-1874469398)].ToString();
-                    sAdmUser = new PasswordHelper().os(sAdmUser);
-
+                    // The password stays on the server: the script gets an empty one in its place.
                     System.Text.StringBuilder sbScript = new System.Text.StringBuilder();
                     string sClient = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
 
@@ -398,7 +396,7 @@ namespace cyvatro.net
                             StringDecoder.DecodeString(-1874516287) + sBlockQuote + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() +
                             StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
@@ -422,7 +420,7 @@ namespace cyvatro.net
                         sbScript.Append(StringDecoder.DecodeString(-1874516317) + sBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480739) + System.Environment.NewLine);
@@ -440,9 +438,7 @@ namespace cyvatro.net
                 #region shutdown
                 if (iTempStatus == 4)
                 {
-                    string sAdmUser = Session[StringDecoder.DecodeString(-1874469398)].ToString();
-                    sAdmUser = new PasswordHelper().os(sAdmUser);
-
+                    // The password stays on the server: the script gets an empty one in its place.
                     System.Text.StringBuilder sbScript = new System.Text.StringBuilder();
                     string sClient = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
                     if (sClient == StringDecoder.DecodeString(-1874467582))
@@ -459,7 +455,7 @@ namespace cyvatro.net
                             StringDecoder.DecodeString(-1874516440) + supsmBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480739) + System.Environment.NewLine);
@@ -484,7 +480,7 @@ namespace cyvatro.net
                         sbScript.Append(StringDecoder.DecodeString(-1874516473) + sUpSmBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480739) + System.Environment.NewLine);
@@ -529,9 +525,7 @@ namespace cyvatro.net
                 #region ping
                 if (iTempStatus == 8)
                 {
-                    string sAdmUser = Session[StringDecoder.DecodeString(-1874469398)].ToString();
-                    sAdmUser = new PasswordHelper().os(sAdmUser);
-
+                    // The password stays on the server: the script gets an empty one in its place.
                     System.Text.StringBuilder sbScript = new System.Text.StringBuilder();
                     string sClient = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
                     if (sClient == StringDecoder.DecodeString(-1874467582))
@@ -548,7 +542,7 @@ namespace cyvatro.net
                             StringDecoder.DecodeString(-1874516109) + sUpSmBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480739) + System.Environment.NewLine);
@@ -573,7 +567,7 @@ namespace cyvatro.net
                         sbScript.Append(StringDecoder.DecodeString(-1874516148) + sUpSmBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
-                            sAdmUser + StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
+                            StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
                             System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480731) + System.Environment.NewLine);
                         sbScript.Append(StringDecoder.DecodeString(-1874480739) + System.Environment.NewLine);
@@ -591,12 +585,14 @@ namespace cyvatro.net
                 #region uppdir
                 if (iTempStatus == 1)
                 {
+                    // The session keeps the password encrypted.
+                    string sPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
                     unit_aspnetFunctions.ImpersonateUser(Session[StringDecoder.DecodeString(-1874470678)].ToString(), 
-                        Session[StringDecoder.DecodeString(-1874475280)].ToString(), Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                        Session[StringDecoder.DecodeString(-1874475280)].ToString(), sPassword);
 
                     WsManSession oRemoteStatus = new WsManSession(TextBoxSystem.Text,
                         Session[StringDecoder.DecodeString(-1874470678)].ToString() + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString(),
-                        Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                        sPassword);
                     string sMsg = string.Empty;
                     bool b = oRemoteStatus.TryIdentify(out sMsg);
                     if (b == false)
@@ -611,7 +607,7 @@ namespace cyvatro.net
                             ManagementScope oScope = new ManagementScope(StringDecoder.DecodeString(-1874469154) +
                                 TextBoxSystem.Text + StringDecoder.DecodeString(-1874516783));
                             oScope.Options.Username = Session[StringDecoder.DecodeString(-1874470678)].ToString() + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString();
-                            oScope.Options.Password = Session[StringDecoder.DecodeString(-1874469398)].ToString();
+                            oScope.Options.Password = sPassword;
                             oScope.Options.Authentication = AuthenticationLevel.PacketPrivacy;
                             string sObjectPath = StringDecoder.DecodeString(-1874516812) +
                                 sSrv + StringDecoder.DecodeString(-1874478540);
@@ -720,14 +716,14 @@ namespace cyvatro.net
                         {
                             scope.Options.Username = Session[StringDecoder.DecodeString(-1874470678)].ToString() +
                                 '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString();
-                            scope.Options.Password = Session[StringDecoder.DecodeString(-1874469398)].ToString();
+                            scope.Options.Password = sPassword;
                             scope.Options.Authentication = AuthenticationLevel.PacketPrivacy;
                         }
 
                         unit_aspnetFunctions.ImpersonateUser(
                             Session[StringDecoder.DecodeString(-1874470678)].ToString(),
                             Session[StringDecoder.DecodeString(-1874475280)].ToString(),
-                            Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                            sPassword);
                         scope.Options.Authentication = AuthenticationLevel.PacketPrivacy;
                         scope.Options.EnablePrivileges = true;
 
@@ -976,6 +972,11 @@ namespace cyvatro.net
                     StringDecoder.DecodeString(-1874510432) + ex.Message);
                 return;
             }
+            finally
+            {
+                // The directory status solve returns on many paths with the impersonation in force.
+                unit_aspnetFunctions.UndoImpersonation();
+            }
         }
 
         private void AddHistory(string sProbTemp)
@@ -1053,6 +1054,10 @@ namespace cyvatro.net
             {
                 Alerts.hn(
                     StringDecoder.DecodeString(-1874491781) + ex.Message);
+            }
+            finally
+            {
+                oConnection.eq.Close();
             }
         }
     }
