@@ -94,7 +94,8 @@ namespace Diskspace
     protected void Page_Load(object sender, EventArgs e)
        {
 
-           if (Session[StringDecoder.DecodeString(-1874466702)].ToString().ToUpper(CultureInfo.InvariantCulture) == StringDecoder.DecodeString(-1874466728))
+           // A session without the entry, such as an expired one, is sent away as well.
+           if (Session[StringDecoder.DecodeString(-1874466702)] == null || Session[StringDecoder.DecodeString(-1874466702)].ToString().ToUpper(CultureInfo.InvariantCulture) == StringDecoder.DecodeString(-1874466728))
             {
                 Response.Redirect(StringDecoder.DecodeString(-1874466740));
             }
@@ -104,10 +105,11 @@ namespace Diskspace
         AppSettingsReader settingsReader = new AppSettingsReader();
         String sqlConnectionString = Application[StringDecoder.DecodeString(-1874466795)].ToString();
 
-      ConnectionString = (string)settingsReader.GetValue(StringDecoder.DecodeString(-1874466809), typeof(string));
+      string baseConnectionString = (string)settingsReader.GetValue(StringDecoder.DecodeString(-1874466809), typeof(string));
         // The base value comes from appSettings and the rest from application state. Both must
-        // exist, or GetValue and ToString throw before any query.
-        ConnectionString = ConnectionString + StringDecoder.DecodeString(-1874466340) + sqlConnectionString;
+        // exist, or GetValue and ToString throw before any query. The shared field is written
+        // once, whole, so requests that load at the same time don't extend each other's value.
+        ConnectionString = baseConnectionString + StringDecoder.DecodeString(-1874466340) + sqlConnectionString;
 
         if (!Page.IsPostBack)
         {

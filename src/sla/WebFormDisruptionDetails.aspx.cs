@@ -38,6 +38,17 @@ namespace sla
             
             RefreshGrid();
         } // Page_Load
+
+        /// <summary>
+        /// Closes the connection that Page_Load opened once the page's handlers are done with it.
+        /// </summary>
+        protected void Page_Unload(object sender, System.EventArgs e)
+        {
+            if (Database != null)
+            {
+                Database.DBconnection.Close();
+            }
+        } // Page_Unload
     
         // UI Functions
            
@@ -253,13 +264,15 @@ namespace sla
         {            
             Uri currentUri = Request.Url;
                        
-            String filename = currentUri.Host + Request.Path + "_" + DateTime.Now.ToString() + ".csv";
+            // The export is the grid's HTML table, so it is sent as a spreadsheet that holds a
+            // table, as the message search's export is.
+            String filename = currentUri.Host + Request.Path + "_" + DateTime.Now.ToString() + ".xls";
             filename = filename.Replace("WebForm","");
             filename = filename.Replace("_","");
                         
             Response.Clear();
-            Response.Write("sep=;\r\n");
-            Response.ContentType = "application/csv";
+            Response.Write("<head><meta content=\"text/html; charset=UTF-8\" http-equiv=\"content-type\"></head>\r\n");
+            Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition","attachment;filename=\"" + filename + "\"");
                         
             System.IO.StringWriter stringWrite = new System.IO.StringWriter();

@@ -75,6 +75,19 @@ namespace cyvatro.net.Tests
         }
 
         [Fact]
+        public void SortingByAcknowledgedLeavesOutTheClearedMessages()
+        {
+            int[] ids = AddSystem("sys-sort10", "(new) critical", ("A", 0), ("B", 0));
+            site.Execute("UPDATE WBMesaAlarmMessageHist SET State = 'cleared' WHERE MessageID = @id", ("@id", ids[1]));
+            Browser browser = Open("sys-sort10");
+            string row = SystemRow(browser.Html, "sys-sort10");
+            string link = Regex.Match(browser.Html, "__doPostBack\\(&#39;(" + Regex.Escape(row) + "\\$DataGridMain\\$ctl01\\$ctl\\d+)&#39;,&#39;&#39;\\)\">Acknowledged<").Groups[1].Value;
+            string html = browser.Post(("__EVENTTARGET", link));
+            Assert.Contains(ids[0].ToString(), Shown(html));
+            Assert.DoesNotContain(ids[1].ToString(), Shown(html));
+        }
+
+        [Fact]
         public void TheViewChoicesShowTheAcknowledgedMessages()
         {
             int[] ids = AddSystem("sys-view", "acknowledged", ("A", 0), ("B", 1));

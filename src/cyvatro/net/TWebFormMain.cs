@@ -396,16 +396,16 @@ namespace cyvatro.net
             {
                 try
                 {
-                    CheckBox HeaderCheckBox = (CheckBox)GridViewMaster.HeaderRow.FindControl("HeaderCheckBox");
+                    HtmlInputCheckBox HeaderCheckBox = (HtmlInputCheckBox)GridViewMaster.HeaderRow.FindControl("HeaderCheckBox");
                     if (HeaderCheckBox != null)
                     {
                         if (Session["MessageView"].ToString() == "Current")
                         {
-                            HeaderCheckBox.Enabled = true;
+                            HeaderCheckBox.Disabled = false;
                         }
                         else
                         {
-                            HeaderCheckBox.Enabled = false;
+                            HeaderCheckBox.Disabled = true;
                         }
                     }
                 }
@@ -804,7 +804,7 @@ namespace cyvatro.net
                 case 10:
                     myStoredProc =
                         " where susbsond.address = @address AND susbsond.type = @Type AND " + tempDate +
-                        ".DateTime >= @Limit AND (State <> 'manual-snapclear' and State <> 'cleared' or State <> 'solved') ORDER BY DateTime " +
+                        ".DateTime >= @Limit AND (State <> 'manual-snapclear' and State <> 'cleared' and State <> 'solved') ORDER BY DateTime " +
                         this.GetSortOrder();
                     break;
                 case 9:
@@ -1036,8 +1036,9 @@ namespace cyvatro.net
         {
             Session.Remove("MessageMD5");
 
-            HtmlInputCheckBox HeaderCheckBox = (HtmlInputCheckBox)GridViewMaster.HeaderRow.FindControl("HeaderCheckBox");
-            if (HeaderCheckBox.Checked == true)
+            // The grid has no header row while there are no messages.
+            HtmlInputCheckBox HeaderCheckBox = GridViewMaster.HeaderRow == null ? null : (HtmlInputCheckBox)GridViewMaster.HeaderRow.FindControl("HeaderCheckBox");
+            if (HeaderCheckBox != null && HeaderCheckBox.Checked == true)
             {
                 // Update all rows
                 if (dataAccess.cnn.State != ConnectionState.Open)
@@ -1256,7 +1257,8 @@ namespace cyvatro.net
 
         protected void ButtonClose_Click(object sender, System.EventArgs e)
         {
-            DataGrid CurrentDataGrid = (DataGrid)this.FindControl("DataGridMain");
+            // The grid sits in a row of GridViewMaster, out of reach of a page-level lookup.
+            DataGrid CurrentDataGrid = (DataGrid)FindControlRecursive(this, "DataGridMain");
             ExpandDataGrid(false, CurrentDataGrid, RetrieveMainDataGridObjectName(CurrentDataGrid));
         }
 
@@ -1307,7 +1309,8 @@ namespace cyvatro.net
         /// <param name="e"></param>
         public void ClickLinkSystem(Object sender, CommandEventArgs e)
         {
-            DataGrid CurrentDataGrid = (DataGrid)this.FindControl("DataGridMain");
+            // The grid of the row whose link was clicked.
+            DataGrid CurrentDataGrid = (DataGrid)((Control)sender).NamingContainer.FindControl("DataGridMain");
             string SortField = e.CommandName.ToString();
             if (SortField.ToUpper(CultureInfo.InvariantCulture) == "PRIORITY" ||
                 SortField.ToUpper(CultureInfo.InvariantCulture) == "GENERIC EXCEPTION EVENT" ||
@@ -1638,7 +1641,7 @@ namespace cyvatro.net
                 }
                 else
                 {
-                    pos += 5;
+                    pos += "[[Description]]:".Length;
                     int endTagPos = s.IndexOf("[[/Description]]", pos);
 
                     if (endTagPos < 0)
@@ -1729,9 +1732,10 @@ namespace cyvatro.net
             GetWBMessages(true);
             DataView DataView = (DataView)GridViewMaster.DataSource;
             int i = -1;
-            for (int x = 0; x < DataView.Table.Rows.Count; x++)
+            // The position is taken in the view that the grid pages, with its row filter.
+            for (int x = 0; x < DataView.Count; x++)
             {
-                if (DataView.Table.Rows[x]["SystemName"].ToString().ToLower(CultureInfo.InvariantCulture) == selectedValue.ToLower(CultureInfo.InvariantCulture))
+                if (DataView[x]["SystemName"].ToString().ToLower(CultureInfo.InvariantCulture) == selectedValue.ToLower(CultureInfo.InvariantCulture))
                 {
                     i = x;
                     break;

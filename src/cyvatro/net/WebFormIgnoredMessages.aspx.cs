@@ -328,6 +328,10 @@ namespace cyvatro.net
             {
                 Alerts.ShowMessage("No Changes made" + e2.Message);
             }
+            finally
+            {
+                oDBfunctions.MyConnection.Close();
+            }
 
             // The old selection is cleared and the grid bound again, then the new row is found by
             // its text so it can be selected and checked.
@@ -388,7 +392,15 @@ namespace cyvatro.net
             if (oDBfunctions.MyConnection.State == ConnectionState.Closed)
                 oDBfunctions.MyConnection.Open();
 
-            int X = oDBfunctions.MyCommand4.ExecuteNonQuery();
+            int X;
+            try
+            {
+                X = oDBfunctions.MyCommand4.ExecuteNonQuery();
+            }
+            finally
+            {
+                oDBfunctions.MyConnection.Close();
+            }
             if (X < 1)
             {
                 Alerts.ShowMessage("No Changes made");
@@ -432,7 +444,15 @@ namespace cyvatro.net
             if (oDBfunctions.MyConnection.State == ConnectionState.Closed)
                 oDBfunctions.MyConnection.Open();
 
-            int X = oDBfunctions.MyCommand3.ExecuteNonQuery();
+            int X;
+            try
+            {
+                X = oDBfunctions.MyCommand3.ExecuteNonQuery();
+            }
+            finally
+            {
+                oDBfunctions.MyConnection.Close();
+            }
             if (X < 1)
             {
                 Alerts.ShowMessage("No Changes made");

@@ -89,7 +89,8 @@ namespace cyvatro.net {
         }
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            if ((Session[StringDecoder.DecodeString(-1874466702)].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == StringDecoder.DecodeString(-1874466728))) {
+            // A session without the entry, such as an expired one, is sent away as well.
+            if ((Session[StringDecoder.DecodeString(-1874466702)] == null) || (Session[StringDecoder.DecodeString(-1874466702)].ToString().ToUpper(System.Globalization.CultureInfo.InvariantCulture) == StringDecoder.DecodeString(-1874466728))) {
                 Response.Redirect(StringDecoder.DecodeString(-1874466740));
             }
             BodyTag.Attributes.Add(StringDecoder.DecodeString(-1874466755), StringDecoder.DecodeString(-1874466775));
@@ -162,7 +163,9 @@ namespace cyvatro.net {
                             System.Data.SqlClient.SqlCommand processOperationsCommand = new System.Data.SqlClient.SqlCommand(checkProblemCommand);
                             System.Data.DataTable processTable = null;
                             try {
-                                System.Data.SqlClient.SqlDataAdapter proDataAdapter = new System.Data.SqlClient.SqlDataAdapter(checkProblemCommand, this.Db.ConnectToDB);
+                                // The adapter has a connection of its own: the server's reader is still
+                                // open on ConnectToDB.
+                                System.Data.SqlClient.SqlDataAdapter proDataAdapter = new System.Data.SqlClient.SqlDataAdapter(checkProblemCommand, Application[StringDecoder.DecodeString(-1874466795)].ToString());
                                 System.Data.DataSet proDataset = new System.Data.DataSet();
                                 proDataAdapter.Fill(proDataset);
                                 System.Data.DataView processView = proDataset.Tables[0].DefaultView;
@@ -205,6 +208,7 @@ namespace cyvatro.net {
                             }
                         }
                     }
+                    currentOperationsReader.Close();
                     currentOperationsCommand.Dispose();
                 }
                 this.Db.ConnectToDB.Close();
@@ -822,6 +826,7 @@ namespace cyvatro.net {
                         System.Data.SqlClient.SqlDataReader readLastRecordReader = readLastRecordCommand.ExecuteReader();
                         readLastRecordReader.Read();
                         object nullVal = readLastRecordReader[StringDecoder.DecodeString(-1874483644)];
+                        readLastRecordReader.Close();
                         if (string.IsNullOrEmpty(nullVal.ToString())) {
                             System.Data.SqlClient.SqlCommand chartSetCurrentHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(setCurrentForLastCommand, this.Db.ConnectToDB);
                             chartSetCurrentHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), hisId);
@@ -1006,7 +1011,9 @@ namespace cyvatro.net {
                 }
                 // A server with no records in the range still gets a chart. Its row is flagged by
                 // whether the block log reports a false status for the period.
-                if ((checkBlockReader.HasRows == false)) {
+                bool checkBlockHasRows = checkBlockReader.HasRows;
+                checkBlockReader.Close();
+                if ((checkBlockHasRows == false)) {
                     string stepCheckAvailabilityBlocklogCommand = StringDecoder.DecodeString(-1874484238);
                     System.Data.SqlClient.SqlCommand checkBlockLogCommand = new System.Data.SqlClient.SqlCommand();
                     checkBlockLogCommand.Connection = this.Db.ConnectToDB;
@@ -1022,6 +1029,7 @@ namespace cyvatro.net {
                         if (checkBlockLogReader.HasRows) {
                             checkBlockLogReader.Read();
                             bool statusInMonth = bool.Parse(checkBlockLogReader[StringDecoder.DecodeString(-1874484373)].ToString());
+                            checkBlockLogReader.Close();
                             if ((statusInMonth == false)) {
                                 System.Data.DataRow newRow = stepChartAvailabilityDataset.Tables[0].NewRow();
                                 newRow[StringDecoder.DecodeString(-1874472529)] = checkServer.Trim();
@@ -1034,6 +1042,7 @@ namespace cyvatro.net {
                                 continue;
                             }
                         }
+                        checkBlockLogReader.Close();
                     }
                     finally {
                         checkBlockLogCommand.Dispose();
@@ -1240,7 +1249,9 @@ namespace cyvatro.net {
                         System.Data.SqlClient.SqlDataReader processOperationsReader = null;
                         System.Data.DataTable validOperationsTable = null;
                         try {
-                            System.Data.SqlClient.SqlDataAdapter proDataAdapter = new System.Data.SqlClient.SqlDataAdapter(validAccord, this.Db.ConnectToDB);
+                            // The adapter and the process command have connections of their own:
+                            // the server's reader is still open on ConnectToDB.
+                            System.Data.SqlClient.SqlDataAdapter proDataAdapter = new System.Data.SqlClient.SqlDataAdapter(validAccord, Application[StringDecoder.DecodeString(-1874466795)].ToString());
                             System.Data.DataSet proDataset = new System.Data.DataSet();
                             proDataAdapter.Fill(proDataset);
                             System.Data.DataView processView = proDataset.Tables[0].DefaultView;
@@ -1272,11 +1283,11 @@ namespace cyvatro.net {
                             // redraw.
                             Session.Remove(chartAvailability.ID);
                             if ((validOperationsTable.Rows.Count > 0)) {
-                                processOperationsCommand.Connection = this.Db.ConnectToDB;
+                                processOperationsCommand.Connection = new System.Data.SqlClient.SqlConnection(Application[StringDecoder.DecodeString(-1874466795)].ToString());
                                 if ((processOperationsCommand.Connection.State != System.Data.ConnectionState.Open)) {
                                     processOperationsCommand.Connection.Open();
                                 }
-                                processOperationsReader = processOperationsCommand.ExecuteReader();
+                                processOperationsReader = processOperationsCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                                 Session.Add(chartAvailability.ID, StringDecoder.DecodeString(-1874484974));
                                 bool foundProcess = false;
                                 dbCheckMode = dbCheckMode.Trim();
@@ -1289,6 +1300,7 @@ namespace cyvatro.net {
                                         break;
                                     }
                                 }
+                                processOperationsReader.Close();
                                 // Reading stops after the first check row that produces matches;
                                 // later entries for the server are not examined.
                                 break;
@@ -1301,6 +1313,7 @@ namespace cyvatro.net {
                         }
                     }
                 }
+                customListCheckReader.Close();
                 customListCheckCommand.Dispose();
                 // Add AccordView to session in order to display all of the outages in the period 
                 stepCheckAvailabilityCommand = StringDecoder.DecodeString(-1874477498);
