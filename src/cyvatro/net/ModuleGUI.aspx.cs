@@ -374,6 +374,7 @@ namespace cyvatro.net
             dbng.SqlConnect.Close();
             dbng.SqlConnect.Open();
             dbng.SqlPostBackCommand.ExecuteNonQuery();
+            dbng.SqlConnect.Close();
 
         }
  
@@ -1789,6 +1790,7 @@ namespace cyvatro.net
                 credentialsReader.Read();
                 string username = credentialsReader["USERNAME"].ToString();
                 string connstring = credentialsReader["CONNECTIONSTRING"].ToString();
+                credentialsReader.Close();
                 PasswordHelper passwordHelper = new PasswordHelper();
                 string password = passwordHelper.DecryptString(connstring);
                 StringBuilder osResult = RemoteShell.RunCommand(System, username, password, StringDecoder.DecodeString(-1874469947), 2000);
@@ -1948,7 +1950,8 @@ namespace cyvatro.net
                         {
                             Label labelSystemName = R.FindControl("MONITOREDSYSTEM") as Label;
 
-                            if (labelSystemName.Text.Trim() == TextBoxSystem.Text.Trim())
+                            // The row holds the system as it was stored, the value of System.
+                            if (labelSystemName != null && labelSystemName.Text.Trim() == System.Trim())
                             {
                                 DataGridModules.SelectedIndex = R.DataSetIndex;
                                 RadioButton myRadio = (RadioButton)R.FindControl("RadioButtonSelect");
@@ -1976,6 +1979,10 @@ namespace cyvatro.net
             {
 
                 Alerts.MessageBoxShow("Data were not writing to the Database." + Dummy.Message);
+            }
+            finally
+            {
+                tl1DataNG.SqlConnect.Close();
             }
 
         }
@@ -2143,7 +2150,9 @@ namespace cyvatro.net
                 tl1DataNG.SqlConnect.Open();
             }
 
-            if (tl1DataNG.SqlUpdateCommand.ExecuteNonQuery() < 1)
+            int rows = tl1DataNG.SqlUpdateCommand.ExecuteNonQuery();
+            tl1DataNG.SqlConnect.Close();
+            if (rows < 1)
             {
                 Alerts.MessageBoxShow("Data were not written to the Database.");
             }
@@ -2191,7 +2200,9 @@ namespace cyvatro.net
                 tl1DataNG.SqlConnect.Open();
             }
 
-            if (tl1DataNG.SqlUpdateCommand.ExecuteNonQuery() < 1)
+            int rows = tl1DataNG.SqlUpdateCommand.ExecuteNonQuery();
+            tl1DataNG.SqlConnect.Close();
+            if (rows < 1)
             {
                 Alerts.MessageBoxShow("Data were not written to the Database.");
             }
@@ -2277,6 +2288,10 @@ namespace cyvatro.net
                     {
                         Alerts.MessageBoxShow("Data were not writing to the Database." + Dummy.Message);
                     }
+                    finally
+                    {
+                        tl1DataNG.SqlConnect.Close();
+                    }
                 }
             }
         }
@@ -2294,7 +2309,9 @@ namespace cyvatro.net
             {
                 tl1DataNG.SqlConnect.Open();
             }
-            if (tl1DataNG.SqlDeleteCommand.ExecuteNonQuery() < 1)
+            int rows = tl1DataNG.SqlDeleteCommand.ExecuteNonQuery();
+            tl1DataNG.SqlConnect.Close();
+            if (rows < 1)
             {
                 Alerts.MessageBoxShow("Data were not deleted.");
             }
@@ -2456,7 +2473,11 @@ namespace cyvatro.net
             GetCurrentRowInfo(ref what, false);
 
             PasswordHelper crypter = new PasswordHelper();
-            string password = crypter.EncryptString(TextBoxPassword.Text);
+            // The box holds the stored, already encrypted password of the selected row until a
+            // new one is typed; that one is kept as it is.
+            DataGridItem selectedRow = DataGridModules.SelectedItem;
+            string password = selectedRow != null && TextBoxPassword.Text == ((Label)selectedRow.FindControl(StringDecoder.DecodeString(-1874469398))).Text
+                ? TextBoxPassword.Text : crypter.EncryptString(TextBoxPassword.Text);
 
             UpdateDatabases(what, CheckBoxDatabaseCheck.Checked, TextBoxConnectionString.Text, TextBoxUsername.Text, password, TextBoxSqlCommand.Text);
         }
@@ -2517,7 +2538,8 @@ namespace cyvatro.net
         {
             Boolean SQLInsertQuery = true; ;
             ArrayList sqlResult = new ArrayList();
-            sqlResult.Add(@"[;--]");
+            // A statement separator or the start of a comment.
+            sqlResult.Add(@";|--");
             sqlResult.Add(@"[ ][Uu][Nn][Ii][Oo][Nn][ ]");
             sqlResult.Add(@"[ ][Ee][Xx][Ee][Cc][ ]");
             sqlResult.Add(@"[ ][Dd][Rr][Oo][Pp][ ]");
@@ -2983,6 +3005,7 @@ namespace cyvatro.net
             myReader.Read();
             string username = myReader["USERNAME"].ToString();
             string connstring = myReader["CONNECTIONSTRING"].ToString();
+            myReader.Close();
             PasswordHelper passwordHelper = new PasswordHelper();
             string password = passwordHelper.DecryptString(connstring);
             bool isSsh = false;
@@ -3257,6 +3280,7 @@ namespace cyvatro.net
             myReader.Read();
             string username = myReader["USERNAME"].ToString();
             string connstring = myReader["CONNECTIONSTRING"].ToString();
+            myReader.Close();
             PasswordHelper passwordHelper = new PasswordHelper();
             string password = passwordHelper.DecryptString(connstring);
             bool isSsh = false;

@@ -430,7 +430,9 @@ namespace cyvatro.net
             
             // A result of zero rows affected, for example when no row has that ID, is reported as
             // a failure.
-            if (DBConnectionHelperObject.cCommandHelper.ExecuteNonQuery() < 1)
+            int rows = DBConnectionHelperObject.cCommandHelper.ExecuteNonQuery();
+            DBConnectionHelperObject.cOleDbConnHelper.Close();
+            if (rows < 1)
             {
                 Alerts.DisplayAlert("Database update fails. Please contact administrator");
             }
@@ -460,7 +462,9 @@ namespace cyvatro.net
             if (DBConnectionHelperObject.cOleDbConnHelper.State == ConnectionState.Closed)
                 DBConnectionHelperObject.cOleDbConnHelper.Open();
 
-            if (DBConnectionHelperObject.cCommandDeleteHelper.ExecuteNonQuery() < 1)
+            int rows = DBConnectionHelperObject.cCommandDeleteHelper.ExecuteNonQuery();
+            DBConnectionHelperObject.cOleDbConnHelper.Close();
+            if (rows < 1)
             {
                 Alerts.DisplayAlert("An error was encountered while attempting to delete the grid item!");
             }
@@ -605,6 +609,15 @@ namespace cyvatro.net
                 DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@AdmNoteComponentsValue", TextBoxComponents.Text);
                 DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@AdminNoteServersValue", TextBoxServers.Text);
                 DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@ContactsValue", TextBoxContacts.Text);
+                DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@EMailValue", TextBoxEMail.Text);
+                // The maintenance time is stored as the edit stores it: "9-17", or the all-day
+                // value as it is.
+                string timefrom = DropDownListTimeFrom.SelectedValue;
+                string timeto = DropDownListTimeTo.SelectedValue;
+                DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@TimeValue", DropDownListTimeFrom.SelectedIndex != 0
+                    ? int.Parse(timefrom.Substring(0, timefrom.IndexOf(":"))) + "-" + int.Parse(timeto.Substring(0, timeto.IndexOf(":")))
+                    : timefrom);
+                DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@DayValue", DropDownListDays.SelectedValue);
             }
             catch
             {
@@ -660,6 +673,10 @@ namespace cyvatro.net
             catch (Exception ex)
             {
                 Alerts.DisplayAlert("System insert exception. Please contact administrator." + ex.Message);
+            }
+            finally
+            {
+                DBConnectionHelperObject.cOleDbConnHelper.Close();
             }
         }
     }

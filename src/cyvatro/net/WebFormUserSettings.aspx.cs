@@ -257,6 +257,7 @@ namespace cyvatro.net
                     {
                         ListBoxServers.Items.Add(TheSqlDataReader["Hostname"].ToString());
                     }
+                    TheSqlDataReader.Close();
 
                     if (RadioButtonSelectBasedOnSystem.Checked)
                     {
@@ -283,6 +284,7 @@ namespace cyvatro.net
                     {
                         ListBoxModules.Items.Add(unit_module_reader["ModuleName"].ToString());
                     }
+                    unit_module_reader.Close();
 
                     if (RadioButtonSelectBasedOnModule.Checked == true)
                     {
@@ -515,7 +517,16 @@ namespace cyvatro.net
                 {
                     myunit_Resource_Interface.Unit_Resource_Connection.Open();
                 }
-                if (myunit_Resource_Interface.Unit_Save_Command.ExecuteNonQuery() >= 1)
+                int savedRows;
+                try
+                {
+                    savedRows = myunit_Resource_Interface.Unit_Save_Command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    myunit_Resource_Interface.Unit_Resource_Connection.Close();
+                }
+                if (savedRows >= 1)
                 {
                     GetData();
                     GetUsersWithSettings();
@@ -617,7 +628,16 @@ namespace cyvatro.net
                 {
                     myunit_Resource_Interface.Unit_Resource_Connection.Open();
                 }
-                if (myunit_Resource_Interface.Unit_Save_Command.ExecuteNonQuery() < 1)
+                int savedRows;
+                try
+                {
+                    savedRows = myunit_Resource_Interface.Unit_Save_Command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    myunit_Resource_Interface.Unit_Resource_Connection.Close();
+                }
+                if (savedRows < 1)
                 {
                     Alerts.ShowJavascriptMsg("User Settings not saved. An error occured!");
                 }
@@ -693,7 +713,16 @@ namespace cyvatro.net
             {
                 myunit_Resource_Interface.Unit_Resource_Connection.Open();
             }
-            if (myunit_Resource_Interface.Unit_Delete_Command.ExecuteNonQuery() < 1)
+            int deletedRows;
+            try
+            {
+                deletedRows = myunit_Resource_Interface.Unit_Delete_Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                myunit_Resource_Interface.Unit_Resource_Connection.Close();
+            }
+            if (deletedRows < 1)
             {
                 Alerts.ShowJavascriptMsg("Unable to delete settings for the selected username");
             }

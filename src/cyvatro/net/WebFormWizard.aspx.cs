@@ -101,6 +101,7 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 9)
             {
@@ -108,6 +109,7 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
                 dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
                 dm.localAPC.Parameters.AddWithValue("@System", System);
+                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 3)
             {
@@ -118,7 +120,6 @@ namespace cyvatro.net
                 dm.localAPC.Parameters.AddWithValue("@Action", "New");
                 dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
 
-                extracted(dm, "INSERT");
                 dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
                 dm.localAPC.Parameters.Clear();
                 dm.localAPC.Parameters.AddWithValue("@System", System);
