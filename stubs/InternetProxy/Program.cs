@@ -3,7 +3,8 @@
 // (TWebFormSearchInternet) itself, each with a small page in the shape the page reads, built
 // from the request's own query:
 //   - www.binerdz.com/featuredproduct/search.php?ErrorCode=..&ErrorSource=..: a table;
-//   - answers.microsoft.com/en-us/acfewiki/query/~/<id>/<source>: a solution list item;
+//   - answers.microsoft.com/en-us/acfewiki/query/~/<id>/<source>: a solution list item, or
+//     "Unknown eventsource" for the source "no source";
 //   - www.google.com/search?q=..: a result list with one result, the query in bold in it.
 // Any other address is answered 404. Usage: InternetProxy <port>
 using System.Net;
@@ -55,6 +56,9 @@ static string Page(Uri url)
                 + Encode(query["ErrorSource"]) + "</td></tr><tr><td>Known causes and their fixes.</td></tr></table></body></html>";
         case "answers.microsoft.com":
             string[] path = url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            // An event logged with no source is one the site has no entry for.
+            if (HttpUtility.UrlDecode(path[^1]) == "no source")
+                return "<html><body><p>Unknown eventsource</p></body></html>";
             return "<html><body><ul><li class=\"content-solution-list-item\">&nbsp;" + Encode(path[^2]) + "</li></ul></body></html>";
         case "www.google.com":
             string q = query["q"] ?? "";

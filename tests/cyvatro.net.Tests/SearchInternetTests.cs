@@ -12,13 +12,13 @@ namespace cyvatro.net.Tests
 
         /// <summary>Logs on, and opens the internet search from the main page's link of a message
         /// whose logged event is given.</summary>
-        Browser OpenFor(int id, string os)
+        Browser OpenFor(int id, string os, string source = "Srv")
         {
             string system = "sys-inet-" + id;
             site.Execute("INSERT INTO WBMessages (SystemName, Priority, ObjectName, TimeStamp) VALUES (@s, '(new) warning', @s, @t)", ("@s", system), ("@t", DateTime.Now));
             site.Execute("INSERT INTO WBMesaAlarmMessageHist (MessageID, ObjectName, SystemID, SystemName, DateTime, State, Locked, address, type) "
                 + "VALUES (@id, 'Disk', 'sid', @s, @t, 'active', 0, @s, 0)", ("@id", id), ("@s", system), ("@t", DateTime.Now));
-            site.Execute("INSERT INTO Eventlog VALUES (@id, @s, @os, 'SP1', 'The disk is full.', 'Srv', 2013, 'checked', 4)", ("@id", id), ("@s", system), ("@os", os));
+            site.Execute("INSERT INTO Eventlog VALUES (@id, @s, @os, 'SP1', 'The disk is full.', @src, 2013, 'checked', 4)", ("@id", id), ("@s", system), ("@os", os), ("@src", source));
             Browser browser = site.LogOn(1);
             browser.Get("WebFormMain.aspx");
             string html = browser.Post(("DropDownListSystems", system), ("__EVENTTARGET", "DropDownListSystems"));
@@ -50,6 +50,13 @@ namespace cyvatro.net.Tests
             string system = Regex.Match(html, "<input[^>]*TextBoxSystem[^>]*>").Value;
             Assert.Contains("value=\"sys-inet-9002\"", system);
             Assert.DoesNotContain("color:Red", system);
+        }
+
+        [Fact]
+        public void TheAnswersSitesReplyForAnUnknownSourceIsShownAsText()
+        {
+            string html = OpenFor(9004, "Windows Server 2008", "no source").Html;
+            Assert.Contains("<div id=\"DivInternet\">Unknown eventsource</div>", html);
         }
 
         [Fact]

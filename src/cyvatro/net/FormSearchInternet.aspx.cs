@@ -282,7 +282,7 @@ namespace cyvatro.net
 
             if (responseString1.Contains("Unknown eventsource"))
             {
-                DivInternet.InnerHtml = responseString1;
+                DivInternet.InnerHtml = FilterHtm(responseString1);
                 return;
             }
             List<string> list = GetUniqueLinks(responseString1);

@@ -772,21 +772,20 @@ namespace cyvatro.net
                     string sResourceUri = StringDecoder.DecodeString(-1874470620);
                     string sQuery = StringDecoder.DecodeString(-1874470689);
                     wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                    // Only the first enumerated result is read; an empty list makes results[0] throw,
-                    // and the error page shows it after the finally below has released the session
-                    // and the impersonation.
-                    wProcessorBrand = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471195)).ToString();
+                    // Only the first enumerated result is read; an empty list leaves the value empty,
+                    // as on the WMI path.
+                    wProcessorBrand = results.Count > 0 ? WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471195)).ToString() : string.Empty;
                     results.Clear();
 
                     sQuery = StringDecoder.DecodeString(-1874470807);
                     wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                    wManufacturer = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471214)).ToString();
-                    wModel = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471230)).ToString();
+                    wManufacturer = results.Count > 0 ? WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471214)).ToString() : string.Empty;
+                    wModel = results.Count > 0 ? WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471230)).ToString() : string.Empty;
                     results.Clear();
 
                     sQuery = StringDecoder.DecodeString(-1874470893);
                     wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
-                    wOperatingSystem = WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471251)).ToString();
+                    wOperatingSystem = results.Count > 0 ? WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471251)).ToString() : string.Empty;
                     results.Clear();
 
                     List<string> processorList = new List<string>();
@@ -805,9 +804,9 @@ namespace cyvatro.net
                     sQuery = StringDecoder.DecodeString(-1874470502);
                     wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
                     // Integer division, as on the WMI path: 2097151 / 1024 gives 2047, stored as
-                    // "2047.00 MB".
-                    int wMemSize = int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024;
-                    wMemorySize = wMemSize.ToString("F") + " MB";
+                    // "2047.00 MB". An empty list leaves the size empty.
+                    int wMemSize = results.Count > 0 ? int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024 : 0;
+                    wMemorySize = results.Count > 0 ? wMemSize.ToString("F") + " MB" : string.Empty;
                     results.Clear();
                 }
                 finally
