@@ -805,8 +805,7 @@ namespace cyvatro.net
                     wsMan.EnumerateStrings(99, out results, sQuery, sResourceUri, TextBoxSystem.Text.Trim());
                     // Integer division, as on the WMI path: 2097151 / 1024 gives 2047, stored as
                     // "2047.00 MB". An empty list leaves the size empty.
-                    int wMemSize = results.Count > 0 ? int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024 : 0;
-                    wMemorySize = results.Count > 0 ? wMemSize.ToString("F") + " MB" : string.Empty;
+                    wMemorySize = results.Count > 0 ? (int.Parse(WsManSession.ExtractValue(results[0], StringDecoder.DecodeString(-1874471262)).ToString()) / 1024).ToString("F") + " MB" : string.Empty;
                     results.Clear();
                 }
                 finally
