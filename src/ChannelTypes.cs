@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Diagnostics;
 using System.Reflection;
 using System.Resources;
 
@@ -9,11 +8,11 @@ using System.Resources;
 /// </summary>
 internal abstract class ChannelBase
 {
-    protected IMessageSink Logger;
+    protected IMessageSink Sink;
 
     internal ChannelBase(IMessageSink sink)
     {
-        Logger = sink;
+        Sink = sink;
     }
 
     internal abstract void Send(byte[] data, int offset, int count);
@@ -36,7 +35,7 @@ internal sealed class Translator
         resources = new ResourceManager(baseName, assembly);
     }
 
-    internal string un(string text)
+    internal string Translate(string text)
     {
         return resources.GetString(text) ?? text;
     }
@@ -50,7 +49,7 @@ internal sealed class Message
     internal byte[] Body;
     internal bool Flag;
 
-    internal void jd(byte[] data, int length, int paddingLength, bool flag)
+    internal void SetBody(byte[] data, int length, int paddingLength, bool flag)
     {
         Body = new byte[length];
         Array.Copy(data, 0, Body, 0, length);
@@ -73,12 +72,12 @@ internal sealed class ChannelStateException : Exception
 /// </summary>
 internal static class ByteComparer
 {
-    internal static int aad(byte[] data, int offset)
+    internal static int ReadInt32(byte[] data, int offset)
     {
         return data[offset] << 24 | data[offset + 1] << 16 | data[offset + 2] << 8 | data[offset + 3];
     }
 
-    internal static void aae(byte[] data, int offset, int value)
+    internal static void WriteInt32(byte[] data, int offset, int value)
     {
         data[offset] = (byte)(value >> 24);
         data[offset + 1] = (byte)(value >> 16);
@@ -90,7 +89,7 @@ internal static class ByteComparer
     /// Zero when the two ranges hold the same bytes, else the difference of the first pair that
     /// differs.
     /// </summary>
-    internal static int aaj(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)
+    internal static int Compare(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)
     {
         for (int i = 0; i < count; i++)
         {
@@ -108,19 +107,19 @@ internal sealed class ValueEncoder
 {
     private readonly MemoryStream bytes = new MemoryStream();
 
-    internal void hh(int value)
+    internal void WriteInt32(int value)
     {
         byte[] data = new byte[4];
-        ByteComparer.aae(data, 0, value);
+        ByteComparer.WriteInt32(data, 0, value);
         bytes.Write(data, 0, 4);
     }
 
-    internal void hd(byte[] data)
+    internal void Write(byte[] data)
     {
         bytes.Write(data, 0, data.Length);
     }
 
-    internal byte[] hb()
+    internal byte[] ToArray()
     {
         return bytes.ToArray();
     }
@@ -134,22 +133,11 @@ internal sealed class BigNumber
 }
 
 /// <summary>
-/// The high-resolution clock.
-/// </summary>
-internal static class TickSource
-{
-    internal static long xa()
-    {
-        return Stopwatch.GetTimestamp();
-    }
-}
-
-/// <summary>
 /// The transform of the stored strings' data, which is not part of this program.
 /// </summary>
 internal static class Transform
 {
-    internal static byte[] ih(byte[] key, byte[] data)
+    internal static byte[] Apply(byte[] key, byte[] data)
     {
         throw new NotSupportedException("The transform of the stored strings is not available.");
     }

@@ -1,12 +1,12 @@
 using System;
 
-internal interface ChannelBase2
+internal interface IChannelObserver
 {
-    void Initialize();
+    void Closed();
     void LogError(Exception exception, string message);
 }
 
-internal interface IStatusReporter : ChannelBase2
+internal interface IStatusReporter : IChannelObserver
 {
     void ReportStatus(string status);
 }
@@ -29,17 +29,17 @@ internal interface DerWriter
     void Handle(BigNumber value);
 }
 
-internal interface IRequestProcessor : ChannelBase2
+internal interface IRequestProcessor : IChannelObserver
 {
     void Process(Packet packet);
 }
 
-internal interface IMessageSink : ChannelBase2
+internal interface IMessageSink : IChannelObserver
 {
     void WriteBytes(byte[] buffer, int offset, int count);
 }
 
-internal interface IPacketHandler : ChannelBase2
+internal interface IPacketHandler : IChannelObserver
 {
     void Notify(Message message);
 }

@@ -208,7 +208,7 @@ internal static class StringDecoder
                     }
                     mask = callerCheck;
                     callerCheck = 0;
-                    long ticks = TickSource.xa();
+                    long ticks = Stopwatch.GetTimestamp();
                     mask ^= (int)(uint)ticks;
                     mask ^= 134820753 - baseKey ^ offsetKey;
                     mask ^= -~-~-~~-~((baseKey ^ 361773687) + offsetKey);
@@ -280,7 +280,7 @@ internal static class StringDecoder
             bool compressed = (flags & -826888689 + baseKey - offsetKey) != 0;
             bool narrow = (flags & (-928478735 ^ baseKey) + offsetKey) != 0;
             flags &= 1589030414 + baseKey - offsetKey;
-            byte[] data = Transform.ih(xorKey, reader.ReadBytes(flags));
+            byte[] data = Transform.Apply(xorKey, reader.ReadBytes(flags));
             if ((publicKeyToken != null) != (state != -1318987145 - baseKey + offsetKey))
             {
                 for (int i = 0; i < flags; i++)
@@ -665,7 +665,7 @@ internal sealed class SocketConnection : ChannelBase
             int bytesRead = socket.EndReceive(result);
             if (bytesRead > 0)
             {
-                Logger.WriteBytes(buffer, 0, bytesRead);
+                Sink.WriteBytes(buffer, 0, bytesRead);
                 socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, new AsyncCallback(OnReceive), null);
             }
             else if (bytesRead < 0)
@@ -674,7 +674,7 @@ internal sealed class SocketConnection : ChannelBase
             }
             else
             {
-                Logger.Initialize();
+                Sink.Closed();
             }
         }
         catch (Exception error)
@@ -691,11 +691,11 @@ internal sealed class SocketConnection : ChannelBase
             // the socket makes the pending receive fail.
             if (!closed)
             {
-                Logger.LogError(error, error.Message);
+                Sink.LogError(error, error.Message);
             }
             else
             {
-                Logger.Initialize();
+                Sink.Closed();
             }
         }
     }
@@ -714,8 +714,7 @@ internal sealed class Localizer
         {
             InitTranslator();
         }
-        Translator current = translator;
-        return current.un(text);
+        return translator.Translate(text);
     }
 
     public static void InitTranslator()
@@ -741,7 +740,7 @@ internal sealed class Packet
         // Leaves 4 bytes for the sequence number ahead of the 4-byte length prefix and the body,
         // which is why WriteTo is called at offset 4.
         byte[] buffer = new byte[8 + length];
-        ByteComparer.aae(buffer, 0, sequence);
+        ByteComparer.WriteInt32(buffer, 0, sequence);
         WriteTo(buffer, 4, false);
         mac = macProvider.ComputeHash(buffer);
     }
@@ -768,7 +767,7 @@ internal sealed class Packet
     /// </summary>
     public void WriteTo(byte[] buffer, int offset, bool includeMac)
     {
-        ByteComparer.aae(buffer, offset, length);
+        ByteComparer.WriteInt32(buffer, offset, length);
         buffer[offset + 4] = (byte)padding.Length;
         Array.Copy(payload, 0, buffer, offset + 5, payload.Length);
         Array.Copy(padding, 0, buffer, offset + 5 + payload.Length, padding.Length);
@@ -796,7 +795,7 @@ internal sealed class Packet
     public static Packet ParseHeader(byte[] data, int offset)
     {
         Packet packet = new Packet();
-        packet.length = ByteComparer.aad(data, offset);
+        packet.length = ByteComparer.ReadInt32(data, offset);
         // Lengths of zero, negative, or 512 KiB and above are rejected before any allocation based
         // on them.
         if (packet.length <= 0 || packet.length >= 512 * 1024) throw new ChannelStateException(string.Format(StringDecoder.DecodeString(-1874463610), packet.length));
@@ -814,11 +813,11 @@ internal sealed class Packet
     public static Packet ParseEncrypted(byte[] header, byte[] data, int offset, ICipher cipher, int sequence, IMacProvider macProvider)
     {
         Packet packet = new Packet();
-        packet.length = ByteComparer.aad(header, 0);
+        packet.length = ByteComparer.ReadInt32(header, 0);
         if (packet.length <= 0 || packet.length >= 512 * 1024) throw new ChannelStateException(string.Format(StringDecoder.DecodeString(-1874463610), packet.length));
         ValueEncoder encoder = new ValueEncoder();
-        encoder.hh(sequence);
-        encoder.hd(header);
+        encoder.WriteInt32(sequence);
+        encoder.Write(header);
         // The header already holds the first block-sized bytes including the 4-byte length, so
         // only the part of the packet beyond that is deciphered from data.
         if (packet.length > cipher.GetBlockSize() - 4)
@@ -827,9 +826,9 @@ internal sealed class Packet
             cipher.Decrypt(data, offset, rest.Length, rest, 0);
             // After this, offset points at the received MAC that the check below compares against.
             offset += rest.Length;
-            encoder.hd(rest);
+            encoder.Write(rest);
         }
-        byte[] plain = encoder.hb();
+        byte[] plain = encoder.ToArray();
         // Offset 8 skips the 4-byte sequence and 4-byte length that the encoder placed in front of
         // the packet body.
         int paddingLength = plain[8];
@@ -843,13 +842,13 @@ internal sealed class Packet
             packet.mac = macProvider.ComputeHash(plain);
             // The MAC is computed over the same sequence-prefixed plaintext that WriteEncrypted
             // uses, and any mismatch throws.
-            if (ByteComparer.aaj(packet.mac, 0, data, offset, macProvider.GetDigestLength()) != 0) throw new ChannelStateException(StringDecoder.DecodeString(-1874463709));
+            if (ByteComparer.Compare(packet.mac, 0, data, offset, macProvider.GetDigestLength()) != 0) throw new ChannelStateException(StringDecoder.DecodeString(-1874463709));
         }
         return packet;
     }
 }
 
-internal sealed class PacketChannel : ChannelBase2, IMessageSink
+internal sealed class PacketChannel : IChannelObserver, IMessageSink
 {
     private IPacketHandler handler;
     private byte[] buffer;
@@ -911,7 +910,7 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
         // timeout throws, and WriteBytes routes that to LogError.
         if (readyEvent != null && !readyEvent.WaitOne(3000, false)) throw new Exception(StringDecoder.DecodeString(-1874461436));
         if (writePosition - readPosition < 4) return null;
-        int length = ByteComparer.aad(buffer, readPosition);
+        int length = ByteComparer.ReadInt32(buffer, readPosition);
         // Values near int.MaxValue are rejected so that adding the padding and the 4-byte prefix
         // below cannot overflow.
         if (length < 0 || length > int.MaxValue - 12) throw new ChannelStateException(string.Format(StringDecoder.DecodeString(-1874463610), length));
@@ -936,7 +935,7 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
         // above leaves the partial frame in place.
         readPosition += 4 + total;
         Message message = new Message();
-        message.jd(data, length, paddingLength, messageFlag);
+        message.SetBody(data, length, paddingLength, messageFlag);
         return message;
     }
 
@@ -973,9 +972,9 @@ internal sealed class PacketChannel : ChannelBase2, IMessageSink
         handler.LogError(error, message);
     }
 
-    public void Initialize()
+    public void Closed()
     {
-        handler.Initialize();
+        handler.Closed();
         if (readyEvent != null) readyEvent.Close();
     }
 }
