@@ -33,8 +33,8 @@ namespace sla
             }
 
             Database = new DataAccess(Application["ConnectionString"].ToString());
-            Database.DBconnection.Close();
-            Database.DBconnection.Open();
+            Database.Connection.Close();
+            Database.Connection.Open();
             
             RefreshGrid();
         } // Page_Load
@@ -46,7 +46,7 @@ namespace sla
         {
             if (Database != null)
             {
-                Database.DBconnection.Close();
+                Database.Connection.Close();
             }
         } // Page_Unload
     
@@ -105,7 +105,7 @@ namespace sla
 
                 DataSet objADNds = new DataSet();
 
-                SqlDataAdapter sqlDataAdapterLogin = new SqlDataAdapter(selectCmd,Database.DBconnection);
+                SqlDataAdapter sqlDataAdapterLogin = new SqlDataAdapter(selectCmd,Database.Connection);
                 sqlDataAdapterLogin.SelectCommand.Parameters.AddWithValue("@AffectedHostID",AffectedHostID);
                 sqlDataAdapterLogin.Fill(objADNds);
                 sqlDataAdapterLogin.Dispose();
@@ -177,7 +177,7 @@ namespace sla
                                                 [Impact]=@Impact 
                                             WHERE 
                                                 DowntimeIndex=@DowntimeIndex", 
-                                            Database.DBconnection);
+                                            Database.Connection);
 
             Boolean isNoImpact = Boolean.Parse(lb.CommandArgument);            
             Boolean isNoImpactNew = !isNoImpact;
@@ -186,9 +186,9 @@ namespace sla
             cmd.Parameters.AddWithValue("@DowntimeIndex", lb.CommandName);
 
             // Connection Opening
-            if(Database.DBconnection.State != ConnectionState.Open)
+            if(Database.Connection.State != ConnectionState.Open)
             {
-                Database.DBconnection.Open();
+                Database.Connection.Open();
             }
             cmd.ExecuteNonQuery(); 
             cmd.Dispose();
@@ -231,15 +231,15 @@ namespace sla
                                              "[Impact]=@Impact " +
                                              "WHERE " +
                                              "DowntimeIndex=@DowntimeIndex",
-                                            Database.DBconnection);
+                                            Database.Connection);
             
             cmd.Parameters.AddWithValue("@Impact",dr["Impact"]);
             cmd.Parameters.AddWithValue("@DowntimeIndex",disruptionIndex);
 
             // Connection Opening
-            if(Database.DBconnection.State != ConnectionState.Open)
+            if(Database.Connection.State != ConnectionState.Open)
             {
-                Database.DBconnection.Open();
+                Database.Connection.Open();
             }
 
             cmd.ExecuteNonQuery(); 

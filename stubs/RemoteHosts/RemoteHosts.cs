@@ -60,11 +60,6 @@ namespace cyvatro.net
         {
             throw new NotSupportedException("The remote shell of " + system + " is not available.");
         }
-
-        public static StringBuilder RunCommand(string system, string user, string password, string command, int timeout)
-        {
-            return Execute(system, user, password, command, timeout);
-        }
     }
 
     /// <summary>

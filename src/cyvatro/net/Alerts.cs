@@ -35,64 +35,11 @@ namespace cyvatro.net
             unit_aspnetFunctions.LogEvent("HitWaitBox", "HitWaitBox", message, EventLogEntryType.Warning, 0);
         }
 
-        public static void MessageBoxShow(string message)
-        {
-            Show(message);
-        }
-
-        public static void DisplayAlert(string message)
-        {
-            Show(message);
-        }
-
-        public static void hn(string message)
-        {
-            Show(message);
-        }
-
-        /// <summary>
-        /// Shows the result of a command run on a monitored system.
-        /// </summary>
-        public static void SetWebCommandResult(string result)
-        {
-            Show(result);
-        }
-
-        public static void Log(string message)
-        {
-            LogError(message);
-        }
-
-        public static void LogMessage(string message)
-        {
-            LogError(message);
-        }
-
-        public static void ShowJavascriptMsg(string message)
-        {
-            Show(message);
-        }
-
         /// <summary>
         /// The page's user parameters: the settings pages keep none, so nothing is stored.
         /// </summary>
         public static void AddUserParameters(string value)
         {
-        }
-
-        public static void ShowJSPopup(string message)
-        {
-            Show(message);
-        }
-
-        public static void ShowMessage(string message)
-        {
-            Show(message);
-        }
-
-        public static void Notify(string message)
-        {
-            Show(message);
         }
     }
 }

@@ -11,16 +11,14 @@ namespace cyvatro.net
     /// </summary>
     public class DatabaseAccess : IDisposable
     {
-        public SqlConnection con;
+        public SqlConnection Connection;
         // The profile of one user, by "domain\user" or "user".
-        public SqlCommand proc1;
+        public SqlCommand UserProfileCommand;
         // The logged events: their systems with admin notes, and the search.
-        public SqlConnection cn;
-        public SqlCommand cm;
+        public SqlCommand SystemNotesCommand;
         public SqlDataAdapter dacSearch;
         // The users' settings, and the systems and modules they choose from; the caller sets the
         // text and the parameters of the modules, save and delete commands.
-        public SqlConnection Unit_Resource_Connection;
         public SqlDataAdapter Unit_Resource_Adapter;
         public SqlCommand Unit_Resource_Command;
         public SqlCommand Unit_Modules_Command;
@@ -28,7 +26,6 @@ namespace cyvatro.net
         public SqlCommand Unit_Delete_Command;
         // The administrative notes and the credentials they use; the caller sets the text and the
         // parameters of the update and delete commands.
-        public SqlConnection Connection;
         public SqlDataAdapter AdministrativeNotesAdapter;
         public SqlCommand UpdateCommand;
         public SqlCommand DeleteCommand;
@@ -37,31 +34,28 @@ namespace cyvatro.net
 
         public DatabaseAccess(string connectionString)
         {
-            con = new SqlConnection(connectionString);
-            proc1 = new SqlCommand("SELECT FirstName, CurrentGUID, AccessLevel FROM UserProfile WHERE Qualified = @Qualified", con);
-            proc1.Parameters.Add("@Qualified", SqlDbType.NVarChar, 256);
-            cn = con;
-            cm = new SqlCommand("SELECT DISTINCT SystemName, AdminNote FROM EventType ORDER BY SystemName", con);
-            dacSearch = new SqlDataAdapter(new SqlCommand(string.Empty, con));
-            Unit_Resource_Connection = con;
+            Connection = new SqlConnection(connectionString);
+            UserProfileCommand = new SqlCommand("SELECT FirstName, CurrentGUID, AccessLevel FROM UserProfile WHERE Qualified = @Qualified", Connection);
+            UserProfileCommand.Parameters.Add("@Qualified", SqlDbType.NVarChar, 256);
+            SystemNotesCommand = new SqlCommand("SELECT DISTINCT SystemName, AdminNote FROM EventType ORDER BY SystemName", Connection);
+            dacSearch = new SqlDataAdapter(new SqlCommand(string.Empty, Connection));
             Unit_Resource_Adapter = new SqlDataAdapter(new SqlCommand(
-                "SELECT UserSettingsID, ModuleSetting, Username, SystemSetting, Custom FROM UserSettings ORDER BY UserSettingsID", con));
-            Unit_Resource_Command = new SqlCommand("SELECT System AS Hostname FROM Server ORDER BY System", con);
-            Unit_Modules_Command = new SqlCommand(string.Empty, con);
-            Unit_Save_Command = new SqlCommand(string.Empty, con);
-            Unit_Delete_Command = new SqlCommand(string.Empty, con);
-            Connection = con;
-            AdministrativeNotesAdapter = new SqlDataAdapter(new SqlCommand("SELECT * FROM AdministrativeNotes ORDER BY SystemName", con));
-            UpdateCommand = new SqlCommand(string.Empty, con);
-            DeleteCommand = new SqlCommand(string.Empty, con);
-            CredentialInfoCommand = new SqlCommand("SELECT * FROM Credentials", con);
-            ClearTargetsCommand = new SqlCommand(string.Empty, con);
+                "SELECT UserSettingsID, ModuleSetting, Username, SystemSetting, Custom FROM UserSettings ORDER BY UserSettingsID", Connection));
+            Unit_Resource_Command = new SqlCommand("SELECT System AS Hostname FROM Server ORDER BY System", Connection);
+            Unit_Modules_Command = new SqlCommand(string.Empty, Connection);
+            Unit_Save_Command = new SqlCommand(string.Empty, Connection);
+            Unit_Delete_Command = new SqlCommand(string.Empty, Connection);
+            AdministrativeNotesAdapter = new SqlDataAdapter(new SqlCommand("SELECT * FROM AdministrativeNotes ORDER BY SystemName", Connection));
+            UpdateCommand = new SqlCommand(string.Empty, Connection);
+            DeleteCommand = new SqlCommand(string.Empty, Connection);
+            CredentialInfoCommand = new SqlCommand("SELECT * FROM Credentials", Connection);
+            ClearTargetsCommand = new SqlCommand(string.Empty, Connection);
         }
 
         public void Dispose()
         {
-            proc1.Dispose();
-            con.Dispose();
+            UserProfileCommand.Dispose();
+            Connection.Dispose();
         }
     }
 }

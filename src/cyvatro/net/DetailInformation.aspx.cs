@@ -142,7 +142,7 @@ namespace cyvatro.net
         {
             string strUser = Session[StringDecoder.DecodeString(-1874475280)].ToString();
             // The session keeps the password encrypted.
-            string strPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+            string strPassword = new PasswordHelper().DecryptString(Session[StringDecoder.DecodeString(-1874469398)].ToString());
 
             if (unit_aspnetFunctions.ImpersonateUser(strDomain, strUser, strPassword))
             {
@@ -156,7 +156,7 @@ namespace cyvatro.net
 
         private void CollectWMIInfo(ref string hardwareVendor)
         {
-            string strPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+            string strPassword = new PasswordHelper().DecryptString(Session[StringDecoder.DecodeString(-1874469398)].ToString());
             unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), strPassword);
 
             WsManSession objWsManSession = new WsManSession(TextBoxSystem.Text,
@@ -315,8 +315,8 @@ namespace cyvatro.net
                     try
                     {
                         DataAccess objDataAccess = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-                        objDataAccess.DBconn.Close();
-                        objDataAccess.DBconn.Open();
+                        objDataAccess.Connection.Close();
+                        objDataAccess.Connection.Open();
 
                         SqlDataReader objSqlDataReader = objDataAccess.ServiceAccountCommand.ExecuteReader(CommandBehavior.CloseConnection);
                         objSqlDataReader.Read();
@@ -326,7 +326,7 @@ namespace cyvatro.net
                         objSqlDataReader.Close();
 
                         PasswordHelper objPasswordHelper = new PasswordHelper();
-                        string strPassword = objPasswordHelper.DecryptServiceAccountPassword(strServiceAccountPassword);
+                        string strPassword = objPasswordHelper.DecryptString(strServiceAccountPassword);
 
                         string strSystemdescription = string.Empty;
                         string strPercentAvailable = string.Empty;
@@ -530,8 +530,8 @@ namespace cyvatro.net
                         }
 
                         DataAccess objDataAccess = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-                        objDataAccess.DBconn.Close();
-                        objDataAccess.DBconn.Open();
+                        objDataAccess.Connection.Close();
+                        objDataAccess.Connection.Open();
 
                         SqlDataReader objSqlDataReader = objDataAccess.ServiceAccountCommand.ExecuteReader();
 
@@ -539,7 +539,7 @@ namespace cyvatro.net
                         string strServiceAccount = objSqlDataReader[StringDecoder.DecodeString(-1874475280)].ToString();
                         string strServiceAccountPassword = objSqlDataReader[StringDecoder.DecodeString(-1874469398)].ToString();
                         objSqlDataReader.Close();
-                        objDataAccess.DBconn.Close();
+                        objDataAccess.Connection.Close();
 
                         LegacyServerInfoQuery objLegacyServerInfoQuery = new LegacyServerInfoQuery();
                         ArrayList arrLogicalvolumes = new ArrayList();
@@ -697,7 +697,7 @@ namespace cyvatro.net
                     return;
                 }
 
-                string strUserPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                string strUserPassword = new PasswordHelper().DecryptString(Session[StringDecoder.DecodeString(-1874469398)].ToString());
                 unit_aspnetFunctions.ImpersonateUser(Session["hardwareVendor"].ToString(), Session[StringDecoder.DecodeString(-1874475280)].ToString(), strUserPassword);
 
                 WsManSession objWsManSession = new WsManSession(TextBoxSystem.Text,
@@ -1453,8 +1453,8 @@ namespace cyvatro.net
                     DataAccess objDataAccess = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
                     SqlDataReader objSqlDataReader;
 
-                    objDataAccess.DBconn.Close();
-                    objDataAccess.DBconn.Open();
+                    objDataAccess.Connection.Close();
+                    objDataAccess.Connection.Open();
                     objDataAccess.ComputerInfoCommand.Parameters[StringDecoder.DecodeString(-1874476003)].Value = Session["SelectedComputerName"].ToString();
                     objSqlDataReader = objDataAccess.ComputerInfoCommand.ExecuteReader();
 
@@ -1483,11 +1483,11 @@ namespace cyvatro.net
                     objSqlDataReader.Close();
 
                     // Get Network Info
-                    objDataAccess.DBconn.Close();
+                    objDataAccess.Connection.Close();
 
                     try
                     {
-                        objDataAccess.DBconn.Open();
+                        objDataAccess.Connection.Open();
 
                         objDataAccess.NetworkInfoCommand.Parameters["@computername"].Value = Session["SelectedComputerName"].ToString();
 
@@ -1503,12 +1503,12 @@ namespace cyvatro.net
 
                         objSqlDataReader.Close();
 
-                        objDataAccess.DBconn.Close();
+                        objDataAccess.Connection.Close();
 
                         // Restore again for misc usage
-                        objDataAccess.DBconn.Open();
+                        objDataAccess.Connection.Open();
                         objDataAccess.NetworkInfoCommand.Connection.ChangeDatabase(StringDecoder.DecodeString(-1874478646));
-                        objDataAccess.DBconn.Close();
+                        objDataAccess.Connection.Close();
                     }
                     catch { }
 

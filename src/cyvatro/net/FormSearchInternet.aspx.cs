@@ -65,7 +65,7 @@ namespace cyvatro.net
             int id = int.Parse(Session["SelectedMessageID"].ToString(), CultureInfo.InvariantCulture);
             DataAccessLayer.cmdSelect.CommandText = "SELECT * FROM Eventlog WHERE id = @id";
             DataAccessLayer.cmdSelect.Parameters.AddWithValue("@id", id);
-            DataAccessLayer.conn.Open();
+            DataAccessLayer.Connection.Open();
             SqlDataReader r = DataAccessLayer.cmdSelect.ExecuteReader();
             r.Read();
             // read values into memory
@@ -94,7 +94,7 @@ namespace cyvatro.net
                     TextBoxSystem.ToolTip = string.Format(CultureInfo.InvariantCulture, "This system {0} has the error on {1}", Application["DefaultOSNameToMatch"].ToString(), os);
                 }
             }
-            DataAccessLayer.conn.Close();
+            DataAccessLayer.Connection.Close();
             LabelTitle.Text = "Internet Search from Eventlog Message, ID: ";
         }
 
@@ -232,8 +232,8 @@ namespace cyvatro.net
         private void GetErrorRelatedInfo(string eventID, string eventSource)
         {
             DataAccess DataAccessLayer = new DataAccess(Application["ConnectionString"].ToString());
-            DataAccessLayer.conn.Close();
-            DataAccessLayer.conn.Open();
+            DataAccessLayer.Connection.Close();
+            DataAccessLayer.Connection.Open();
 
             SqlDataReader r = DataAccessLayer.cmdSelectSetting.ExecuteReader(CommandBehavior.CloseConnection);
             r.Read();
@@ -242,7 +242,7 @@ namespace cyvatro.net
             {
                 proxy = string.Empty;
             }
-            DataAccessLayer.conn.Close();
+            DataAccessLayer.Connection.Close();
 
             string responseString1 = GetUri(string.Format("http://www.binerdz.com/featuredproduct/search.php?ErrorCode={0}&ErrorSource={1}",
                 System.Web.HttpUtility.UrlEncode(eventID),
@@ -608,9 +608,9 @@ namespace cyvatro.net
                     return;
                 }
             }
-            if (DataAccessLayer.conn.State == System.Data.ConnectionState.Closed)
+            if (DataAccessLayer.Connection.State == System.Data.ConnectionState.Closed)
             {
-                DataAccessLayer.conn.Open();
+                DataAccessLayer.Connection.Open();
             }
 
             // Run query and parse result
@@ -631,7 +631,7 @@ namespace cyvatro.net
             }
             finally
             {
-                DataAccessLayer.conn.Close();
+                DataAccessLayer.Connection.Close();
             }
         }
 

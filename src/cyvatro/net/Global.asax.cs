@@ -28,7 +28,7 @@ namespace cyvatro.net
 
         protected void Application_Start(object sender, EventArgs e)
         {
-            String strDataSource; PasswordHelper atg;
+            String strDataSource; PasswordHelper passwordHelper;
             try
             { 
                 // The controller is built first because PerformWaitCycle and HitRealTime read
@@ -42,7 +42,7 @@ namespace cyvatro.net
                     unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_SERVER));
                 Application.Add(ResourceStrings.APPCONFIG_MACHINE,
                     unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_MACHINE));
-                // This stored value is replaced a few lines below by the output of atg.ot.
+                // This stored value is replaced a few lines below by the connection string read back.
                 Application.Add(ResourceStrings.APPCONFIG_CONN,
                     unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN));
                 Application.Add(ResourceStrings.APPCONFIG_SECURITY_DOMAIN,
@@ -57,10 +57,10 @@ namespace cyvatro.net
                 Application.Add("DefaultOSNameToMatch", unit_aspnetFunctions.GetApplicationSetting("DefaultOSNameToMatch"));
                 Application.Add("DefaultUserAgent", unit_aspnetFunctions.GetApplicationSetting("DefaultUserAgent"));
                 strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-                atg = new PasswordHelper();
-                // Overwrites the earlier entry under the same key with the value passed through
-                // atg.ot.
-                Application[ResourceStrings.APPCONFIG_CONN] = atg.ot(strDataSource);
+                passwordHelper = new PasswordHelper();
+                // Overwrites the earlier entry under the same key with the connection string read
+                // back.
+                Application[ResourceStrings.APPCONFIG_CONN] = passwordHelper.ReadConnectionString(strDataSource);
                 try
                 {
                     
@@ -78,8 +78,8 @@ namespace cyvatro.net
                                 // The lock keeps the timestamp remove/add pair from being seen
                                 // half done by other requests.
                                 Application.Lock();
-                                Application.Remove(ResourceStrings.res_0085);
-                                Application.Add(ResourceStrings.res_0085, DateTime.Now);
+                                Application.Remove(ResourceStrings.res_HighestAlarmTimestamp);
+                                Application.Add(ResourceStrings.res_HighestAlarmTimestamp, DateTime.Now);
                                 // Wakes every HitRealTime request now waiting; the requests that
                                 // come after wait on a new signal, so none of them clears this one.
                                 ManualResetEvent signalled = realTimeSignal;
@@ -107,32 +107,32 @@ namespace cyvatro.net
                         unit_aspnetFunctions.GetEmbeddedResource(ResourceStrings.embres_glb));
 
                     EventLog.WriteEntry(ResourceStrings._aEventLog_Source,
-                        ResourceStrings.msg1_1 + c.Message,
+                        ResourceStrings.msg_StartFailed + c.Message,
                         EventLogEntryType.Warning,
                         111);
                 }
                 unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                      ResourceStrings.msg1_5,
-                        ResourceStrings.msg1_6,
+                      ResourceStrings._aEventLog_Source,
+                        ResourceStrings.msg_SettingsLoaded,
                         EventLogEntryType.Information,
                         0);
 
-                ThreadStart tsMessageSink = new ThreadStart(CleanupTMessages);
-                Thread tMessageSink = new Thread(tsMessageSink);
+                ThreadStart tsCleanup = new ThreadStart(CleanupTMessages);
+                Thread tCleanup = new Thread(tsCleanup);
                 // The cleanup loop runs on its own thread so Application_Start can return.
-                tMessageSink.Start();
-                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source, ResourceStrings.msg1_5,
-                        ResourceStrings.msg1_10, EventLogEntryType.Information, 0);
+                tCleanup.Start();
+                unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source, ResourceStrings._aEventLog_Source,
+                        ResourceStrings.msg_CleanupStarted, EventLogEntryType.Information, 0);
             }
             catch (Exception ex)
 			{
 				if (ex.InnerException != null)
 				{
 					unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-							ResourceStrings.msg1_5,
-							ResourceStrings.msg1_1 + ex.Message + Environment.NewLine
-							+ ResourceStrings.msg1_2 + ex.InnerException.ToString() + Environment.NewLine
-							+ ResourceStrings.msg1_4,
+							ResourceStrings._aEventLog_Source,
+							ResourceStrings.msg_StartFailed + ex.Message + Environment.NewLine
+							+ ResourceStrings.msg_StartInnerException + ex.InnerException.ToString() + Environment.NewLine
+							+ ResourceStrings.msg_CheckSettings,
 							EventLogEntryType.Error,
 							95);
 
@@ -140,9 +140,9 @@ namespace cyvatro.net
 				else
 				{
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-							ResourceStrings.msg1_5,
-                            ResourceStrings.msg1_1 + ex.Message + Environment.NewLine
-							+ ResourceStrings.msg1_4,
+							ResourceStrings._aEventLog_Source,
+                            ResourceStrings.msg_StartFailed + ex.Message + Environment.NewLine
+							+ ResourceStrings.msg_CheckSettings,
 							EventLogEntryType.Error,
 							95);
 				}
@@ -156,36 +156,36 @@ namespace cyvatro.net
         {
             string strMachine;
             string strConnSetting, strConn;
-            PasswordHelper atg;
+            PasswordHelper passwordHelper;
 
             strMachine = System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.APPCONFIG_MACHINE].ToString();
 
             strConnSetting = System.Configuration.ConfigurationManager.AppSettings[ResourceStrings.APPCONFIG_CONN].ToString();
-            atg = new PasswordHelper();
-            strConn = atg.ot(strConnSetting);
+            passwordHelper = new PasswordHelper();
+            strConn = passwordHelper.ReadConnectionString(strConnSetting);
 
-            // The URL is the machine setting plus a separator resource plus the value returned by
-            // atg.ot.
-            strMachine = strMachine + ResourceStrings.res_0086 + strConn;
+            // The URL is the machine setting plus a separator resource plus the connection string
+            // read back.
+            strMachine = strMachine + ResourceStrings.res_Separator + strConn;
             return strMachine;
         }
 
 
         protected void Session_Start(object sender, EventArgs e)
         {
-            StringBuilder sbPressureValve = BuildRequestInfo();
-            sbPressureValve.Append('\n');
-            sbPressureValve.Append(String.Format(
-               ResourceStrings.msg1_39,
+            StringBuilder sbMessage = BuildRequestInfo();
+            sbMessage.Append('\n');
+            sbMessage.Append(String.Format(
+               ResourceStrings.msg_SessionStarted,
                unit_aspnetFunctions.DnsQuery(Request.UserHostAddress)));
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                ResourceStrings.msg1_5,
-                sbPressureValve.ToString(),
+                ResourceStrings._aEventLog_Source,
+                sbMessage.ToString(),
                 EventLogEntryType.Information,
                 5);
 
             // This marker is written into every new session.
-            Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_0087);
+            Session.Add(ResourceStrings.APPVAR_SESS_KEY, ResourceStrings.res_SessionMarker);
             Session.Add("EditorAccessLevel", "NO");
             Session.Add("LoggedOn", "FALSE");
             Session.Add("ADMINISTRATOR", "FALSE");
@@ -216,49 +216,49 @@ namespace cyvatro.net
         protected void Application_Error(Object sender, EventArgs e)
         {
             Exception ex = HttpContext.Current.Error;
-            StringBuilder sbPressureValve = BuildRequestInfo();
-            sbPressureValve.Append('\n');
-            sbPressureValve.Append(ResourceStrings.msg1_48 + ex.Message.ToString());
+            StringBuilder sbMessage = BuildRequestInfo();
+            sbMessage.Append('\n');
+            sbMessage.Append(ResourceStrings.msg_Error + ex.Message);
             if (ex.InnerException != null)
             {
-                sbPressureValve.Append('\n');
-                sbPressureValve.Append(ex.InnerException.Message);
-                sbPressureValve.Append('\n');
-                sbPressureValve.Append('\n');
-                sbPressureValve.Append(ResourceStrings.msg1_49 + ex.InnerException.ToString());
-                sbPressureValve.Append('\n');
-                sbPressureValve.Append('\n');
+                sbMessage.Append('\n');
+                sbMessage.Append(ex.InnerException.Message);
+                sbMessage.Append('\n');
+                sbMessage.Append('\n');
+                sbMessage.Append(ResourceStrings.msg_InnerException + ex.InnerException.ToString());
+                sbMessage.Append('\n');
+                sbMessage.Append('\n');
             }
-            sbPressureValve.Append(ResourceStrings.msg1_50 + ex.Source);
-            sbPressureValve.Append('\n');
+            sbMessage.Append(ResourceStrings.msg_Source + ex.Source);
+            sbMessage.Append('\n');
             // The form's field names are written to the event log without their values, which
             // can be passwords; the query values are written as they arrive.
-            sbPressureValve.Append(ResourceStrings.msg1_51 + string.Join(", ", Request.Form.AllKeys));
-            sbPressureValve.Append('\n');
-            sbPressureValve.Append(ResourceStrings.msg1_52 + Request.QueryString.ToString());
-            sbPressureValve.Append('\n');
+            sbMessage.Append(ResourceStrings.msg_Form + string.Join(", ", Request.Form.AllKeys));
+            sbMessage.Append('\n');
+            sbMessage.Append(ResourceStrings.msg_Query + Request.QueryString.ToString());
+            sbMessage.Append('\n');
             // TargetSite can be null, and ToString would then throw inside the error handler.
-            sbPressureValve.Append(ResourceStrings.msg1_53 + ex.TargetSite.ToString());
-            sbPressureValve.Append('\n');
-            sbPressureValve.Append(ResourceStrings.msg1_54 + ex.StackTrace);
+            sbMessage.Append(ResourceStrings.msg_TargetSite + ex.TargetSite.ToString());
+            sbMessage.Append('\n');
+            sbMessage.Append(ResourceStrings.msg_StackTrace + ex.StackTrace);
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-             ResourceStrings.msg1_5,
-               sbPressureValve.ToString(),
+             ResourceStrings._aEventLog_Source,
+               sbMessage.ToString(),
                 EventLogEntryType.Error,
                100);
 
             // Transfer keeps the original URL while the error page is shown.
-            Server.Transfer(ResourceStrings.res_0084);
+            Server.Transfer(ResourceStrings.res_ErrorPage);
 
         }
 
         internal StringBuilder BuildRequestInfo()
         {
             string strRemoteAddr, strRemoteHost;
-            StringBuilder stbtl = new StringBuilder();
-            stbtl.Append(Application[ResourceStrings.CYVATRO_VERSION_FULL].ToString() + Environment.NewLine +
+            StringBuilder sbRequestInfo = new StringBuilder();
+            sbRequestInfo.Append(Application[ResourceStrings.CYVATRO_VERSION_FULL].ToString() + Environment.NewLine +
                 Application[ResourceStrings.CYVATRO_VERSION].ToString());
-            stbtl.Append('\n');
+            sbRequestInfo.Append('\n');
             if (Request != null)
             {
                 try
@@ -266,39 +266,39 @@ namespace cyvatro.net
 
                     strRemoteAddr = Request.UserHostAddress;
                     strRemoteHost = Request.UserHostName;
-                    stbtl.Append(String.Format(ResourceStrings.msg1_35, strRemoteHost));
-                    stbtl.Append('\n');
-                    stbtl.Append(String.Format(ResourceStrings.msg1_21, strRemoteAddr));
-                    stbtl.Append('\n');
+                    sbRequestInfo.Append(String.Format(ResourceStrings.msg_ClientHost, strRemoteHost));
+                    sbRequestInfo.Append('\n');
+                    sbRequestInfo.Append(String.Format(ResourceStrings.msg_ClientAddress, strRemoteAddr));
+                    sbRequestInfo.Append('\n');
                 }
                 catch { }
             }
 			try
 			{
 				// Session is not available in every pipeline stage, so the access is guarded.
-				if (Session != null && Session[ResourceStrings.res_0088] != null)
+				if (Session != null && Session[ResourceStrings.res_Username] != null)
 				{
-					stbtl.Append(
-						String.Format(ResourceStrings.msg1_60, Session[ResourceStrings.res_0088].ToString()));
-					stbtl.Append('\n');
+					sbRequestInfo.Append(
+						String.Format(ResourceStrings.msg_User, Session[ResourceStrings.res_Username].ToString()));
+					sbRequestInfo.Append('\n');
 				}
 			}
 			catch { }
-            return stbtl;
+            return sbRequestInfo;
         }
 
         protected void Session_End(Object sender, EventArgs e)
         {
             // A session end is logged only when a user entry was stored.
-            if (Session[ResourceStrings.res_0088] != null)
+            if (Session[ResourceStrings.res_Username] != null)
             {
-                StringBuilder sbPressureValve = new StringBuilder();
-                sbPressureValve.Append(String.Format(
-                   ResourceStrings.res_0089,
-                   Session[ResourceStrings.res_0088].ToString()));
+                StringBuilder sbMessage = new StringBuilder();
+                sbMessage.Append(String.Format(
+                   ResourceStrings.msg_SessionEnded,
+                   Session[ResourceStrings.res_Username].ToString()));
                 unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                    ResourceStrings.msg1_5,
-                    sbPressureValve.ToString(),
+                    ResourceStrings._aEventLog_Source,
+                    sbMessage.ToString(),
                     EventLogEntryType.Information,
                     5);
             }
@@ -307,8 +307,8 @@ namespace cyvatro.net
         protected void Application_End(Object sender, EventArgs e)
         {
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                ResourceStrings.msg1_5,
-                ResourceStrings.res_0090,
+                ResourceStrings._aEventLog_Source,
+                ResourceStrings.msg_ApplicationEnded,
                 EventLogEntryType.Information,
                 0);
         }
@@ -330,8 +330,8 @@ namespace cyvatro.net
                 if (THostingController.Stopping)
                 {
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                        ResourceStrings.msg1_5,
-                        ResourceStrings.msg1_138,
+                        ResourceStrings._aEventLog_Source,
+                        ResourceStrings.msg_StopRequested,
                         EventLogEntryType.Information,
                         0);
 
@@ -351,15 +351,15 @@ namespace cyvatro.net
         public void CheckHitCollector(bool EventQueryBased)
         {
             string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-            PasswordHelper atg = new PasswordHelper();
-            string strConn = atg.ot(strDataSource);
+            PasswordHelper passwordHelper = new PasswordHelper();
+            string strConn = passwordHelper.ReadConnectionString(strDataSource);
 
 
             DataAccess dataAccess = new DataAccess(strConn);
             // Closing before opening allows the connection to be in any state on entry.
-            dataAccess.eq.Close();
-            dataAccess.eq.Open();
-            SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+            dataAccess.Connection.Close();
+            dataAccess.Connection.Open();
+            SqlDataReader oDataReader = dataAccess.CollectorAddressCommand.ExecuteReader();
             // The result of Read is not checked, so an empty result makes the column read throw.
             oDataReader.Read();
             string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
@@ -369,8 +369,8 @@ namespace cyvatro.net
 
                 return;
 
-            string wmiTargetClass = ResourceStrings.res_0091;
-            string strScopePath = String.Format(ResourceStrings.msg1_140,
+            string wmiTargetClass = ResourceStrings.res_ServiceModificationQuery;
+            string strScopePath = String.Format(ResourceStrings.res_WmiScopeFormat,
                        strIPAddress);
 
             //scans the SC manager remotely for the service being added or started
@@ -390,22 +390,22 @@ namespace cyvatro.net
         }
 
         /// <summary>
-        /// Handles WMI service change events. A state other than res_0093 adds a new state row;
-        /// res_0093 updates the existing row for this address.
+        /// Handles WMI service change events. A state other than res_Running adds a new state row;
+        /// res_Running updates the existing row for this address.
         /// </summary>
         private void OnThvChanged(Object sender, EventArrivedEventArgs e)
         {
             try
             {
                 string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-                PasswordHelper atg = new PasswordHelper();
-                string strConn = atg.ot(strDataSource);
+                PasswordHelper passwordHelper = new PasswordHelper();
+                string strConn = passwordHelper.ReadConnectionString(strDataSource);
 
 
                 DataAccess dataAccess = new DataAccess(strConn);
-                dataAccess.eq.Close();
-                dataAccess.eq.Open();
-                SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                SqlDataReader oDataReader = dataAccess.CollectorAddressCommand.ExecuteReader();
                 oDataReader.Read();
                 string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
 
@@ -418,45 +418,45 @@ namespace cyvatro.net
                 {
                     ManagementBaseObject oInst = null;
                     if ((oLoop.Value is ManagementBaseObject) &&
-                       (oLoop.Name == ResourceStrings.propnm_TargetInstance) && ((oInst = oLoop.Value as ManagementBaseObject).ClassPath.ClassName == ResourceStrings.res_0092))
+                       (oLoop.Name == ResourceStrings.propnm_TargetInstance) && ((oInst = oLoop.Value as ManagementBaseObject).ClassPath.ClassName == ResourceStrings.res_ServiceClass))
                     {
                         //sieze/start/stop/pause
                         string sServiceState = oInst.Properties[ResourceStrings.propnm_State].Value.ToString();
-                        if (sServiceState.ToLower().Trim() != ResourceStrings.res_0093)
+                        if (sServiceState.ToLower().Trim() != ResourceStrings.res_Running)
                         {
                             //insert a row
-                            dataAccess.eq.Close();
-                            dataAccess.eq.Open();
-                            dataAccess.eq.Close();
-                            dataAccess.eq.Open();
-                            dataAccess.fo.CommandText = ResourceStrings.res_0094;
+                            dataAccess.Connection.Close();
+                            dataAccess.Connection.Open();
+                            dataAccess.Connection.Close();
+                            dataAccess.Connection.Open();
+                            dataAccess.CollectorStateCommand.CommandText = ResourceStrings.res_InsertCollectorState;
 
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_NTyp,
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_NTyp,
                                     int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_XTyp,
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_XTyp,
                                     int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_ETyp,
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_ETyp,
                                     int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                            dataAccess.fo.ExecuteNonQuery();
-                            dataAccess.eq.Close();
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                            dataAccess.CollectorStateCommand.ExecuteNonQuery();
+                            dataAccess.Connection.Close();
                         }
                         else
                         {
                             //update a row
-                            dataAccess.eq.Close();
-                            dataAccess.eq.Open();
-                            dataAccess.fo.CommandText = String.Format(ResourceStrings.res_0095,
+                            dataAccess.Connection.Close();
+                            dataAccess.Connection.Open();
+                            dataAccess.CollectorStateCommand.CommandText = String.Format(ResourceStrings.res_UpdateCollectorState,
                                 strIPAddress.Replace("'", "''"));
-                            dataAccess.fo.ExecuteNonQuery();
-                            dataAccess.eq.Close();
+                            dataAccess.CollectorStateCommand.ExecuteNonQuery();
+                            dataAccess.Connection.Close();
                         }
                     }
                 }
@@ -466,8 +466,8 @@ namespace cyvatro.net
                 // Failures are logged as warnings, so a bad event never reaches the WMI callback
                 // thread.
                 unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                     ResourceStrings.msg1_5,
-                     ResourceStrings.msg1_145 + exc.Message,
+                     ResourceStrings._aEventLog_Source,
+                     ResourceStrings.msg_StateNotStored + exc.Message,
                      EventLogEntryType.Warning,
                      233);
             }
@@ -481,14 +481,14 @@ namespace cyvatro.net
             try
             {
                 string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-                PasswordHelper atg = new PasswordHelper();
-                string strConn = atg.ot(strDataSource);
+                PasswordHelper passwordHelper = new PasswordHelper();
+                string strConn = passwordHelper.ReadConnectionString(strDataSource);
 
 
                 DataAccess dataAccess = new DataAccess(strConn);
-                dataAccess.eq.Close();
-                dataAccess.eq.Open();
-                SqlDataReader oDataReader = dataAccess.fn.ExecuteReader();
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                SqlDataReader oDataReader = dataAccess.CollectorAddressCommand.ExecuteReader();
                 oDataReader.Read();
                 string strIPAddress = oDataReader[ResourceStrings.colnm_aThvIpAddress].ToString();
 
@@ -503,7 +503,7 @@ namespace cyvatro.net
                 strIPAddress = unit_aspnetFunctions.DnsQuery(strIPAddress);
 
                 ObjectQuery oObjectQuery = new ObjectQuery
-                (ResourceStrings.res_0096);
+                (ResourceStrings.res_CollectorStartedQuery);
                 ManagementObjectSearcher oSearcher =
                     new ManagementObjectSearcher(oManagementScope, oObjectQuery);
                 // Stays true only if the query returns no instances. The warning below then
@@ -516,56 +516,56 @@ namespace cyvatro.net
                         bThereWasAMonitorableServiceInstance = false;
                         // Boolean.Parse throws on a non true/false value; the catch below logs it
                         // and goes on to the next instance.
-                        bool CheckTv = Boolean.Parse(oManagementObject[ResourceStrings.propnm_vState].ToString());
-                        if (!CheckTv)
+                        bool bStarted = Boolean.Parse(oManagementObject[ResourceStrings.propnm_vState].ToString());
+                        if (!bStarted)
                         {
                             //insert a row
-                            dataAccess.eq.Close();
-                            dataAccess.eq.Open();
-                            dataAccess.fo.CommandText = ResourceStrings.res_0097;
-                            dataAccess.fo.Parameters.Clear();
+                            dataAccess.Connection.Close();
+                            dataAccess.Connection.Open();
+                            dataAccess.CollectorStateCommand.CommandText = ResourceStrings.res_CollectorStateQuery;
+                            dataAccess.CollectorStateCommand.Parameters.Clear();
 
-                            dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_rwVa,
-                                    String.Format(ResourceStrings.res_0098,
+                            dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_rwVa,
+                                    String.Format(ResourceStrings.res_StateTextFormat,
                                         ThvWB.Properties.Resources.thvState,
                                         ThvWB.Properties.Resources.thvRunning,
                                         ThvWB.Properties.Resources.thvState));
 
-                            SqlDataReader oSDR = dataAccess.fo.ExecuteReader(CommandBehavior.Default);
+                            SqlDataReader oSDR = dataAccess.CollectorStateCommand.ExecuteReader(CommandBehavior.Default);
                             // The insert runs only when no existing row matches, so repeated polls
                             // do not add duplicates.
                             if (!oSDR.HasRows)
                             {
-                                dataAccess.eq.Close();
-                                dataAccess.eq.Open();
-                                dataAccess.fo.CommandText = ResourceStrings.res_0094;
-                                dataAccess.fo.Parameters.Clear();
+                                dataAccess.Connection.Close();
+                                dataAccess.Connection.Open();
+                                dataAccess.CollectorStateCommand.CommandText = ResourceStrings.res_InsertCollectorState;
+                                dataAccess.CollectorStateCommand.Parameters.Clear();
 
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_NTyp,
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_NTyp,
                                         int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_XTyp,
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_DEle, DateTime.Now);
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_XTyp,
                                         int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_ETyp,
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_IAdr, strIPAddress);
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_ETyp,
                                         int.Parse(ThvWB.Properties.Resources.thvNotifyNewState).ToString());
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                                dataAccess.fo.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
-                                dataAccess.fo.ExecuteNonQuery();
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_MText, ResourceStrings.par_sSZero);
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_Stat, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.col_LDis, ResourceStrings.par_sSZero);
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.col_LDTm, ResourceStrings.par_sSZero);
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_Cond, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.CollectorStateCommand.Parameters.AddWithValue(ResourceStrings.par_cDis, int.Parse(ThvWB.Properties.Resources.thvConditionalZeroed).ToString());
+                                dataAccess.CollectorStateCommand.ExecuteNonQuery();
                             }
-                            dataAccess.eq.Close();
+                            dataAccess.Connection.Close();
 
                         }
                     }
-                    catch (Exception eex)
+                    catch (Exception exState)
                     {
                         unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                             ResourceStrings.msg1_5,
-                             ResourceStrings.msg1_155 + eex.Message,
+                             ResourceStrings._aEventLog_Source,
+                             ResourceStrings.msg_ServiceStateNotRead + exState.Message,
                              EventLogEntryType.Warning,
                              233);
                     }
@@ -573,8 +573,8 @@ namespace cyvatro.net
                 if (bThereWasAMonitorableServiceInstance)
                 {
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                          ResourceStrings.msg1_5,
-                          ResourceStrings.msg1_157 + strIPAddress,
+                          ResourceStrings._aEventLog_Source,
+                          ResourceStrings.msg_NoCollectorService + strIPAddress,
                           EventLogEntryType.Warning,
                           233);
                 }
@@ -582,8 +582,8 @@ namespace cyvatro.net
             catch (Exception ex)
             {
                 unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                     ResourceStrings.msg1_5,
-                     ResourceStrings.msg1_158 + ex.Message,
+                     ResourceStrings._aEventLog_Source,
+                     ResourceStrings.msg_ServiceNotChecked + ex.Message,
                      EventLogEntryType.Warning,
                      233);
             }
@@ -600,48 +600,48 @@ namespace cyvatro.net
                 try
                 {
                     string strDataSource = unit_aspnetFunctions.GetApplicationSetting(ResourceStrings.APPCONFIG_CONN);
-                    PasswordHelper atg = new PasswordHelper();
-                    string strConn = atg.ot(strDataSource);
+                    PasswordHelper passwordHelper = new PasswordHelper();
+                    string strConn = passwordHelper.ReadConnectionString(strDataSource);
 
 
                     DataAccess dataAccess = new DataAccess(strConn);
-                    dataAccess.eq.Open();
-                    int neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                    dataAccess.Connection.Open();
+                    int iAgeDays = int.Parse(unit_aspnetFunctions.GetApplicationSetting
                         (ResourceStrings.APPCONFIG_MAX_TMESSAGE_AGEDAY)) * -1;
                     DateTime TDAge;
 
-                    TDAge = DateTime.Now.AddDays(neg);
-                    dataAccess.fm.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
-                    int Dizolatized = dataAccess.fm.ExecuteNonQuery();
+                    TDAge = DateTime.Now.AddDays(iAgeDays);
+                    dataAccess.PurgeMessagesCommand.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+                    int iPurged = dataAccess.PurgeMessagesCommand.ExecuteNonQuery();
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                            ResourceStrings.msg1_5,
-                           ResourceStrings.msg1_160 + Dizolatized.ToString() +
-                                    ResourceStrings.msg1_161 + neg.ToString(),
+                            ResourceStrings._aEventLog_Source,
+                           ResourceStrings.msg_MessagesPurged + iPurged.ToString() +
+                                    ResourceStrings.msg_MessageAgeLimit + iAgeDays.ToString(),
                             EventLogEntryType.Information,
                             0);
                     // The connection is reopened between the two purge runs.
-                    dataAccess.eq.Close();
-                    dataAccess.eq.Open();
-                    neg = int.Parse(unit_aspnetFunctions.GetApplicationSetting
+                    dataAccess.Connection.Close();
+                    dataAccess.Connection.Open();
+                    iAgeDays = int.Parse(unit_aspnetFunctions.GetApplicationSetting
                         (ResourceStrings.APPCONFIG_MAX_LTMESSAGE_AGEDAY)) * -1;
-                    TDAge = DateTime.Now.AddDays(neg);
+                    TDAge = DateTime.Now.AddDays(iAgeDays);
                     // The message history is purged with the second age setting.
-                    dataAccess.fl.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
-                    Dizolatized = dataAccess.fl.ExecuteNonQuery();
+                    dataAccess.PurgeHistoryCommand.Parameters[ResourceStrings.drvo_TDAge].Value = TDAge;
+                    iPurged = dataAccess.PurgeHistoryCommand.ExecuteNonQuery();
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                            ResourceStrings.msg1_5,
-                           ResourceStrings.msg1_160 + Dizolatized.ToString() +
-                                    ResourceStrings.msg1_167 + neg.ToString(),
+                            ResourceStrings._aEventLog_Source,
+                           ResourceStrings.msg_MessagesPurged + iPurged.ToString() +
+                                    ResourceStrings.msg_HistoryAgeLimit + iAgeDays.ToString(),
                             EventLogEntryType.Information,
                             0);
-                    dataAccess.eq.Close();
+                    dataAccess.Connection.Close();
                     CheckHitCollector();
                 }
                 catch (Exception ex)
                 {
                     unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-                         ResourceStrings.msg1_5,
-                         ResourceStrings.msg1_169 + ex.Message,
+                         ResourceStrings._aEventLog_Source,
+                         ResourceStrings.msg_CleanupCycleFailed + ex.Message,
                          EventLogEntryType.Warning,
                          233);
                 }
@@ -652,8 +652,8 @@ namespace cyvatro.net
                 }
             }
             unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
-              ResourceStrings.msg1_5,
-             ResourceStrings.msg1_168,
+              ResourceStrings._aEventLog_Source,
+             ResourceStrings.msg_CleanupEnded,
               EventLogEntryType.Information,
               0);
         }

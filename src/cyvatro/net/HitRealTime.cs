@@ -27,8 +27,8 @@ namespace cyvatro.net
             {
                 unit_aspnetFunctions.LogEvent(
                     ResourceStrings._aEventLog_Source,
-                    ResourceStrings.msg1_5,
-                    ResourceStrings.msg1_166,
+                    ResourceStrings._aEventLog_Source,
+                    ResourceStrings.msg_PollEnds,
                     System.Diagnostics.EventLogEntryType.Information, 0);
                 context.Response.Write("{-2}");
                 return;

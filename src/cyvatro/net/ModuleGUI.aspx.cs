@@ -371,10 +371,10 @@ namespace cyvatro.net
             }
 
             DataAccess dbng = new DataAccess(Application["connectionstring"].ToString());
-            dbng.SqlConnect.Close();
-            dbng.SqlConnect.Open();
+            dbng.Connection.Close();
+            dbng.Connection.Open();
             dbng.SqlPostBackCommand.ExecuteNonQuery();
-            dbng.SqlConnect.Close();
+            dbng.Connection.Close();
 
         }
  
@@ -451,17 +451,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874488655);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -515,17 +515,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874506218);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -598,17 +598,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[15].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874507221);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -652,17 +652,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[15].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874506823);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -716,17 +716,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[11].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874488648);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -779,17 +779,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874505775);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -842,17 +842,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874505783);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -905,17 +905,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874493122);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -968,17 +968,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874505791);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1033,17 +1033,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[20].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874505921);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1097,17 +1097,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[7].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874506538);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1161,17 +1161,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[3].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874506644);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1229,17 +1229,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[5].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874507820);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1296,17 +1296,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[10].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874499328);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1359,17 +1359,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874488662);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1422,17 +1422,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[12].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874488712);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1485,17 +1485,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = "1";
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1548,17 +1548,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[2].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874508376);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1612,17 +1612,17 @@ namespace cyvatro.net
                 DataGridModules.Columns[19].Visible = true;
 
                 string module = StringDecoder.DecodeString(-1874508523);
-                dataAccess.SqlConnect.Close();
-                dataAccess.SqlConnect.Open();
-                dataAccess.SqlDataReader.Parameters["@MODULE"].Value = module;
-                System.Data.SqlClient.SqlDataReader myReader = dataAccess.SqlDataReader.ExecuteReader(CommandBehavior.CloseConnection);
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                dataAccess.ModuleSettingsCommand.Parameters["@MODULE"].Value = module;
+                System.Data.SqlClient.SqlDataReader myReader = dataAccess.ModuleSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     while (myReader.Read())
                     {
                         helpText += myReader["NOTE"].ToString().Replace(System.Environment.NewLine, "<br />");
                     }
-                    Alerts.SetWebCommandResult(helpText);
+                    Alerts.Show(helpText);
                 }
                 else
                 {
@@ -1784,8 +1784,8 @@ namespace cyvatro.net
             }
             else
             {
-                tl1DataNG.SqlConnect.Close();
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Close();
+                tl1DataNG.Connection.Open();
                 SqlDataReader credentialsReader = tl1DataNG.SqlCredentialsCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 credentialsReader.Read();
                 string username = credentialsReader["USERNAME"].ToString();
@@ -1793,7 +1793,7 @@ namespace cyvatro.net
                 credentialsReader.Close();
                 PasswordHelper passwordHelper = new PasswordHelper();
                 string password = passwordHelper.DecryptString(connstring);
-                StringBuilder osResult = RemoteShell.RunCommand(System, username, password, StringDecoder.DecodeString(-1874469947), 2000);
+                StringBuilder osResult = RemoteShell.Execute(System, username, password, StringDecoder.DecodeString(-1874469947), 2000);
                 osName = osResult.ToString().Replace(StringDecoder.DecodeString(-1874469964), string.Empty).Replace(StringDecoder.DecodeString(-1874465570), string.Empty);
             }
 
@@ -1801,9 +1801,9 @@ namespace cyvatro.net
             tl1DataNG.SqlInsertCommand.Parameters.AddWithValue("@MODULESYSTEM", System);
             tl1DataNG.SqlInsertCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874471846), note);
             tl1DataNG.SqlInsertCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874494810), osName);
-            if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+            if (tl1DataNG.Connection.State == ConnectionState.Closed)
             {
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Open();
             }
             tl1DataNG.SqlInsertCommand.ExecuteNonQuery();
             tl1DataNG.SqlInsertCommand.Parameters.Clear();
@@ -1921,16 +1921,16 @@ namespace cyvatro.net
             
             tl1DataNG.SqlInsertCommand.Parameters.AddWithValue("@ENTRYENABLED", Entry_Enabled);
             tl1DataNG.SqlInsertCommand.Parameters.AddWithValue("@ID_MODULE", id_Module);
-            if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+            if (tl1DataNG.Connection.State == ConnectionState.Closed)
             {
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Open();
             }
 
             try
             {
                 if (tl1DataNG.SqlInsertCommand.ExecuteNonQuery() < 1)
                 {
-                    Alerts.MessageBoxShow("Data were not written to the Database.");
+                    Alerts.Show("Data were not written to the Database.");
                 }
                 else
                 {
@@ -1978,11 +1978,11 @@ namespace cyvatro.net
             catch (Exception Dummy)
             {
 
-                Alerts.MessageBoxShow("Data were not writing to the Database." + Dummy.Message);
+                Alerts.Show("Data were not writing to the Database." + Dummy.Message);
             }
             finally
             {
-                tl1DataNG.SqlConnect.Close();
+                tl1DataNG.Connection.Close();
             }
 
         }
@@ -2145,16 +2145,16 @@ namespace cyvatro.net
                 tl1DataNG.SqlUpdateCommand.Parameters.AddWithValue("@ENTRYENABLED", int.Parse("0").ToString());
             }
             tl1DataNG.SqlUpdateCommand.Parameters.AddWithValue("@CONNECTIONSTRING", what);
-            if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+            if (tl1DataNG.Connection.State == ConnectionState.Closed)
             {
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Open();
             }
 
             int rows = tl1DataNG.SqlUpdateCommand.ExecuteNonQuery();
-            tl1DataNG.SqlConnect.Close();
+            tl1DataNG.Connection.Close();
             if (rows < 1)
             {
-                Alerts.MessageBoxShow("Data were not written to the Database.");
+                Alerts.Show("Data were not written to the Database.");
             }
 
             BindDataSetTables();
@@ -2195,16 +2195,16 @@ namespace cyvatro.net
                 tl1DataNG.SqlUpdateCommand.Parameters.AddWithValue("@ENTRYENABLED", int.Parse("0").ToString());
             }
             tl1DataNG.SqlUpdateCommand.Parameters.AddWithValue("@CONNECTIONSTRING", what);
-            if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+            if (tl1DataNG.Connection.State == ConnectionState.Closed)
             {
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Open();
             }
 
             int rows = tl1DataNG.SqlUpdateCommand.ExecuteNonQuery();
-            tl1DataNG.SqlConnect.Close();
+            tl1DataNG.Connection.Close();
             if (rows < 1)
             {
-                Alerts.MessageBoxShow("Data were not written to the Database.");
+                Alerts.Show("Data were not written to the Database.");
             }
 
             BindDataSetTables();
@@ -2235,14 +2235,14 @@ namespace cyvatro.net
                 tl1DataNG.SqlInsertCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874494396), sqlCommand);
                 tl1DataNG.SqlInsertCommand.Parameters.AddWithValue("@ENTRYENABLED", entryEnabled);
                 tl1DataNG.SqlInsertCommand.Parameters.AddWithValue("@ID_MODULE", idModule);
-                if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+                if (tl1DataNG.Connection.State == ConnectionState.Closed)
                 {
                     try
                     {
-                        tl1DataNG.SqlConnect.Open();
+                        tl1DataNG.Connection.Open();
                         if (tl1DataNG.SqlInsertCommand.ExecuteNonQuery() < 1)
                         {
-                            Alerts.MessageBoxShow("Data were not written to the Database.");
+                            Alerts.Show("Data were not written to the Database.");
                         }
                         else
                         {
@@ -2286,11 +2286,11 @@ namespace cyvatro.net
                     }
                     catch (Exception Dummy)
                     {
-                        Alerts.MessageBoxShow("Data were not writing to the Database." + Dummy.Message);
+                        Alerts.Show("Data were not writing to the Database." + Dummy.Message);
                     }
                     finally
                     {
-                        tl1DataNG.SqlConnect.Close();
+                        tl1DataNG.Connection.Close();
                     }
                 }
             }
@@ -2305,15 +2305,15 @@ namespace cyvatro.net
             DataAccess tl1DataNG = new DataAccess(Application["connectionstring"].ToString());
             tl1DataNG.SqlDeleteCommand.CommandText = StringDecoder.DecodeString(-1874497238);
             tl1DataNG.SqlDeleteCommand.Parameters.AddWithValue("@CONNECTIONSTRING", what);
-            if (tl1DataNG.SqlConnect.State == ConnectionState.Closed)
+            if (tl1DataNG.Connection.State == ConnectionState.Closed)
             {
-                tl1DataNG.SqlConnect.Open();
+                tl1DataNG.Connection.Open();
             }
             int rows = tl1DataNG.SqlDeleteCommand.ExecuteNonQuery();
-            tl1DataNG.SqlConnect.Close();
+            tl1DataNG.Connection.Close();
             if (rows < 1)
             {
-                Alerts.MessageBoxShow("Data were not deleted.");
+                Alerts.Show("Data were not deleted.");
             }
             BindDataSetTables();
             
@@ -2335,7 +2335,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte System auswählen ..."); 
+                Alerts.Show("Bitte System auswählen ..."); 
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2349,7 +2349,7 @@ namespace cyvatro.net
         {
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a entry ...");
+                Alerts.Show("Please select a entry ...");
                 return;
             }
 
@@ -2369,7 +2369,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a entry ...");
+                Alerts.Show("Please select a entry ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2388,7 +2388,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxESXSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a entry ...");
+                Alerts.Show("Please select a entry ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2401,7 +2401,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxESXSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte System auswählen ...");
+                Alerts.Show("Bitte System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2422,7 +2422,7 @@ namespace cyvatro.net
         {
             if (TextBoxESXSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a entry ...");
+                Alerts.Show("Please select a entry ...");
                 return;
             }
 
@@ -2445,27 +2445,27 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxConnectionString.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Databasename failed");
+                Alerts.Show("Inserting Databasename failed");
                 return;
             }
             if (TextBoxSqlCommand.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Sql failed");
+                Alerts.Show("Inserting Sql failed");
                 return;
             }
             if (TextBoxUsername.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Username failed");
+                Alerts.Show("Inserting Username failed");
                 return;
             }
             if (TextBoxPassword.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Password failed");
+                Alerts.Show("Inserting Password failed");
                 return;
             }
             if (CheckSQLInsertQuery(TextBoxSqlCommand.Text) == false)
             {
-                Alerts.MessageBoxShow("SQL statement secured by a firewall.");
+                Alerts.Show("SQL statement secured by a firewall.");
                 return;
             }
 
@@ -2487,12 +2487,12 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxConnectionString.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Deletion Databasename failed");
+                Alerts.Show("Deletion Databasename failed");
                 return;
             }
             if (TextBoxSqlCommand.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Deletion Sql failed");
+                Alerts.Show("Deletion Sql failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2509,17 +2509,17 @@ namespace cyvatro.net
         {
             if (TextBoxConnectionString.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Databasename failed");
+                Alerts.Show("Inserting Databasename failed");
                 return;
             }
             if (TextBoxSqlCommand.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Sql failed");
+                Alerts.Show("Inserting Sql failed");
                 return;
             }
             if (CheckSQLInsertQuery(TextBoxSqlCommand.Text) == false)
             {
-                Alerts.MessageBoxShow("SQL statement secured by a firewall.");
+                Alerts.Show("SQL statement secured by a firewall.");
                 return;
             }
 
@@ -2634,7 +2634,7 @@ namespace cyvatro.net
 
             if (indexFound1 == -1)
             {
-                Alerts.MessageBoxShow(string.Format("The System {0} has not been found.", searchString));
+                Alerts.Show(string.Format("The System {0} has not been found.", searchString));
                 return;
             }
 
@@ -2654,7 +2654,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxClustername.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte Clusternamen auswählen ...");
+                Alerts.Show("Bitte Clusternamen auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2667,7 +2667,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxClustername.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte Clustername auswählen ...");
+                Alerts.Show("Bitte Clustername auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2680,7 +2680,7 @@ namespace cyvatro.net
         {
             if (TextBoxClustername.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte Clusternamen auswählen ...");
+                Alerts.Show("Bitte Clusternamen auswählen ...");
                 return;
             }
 
@@ -2704,12 +2704,12 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxEditURLtHttpContent.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a URL ...");
+                Alerts.Show("Please select a URL ...");
                 return;
             }
             if (TextBoxEditPattern.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a Expect Pattern ...");
+                Alerts.Show("Please select a Expect Pattern ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2726,12 +2726,12 @@ namespace cyvatro.net
             TextBoxEditPattern.Text = Server.HtmlDecode(TextBoxEditPattern.Text);
             if (TextBoxEditURLtHttpContent.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting URL failed");
+                Alerts.Show("Inserting URL failed");
                 return;
             }
             if (TextBoxEditPattern.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Pattern failed");
+                Alerts.Show("Inserting Pattern failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2743,13 +2743,13 @@ namespace cyvatro.net
         {
             if (TextBoxEditURLtHttpContent.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting URL failed");
+                Alerts.Show("Inserting URL failed");
                 return;
             }
 
             if (TextBoxEditPattern.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Pattern failed");
+                Alerts.Show("Inserting Pattern failed");
                 return;
             }
 
@@ -2772,7 +2772,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxLogfile.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a Logfile ...");
+                Alerts.Show("Please select a Logfile ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2786,7 +2786,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxLogfile.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a Logfile...");
+                Alerts.Show("Please select a Logfile...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2798,7 +2798,7 @@ namespace cyvatro.net
         {
             if (TextBoxLogfile.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Please select a Logfile...");
+                Alerts.Show("Please select a Logfile...");
                 return;
             }
             if (CheckBoxLogFile.Checked)
@@ -2819,7 +2819,7 @@ namespace cyvatro.net
         {
             if (TextBoxGHSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -2838,7 +2838,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxGHSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte System auswählen ...");
+                Alerts.Show("Bitte System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2852,7 +2852,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxGHSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll.");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll.");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2895,7 +2895,7 @@ namespace cyvatro.net
         {
             if (TextBoxURL.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting URL failed");
+                Alerts.Show("Inserting URL failed");
                 return;
             }
 
@@ -2914,7 +2914,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxURL.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte eine URL auswählen ...");
+                Alerts.Show("Bitte eine URL auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2928,7 +2928,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxURL.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte eine URL ein, welche überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte eine URL ein, welche überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2943,7 +2943,7 @@ namespace cyvatro.net
         {
             if (TextBoxTNSPing.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -2963,7 +2963,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxTNSPing.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("No TNS entry was selected.");
+                Alerts.Show("No TNS entry was selected.");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -2977,7 +2977,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxTNSPing.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -2992,14 +2992,14 @@ namespace cyvatro.net
         {
             if (TextBoxDiskspaceSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             DataAccess dbng = new DataAccess(Application["connectionstring"].ToString());
 
-            dbng.SqlConnect.Close();
-            dbng.SqlConnect.Open();
+            dbng.Connection.Close();
+            dbng.Connection.Open();
 
             System.Data.SqlClient.SqlDataReader myReader = dbng.SqlCredentialsCommand.ExecuteReader(CommandBehavior.CloseConnection);
             myReader.Read();
@@ -3011,7 +3011,7 @@ namespace cyvatro.net
             bool isSsh = false;
             try
             {
-                RemoteShell.RunCommand(TextBoxDiskspaceSystem.Text, username, password, StringDecoder.DecodeString(-1874478715), 3000);
+                RemoteShell.Execute(TextBoxDiskspaceSystem.Text, username, password, StringDecoder.DecodeString(-1874478715), 3000);
                 isSsh = true;
             }
             catch
@@ -3034,7 +3034,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxDiskspaceSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3048,7 +3048,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxDiskspaceSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3063,7 +3063,7 @@ namespace cyvatro.net
         {
             if (TextBoxPrintSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -3083,7 +3083,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxPrintSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte System auswählen ...");
+                Alerts.Show("Bitte System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3097,7 +3097,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxPrintSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3112,7 +3112,7 @@ namespace cyvatro.net
         {
             if (TextBoxPingSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -3132,7 +3132,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxPingSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3146,7 +3146,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxPingSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3162,7 +3162,7 @@ namespace cyvatro.net
         {
             if (TextBoxSystemTimeDif.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -3182,7 +3182,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxSystemTimeDif.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3196,7 +3196,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxSystemTimeDif.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3212,7 +3212,7 @@ namespace cyvatro.net
         {
             if (TextBoxDFSSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -3232,7 +3232,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxDFSSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3246,7 +3246,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxDFSSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3261,20 +3261,20 @@ namespace cyvatro.net
         {
             if (TextBoxSystemProcessChecker.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxProcessCheckerProcess.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte eine Process Namen eingeben");
+                Alerts.Show("Bitte eine Process Namen eingeben");
                 return;
             }
 
             DataAccess dbng = new DataAccess(Application["connectionstring"].ToString());
 
-            dbng.SqlConnect.Close();
-            dbng.SqlConnect.Open();
+            dbng.Connection.Close();
+            dbng.Connection.Open();
 
             System.Data.SqlClient.SqlDataReader myReader = dbng.SqlCredentialsCommand.ExecuteReader(CommandBehavior.CloseConnection);
             myReader.Read();
@@ -3286,7 +3286,7 @@ namespace cyvatro.net
             bool isSsh = false;
             try
             {
-                RemoteShell.RunCommand(TextBoxSystemProcessChecker.Text, username, password, StringDecoder.DecodeString(-1874478715), 3000);
+                RemoteShell.Execute(TextBoxSystemProcessChecker.Text, username, password, StringDecoder.DecodeString(-1874478715), 3000);
                 isSsh = true;
             }
             catch
@@ -3310,13 +3310,13 @@ namespace cyvatro.net
 
             if (TextBoxSystemProcessChecker.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
 
             if (TextBoxProcessCheckerProcess.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("To delete the process name the modul needs to know it!");
+                Alerts.Show("To delete the process name the modul needs to know it!");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3333,13 +3333,13 @@ namespace cyvatro.net
 
             if (TextBoxSystemProcessChecker.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxProcessCheckerProcess.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Process name was missing!");
+                Alerts.Show("Process name was missing!");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3355,13 +3355,13 @@ namespace cyvatro.net
         {
             if (TextBoxSystemTask.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxTaskname.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Taskname failed");
+                Alerts.Show("Inserting Taskname failed");
                 return;
             }
 
@@ -3381,13 +3381,13 @@ namespace cyvatro.net
 
             if (TextBoxSystemTask.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
 
             if (TextBoxTaskname.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Deletion Taskname failed");
+                Alerts.Show("Deletion Taskname failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3404,13 +3404,13 @@ namespace cyvatro.net
 
             if (TextBoxSystemTask.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxTaskname.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Taskname failed");
+                Alerts.Show("Inserting Taskname failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3426,13 +3426,13 @@ namespace cyvatro.net
         {
             if (TextBoxEventLogSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxEvtLogSource.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Event Source failed");
+                Alerts.Show("Inserting Event Source failed");
                 return;
             }
 
@@ -3451,13 +3451,13 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxEventLogSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein System auswählen ...");
+                Alerts.Show("Bitte ein System auswählen ...");
                 return;
             }
 
             if (TextBoxEvtLogSource.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Deletion Source failed");
+                Alerts.Show("Deletion Source failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3473,13 +3473,13 @@ namespace cyvatro.net
 
             if (TextBoxEventLogSystem.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxEvtLogSource.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Event Source failed");
+                Alerts.Show("Inserting Event Source failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3495,7 +3495,7 @@ namespace cyvatro.net
         {
             if (TextBoxNetlogon.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
@@ -3515,7 +3515,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxNetlogon.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Bitte ein Domain auswählen ...");
+                Alerts.Show("Bitte ein Domain auswählen ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Löschen */
@@ -3530,7 +3530,7 @@ namespace cyvatro.net
 
             if (TextBoxNetlogon.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */
@@ -3546,13 +3546,13 @@ namespace cyvatro.net
         {
             if (TextBoxTCPServer.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxTCPPort.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting TCP port failed");
+                Alerts.Show("Inserting TCP port failed");
                 return;
             }
 
@@ -3571,7 +3571,7 @@ namespace cyvatro.net
             string what = string.Empty;
             if (TextBoxTCPServer.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Deletion Servername failed");
+                Alerts.Show("Deletion Servername failed");
                 return;
             }
 
@@ -3590,13 +3590,13 @@ namespace cyvatro.net
 
             if (TextBoxTCPServer.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Geben Sie bitte ein System an, welches überwacht werden soll ...");
+                Alerts.Show("Geben Sie bitte ein System an, welches überwacht werden soll ...");
                 return;
             }
 
             if (TextBoxTCPPort.Text == string.Empty)
             {
-                Alerts.MessageBoxShow("Inserting Port failed");
+                Alerts.Show("Inserting Port failed");
                 return;
             }
             /* Speichern des entsprechenden Datensatzes ... Editieren */

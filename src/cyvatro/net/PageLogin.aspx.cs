@@ -43,7 +43,7 @@ namespace cyvatro.net {
 			if (Browser != "IE") {
 
 				// Log non IE browser as a warning.
-				Alerts.Notify("Browser detected as '" + Request.Browser.Browser.ToString() + "' instead of IE");
+				Alerts.Show("Browser detected as '" + Request.Browser.Browser.ToString() + "' instead of IE");
 
 				// If we detect Chrome Or FireFox that we support we show the instructions instead of only relying on JavaScript not working.
 				if(Browser.Contains("CHROME")) {
@@ -73,7 +73,7 @@ namespace cyvatro.net {
 				ver = double.Parse(Request.Browser.Version, NumberStyles.Any, currentci);
 
 				if (ver < 8) {
-					Alerts.Notify("Browser detected as '" + Request.Browser.Browser.ToString() + "' Revision='" + ver.ToString() + "' instead of >= 8");
+					Alerts.Show("Browser detected as '" + Request.Browser.Browser.ToString() + "' Revision='" + ver.ToString() + "' instead of >= 8");
 				}
 
 				string autoRedirectTo = System.Web.HttpUtility.JavaScriptStringEncode(Request.Url.OriginalString.Replace(Request.Url.AbsolutePath, string.Empty));
@@ -157,7 +157,7 @@ namespace cyvatro.net {
 
 			// * Authenticate the user against the domain
 			if (unit_aspnetFunctions.ImpersonateUser(TextBoxDomain.Text, TextBoxUsername.Text, TextBoxPassword.Text) == false) {
-				Alerts.Notify("Invalid credentials");
+				Alerts.Show("Invalid credentials");
 				return;
 			}
 
@@ -165,20 +165,20 @@ namespace cyvatro.net {
 			DatabaseAccess mydb = new DatabaseAccess(Application["ConnectionString"].ToString());
 
 			if (TextBoxDomain.Text != string.Empty) {
-				mydb.proc1.Parameters["@Qualified"].Value = TextBoxDomain.Text + '\\' + TextBoxUsername.Text;
+				mydb.UserProfileCommand.Parameters["@Qualified"].Value = TextBoxDomain.Text + '\\' + TextBoxUsername.Text;
 			} else {
-				mydb.proc1.Parameters["@Qualified"].Value = TextBoxUsername.Text;
+				mydb.UserProfileCommand.Parameters["@Qualified"].Value = TextBoxUsername.Text;
 			}
 
-			mydb.con.Open();
-			SqlDataReader myReaderUserNotLogon = mydb.proc1.ExecuteReader();
+			mydb.Connection.Open();
+			SqlDataReader myReaderUserNotLogon = mydb.UserProfileCommand.ExecuteReader();
 
 			// The connection is closed and the impersonation undone before the early return
 			// because the cleanup at the end is never reached.
 			if (myReaderUserNotLogon.HasRows == false) {
 				// We have no user.
-				Alerts.Notify("You have no user profile");
-				mydb.con.Close();
+				Alerts.Show("You have no user profile");
+				mydb.Connection.Close();
 				unit_aspnetFunctions.UndoImpersonation();
 				return;
 			}
@@ -262,8 +262,8 @@ namespace cyvatro.net {
 
 			// Redirect to the main alarm page
 			Response.Redirect("WebFormMain.aspx", false);
-			mydb.con.Close();
-			mydb.con.Dispose();
+			mydb.Connection.Close();
+			mydb.Connection.Dispose();
 			mydb.Dispose();
 		} // end ButtonLogon_Click
 

@@ -16,7 +16,7 @@ namespace cyvatro.net
         /// Returns the connection string of a setting: a plain one as it is, an encrypted one
         /// decrypted.
         /// </summary>
-        public string ot(string setting)
+        public string ReadConnectionString(string setting)
         {
             if (setting.Contains("="))
                 return setting;
@@ -37,21 +37,6 @@ namespace cyvatro.net
                 }
                 return Convert.ToBase64String(output.ToArray());
             }
-        }
-
-        public string os(string cipherText)
-        {
-            return DecryptString(cipherText);
-        }
-
-        public string Decrypt(string cipherText)
-        {
-            return DecryptString(cipherText);
-        }
-
-        public string DecryptServiceAccountPassword(string cipherText)
-        {
-            return DecryptString(cipherText);
         }
 
         public string DecryptString(string cipherText)

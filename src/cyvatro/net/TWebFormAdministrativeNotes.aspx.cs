@@ -438,7 +438,7 @@ namespace cyvatro.net
             }
             else
             {               
-                Alerts.ShowMessage("Enter in a system name to JagoDataYokRefresh.");
+                Alerts.Show("Enter in a system name to JagoDataYokRefresh.");
                 return;
             }
                         
@@ -469,7 +469,7 @@ namespace cyvatro.net
             // User has entered a system name
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please enter a device name to JagoDataYokRefresh.");
+                Alerts.Show("Please enter a device name to JagoDataYokRefresh.");
                 return;
             }
 
@@ -759,7 +759,7 @@ namespace cyvatro.net
                     ErrorQuery = ErrorQuery.ToString().Replace(System.Environment.NewLine, "<br/>");
 
                     unit_aspnetFunctions.RevertToSelf();
-                    Alerts.ShowMessage(ErrorQuery);
+                    Alerts.Show(ErrorQuery);
                     return;
                 }
             }
@@ -851,7 +851,7 @@ namespace cyvatro.net
             objDB.Connection.Close();
             if (rows < 1)
             {
-                Alerts.ShowMessage("Database location can't be updated at this time");
+                Alerts.Show("Database location can't be updated at this time");
                 return;
             }
         }
@@ -868,7 +868,7 @@ namespace cyvatro.net
 
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please enter a device name to JagoDataYokRefresh.");
+                Alerts.Show("Please enter a device name to JagoDataYokRefresh.");
                 return;
             }
             else
@@ -893,7 +893,7 @@ namespace cyvatro.net
             if (TextBoxAdministrativeNote.Text.Length >= notelength)
             {
                 TextBoxAdministrativeNote.Text = TextBoxAdministrativeNote.Text.Remove(notelength - 1);
-                Alerts.ShowMessage(string.Format("Note has exceeded max allowable {0} characters.", notelength));
+                Alerts.Show(string.Format("Note has exceeded max allowable {0} characters.", notelength));
             }
 
             // Do the editing of administrative notes
@@ -907,7 +907,7 @@ namespace cyvatro.net
             objDB.Connection.Close();
             if (rows < 1)
             {
-                Alerts.ShowMessage("Database location can't be updated at this time");
+                Alerts.Show("Database location can't be updated at this time");
             }
 
             BindData();
@@ -925,7 +925,7 @@ namespace cyvatro.net
 
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please enter a device name to JagoDataYokRefresh.");
+                Alerts.Show("Please enter a device name to JagoDataYokRefresh.");
                 return;
             }
             else
@@ -945,7 +945,7 @@ namespace cyvatro.net
             objDB.Connection.Close();
             if (rows < 1)
             {
-                Alerts.ShowMessage("Record could not be deleted at this time.");
+                Alerts.Show("Record could not be deleted at this time.");
             }
 
             TextBoxSystem.Text = string.Empty;
@@ -1040,7 +1040,7 @@ namespace cyvatro.net
             }
             if (DataRowIndex == -1)
             {
-                Alerts.ShowMessage(string.Format("{0} is not in the administrative notes",selSystemName));
+                Alerts.Show(string.Format("{0} is not in the administrative notes",selSystemName));
                 return;
             }
 

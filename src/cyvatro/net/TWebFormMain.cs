@@ -588,9 +588,9 @@ namespace cyvatro.net
             // This is the number of waiting items that pop up
             // as a returned value from the stored procedure that counts the messages
             // The Data from the stored procedure are displayed separately
-            if (dataAccess.cnn.State == System.Data.ConnectionState.Closed)
+            if (dataAccess.Connection.State == System.Data.ConnectionState.Closed)
             {
-                dataAccess.cnn.Open();
+                dataAccess.Connection.Open();
             }
             SqlDataReader dr1 = dataAccess.cmdWbCount.ExecuteReader();
             dr1.Read();
@@ -603,7 +603,7 @@ namespace cyvatro.net
                 lastChangeTime = Convert.ToDateTime(o);
             }
 
-            dataAccess.cnn.Close();
+            dataAccess.Connection.Close();
 
             //-------- Try to compile a combined checksum (or unique key) each time the page is loaded
             // This includes the GridView contents, the messages and the popup window
@@ -892,8 +892,8 @@ namespace cyvatro.net
 
         protected override void OnUnload(EventArgs e)
         {
-            this.dataAccess.cnn.Close();
-            this.dataAccess.cnn.Dispose();
+            this.dataAccess.Connection.Close();
+            this.dataAccess.Connection.Dispose();
         }
 
         protected override void OnInit(EventArgs e)
@@ -946,9 +946,9 @@ namespace cyvatro.net
 
                         dataAccess.cmdLockObject.Parameters["@LockedBy"].Value = Session["Domain"].ToString()
                             + '\\' + Session["UserName"].ToString();
-                        if (dataAccess.cnn.State != ConnectionState.Open)
+                        if (dataAccess.Connection.State != ConnectionState.Open)
                         {
-                            dataAccess.cnn.Open();
+                            dataAccess.Connection.Open();
                         }
                         if (dataAccess.cmdLockObject.ExecuteNonQuery() != 1)
                         {
@@ -965,11 +965,11 @@ namespace cyvatro.net
                     }
                 }
 
-                dataAccess.cnn.Close();
-                dataAccess.cnn.Open();
-                if (dataAccess.cnn.State == System.Data.ConnectionState.Open)
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
+                if (dataAccess.Connection.State == System.Data.ConnectionState.Open)
                 {
-                    dataAccess.cnn.Close();
+                    dataAccess.Connection.Close();
                 }
                 // Clear the datagrid
                 DataSetDatagridMain.Clear();
@@ -977,7 +977,7 @@ namespace cyvatro.net
                 // Verify the user about (possibly incomplete) lock operation
                 if (ErrorInFirstOperation)
                 {
-                    Alerts.ShowJSPopup("Some informational items were already locked in this operation and thus left unchanged (when processing in " +
+                    Alerts.Show("Some informational items were already locked in this operation and thus left unchanged (when processing in " +
                         "descending priority, this statement is probably erroneous).");
                 }
             }
@@ -1041,9 +1041,9 @@ namespace cyvatro.net
             if (HeaderCheckBox != null && HeaderCheckBox.Checked == true)
             {
                 // Update all rows
-                if (dataAccess.cnn.State != ConnectionState.Open)
+                if (dataAccess.Connection.State != ConnectionState.Open)
                 {
-                    dataAccess.cnn.Open();
+                    dataAccess.Connection.Open();
                 }
                 dataAccess.cmdWbFast.Parameters.Clear();
                 dataAccess.cmdWbFast.Parameters.AddWithValue("@operatorName", Session["Domain"].ToString()
@@ -1059,12 +1059,12 @@ namespace cyvatro.net
                     unit_aspnetFunctions.LogEvent("HitWaitBox", "HitWaitBox",
                         "Tried to acknowledge (ack) an object, but failed for some reason",
                         System.Diagnostics.EventLogEntryType.Warning, 10);
-                    Alerts.ShowJSPopup("It was found that nothing was acknowledged at once (this selects all rows);" +
+                    Alerts.Show("It was found that nothing was acknowledged at once (this selects all rows);" +
                         "it could be that acknowledgement count could not be retrieved or that no rows were acknowlegded.");
                 }
                 else
                 {
-                    Alerts.ShowJSPopup(String.Format("Acknowledged {0} lines.", i));
+                    Alerts.Show(String.Format("Acknowledged {0} lines.", i));
                 }
                 HeaderCheckBox.Checked = false;
                 DataSetDatagridMain.Clear();
@@ -1108,9 +1108,9 @@ namespace cyvatro.net
                                 dataAccess.cmdWbUpdate.Parameters["@AckOperator"].Value = Session["Domain"].ToString()
                                     + '\\' + Session["UserName"].ToString();
                                 dataAccess.cmdWbUpdate.Parameters["@AckTime"].Value = DateTime.Now;
-                                if (dataAccess.cnn.State != ConnectionState.Open)
+                                if (dataAccess.Connection.State != ConnectionState.Open)
                                 {
-                                    dataAccess.cnn.Open();
+                                    dataAccess.Connection.Open();
                                 }
                                 if (dataAccess.cmdWbUpdate.ExecuteNonQuery() != 1)
                                 {
@@ -1126,9 +1126,9 @@ namespace cyvatro.net
                         }
                     }
 
-                    if (dataAccess.cnn.State == System.Data.ConnectionState.Open)
+                    if (dataAccess.Connection.State == System.Data.ConnectionState.Open)
                     {
-                        dataAccess.cnn.Close();
+                        dataAccess.Connection.Close();
                     }
                     // Clear the datagrid
                     DataSetDatagridMain.Clear();
@@ -1136,7 +1136,7 @@ namespace cyvatro.net
                     // Verify the user about (possibly incomplete) ack operation
                     if (ErrorInFirstOperation)
                     {
-                        Alerts.ShowJSPopup("Only manually triggered alerts can be acknowledged" +
+                        Alerts.Show("Only manually triggered alerts can be acknowledged" +
                             " (security alerts, informational messages, etc. are silently but safely ignored).");
                     }
                 }
@@ -1251,7 +1251,7 @@ namespace cyvatro.net
             }
             catch
             {
-                Alerts.ShowJSPopup("Executing click item failed.");
+                Alerts.Show("Executing click item failed.");
             }
         }
 
@@ -1272,8 +1272,8 @@ namespace cyvatro.net
                 IgnoredMessages.Style["visibility"] = "visible";
                 IgnoredMessages.Style["visibility"] = "visible";
                 this.ImageButtonShowIgnored.CommandName = "Hide";
-                dataAccess.cnn.Close();
-                dataAccess.cnn.Open();
+                dataAccess.Connection.Close();
+                dataAccess.Connection.Open();
                 SqlDataReader dr = dataAccess.cmdIgnoredMessages.ExecuteReader();
                 if (dr.HasRows)
                 {
@@ -1284,7 +1284,7 @@ namespace cyvatro.net
                             HttpUtility.HtmlEncode(dr["ObjectID"].ToString()) + ")</td></tr>";
                     }
                 }
-                dataAccess.cnn.Close();
+                dataAccess.Connection.Close();
                 IgnoredMessages.InnerHtml += "</table>";
                 IgnoredMessages.InnerHtml += "<br>" +
                     "Act carefully! Please contact TeleTicket if you see objects that " +
@@ -1322,7 +1322,7 @@ namespace cyvatro.net
                 SortField.ToUpper(CultureInfo.InvariantCulture).Contains("MESSAGEID ") ||
                 SortField.ToUpper(CultureInfo.InvariantCulture).Contains("LOCKEDBY"))
             {
-                Alerts.ShowJSPopup("Ordering by " + SortField + " is currently not supported. Try another like Priority?");
+                Alerts.Show("Ordering by " + SortField + " is currently not supported. Try another like Priority?");
                 this.ExpandDataGrid(false, CurrentDataGrid, RetrieveMainDataGridObjectName(CurrentDataGrid));
                 return;
             }
@@ -1744,7 +1744,7 @@ namespace cyvatro.net
             if (i == -1)
             {
                 // Nothing found
-                Alerts.ShowJSPopup(String.Format("Search for string '{0}' found nothing!", selectedValue));
+                Alerts.Show(String.Format("Search for string '{0}' found nothing!", selectedValue));
                 return;
             }
             int pageIndex = i / GridViewMaster.PageSize;

@@ -148,8 +148,8 @@ namespace cyvatro.net
 				Response.AppendHeader("Pragma", "no-cache");
 				// DropDowns der Systeme und der Alert-Status ergänzen.
 				DatabaseAccess Connection = new DatabaseAccess(Application["ConnectionString"].ToString());
-				Connection.cn.Open();
-				SqlDataReader rs = Connection.cm.ExecuteReader(CommandBehavior.CloseConnection);
+				Connection.Connection.Open();
+				SqlDataReader rs = Connection.SystemNotesCommand.ExecuteReader(CommandBehavior.CloseConnection);
 				DropDownListSystems.Items.Add(String.Empty);
 				DropDownListAdminNote.Items.Add(String.Empty);
 				while (rs.Read())
@@ -157,7 +157,7 @@ namespace cyvatro.net
 					DropDownListSystems.Items.Add(rs["SystemName"].ToString());
 					DropDownListAdminNote.Items.Add(rs["AdminNote"].ToString());
 				}                
-				Connection.cn.Close();
+				Connection.Connection.Close();
               
 				// Suche nach ders, wenn
 				if (Session["Todes"] != null)

@@ -295,7 +295,7 @@ namespace cyvatro.net
         {
             ImageHelp.ToolTip = string.Empty;
             string message = StringDecoder.DecodeString(-1874505026);
-            Alerts.LogMessage(message);
+            Alerts.LogError(message);
             DataAccess DBConnectionHelperObject = new DataAccess(Application["MyConnectionString"].ToString());
             // Clearing before Fill keeps rows from the previous fill from piling up in the shared
             // DataSet.
@@ -362,13 +362,13 @@ namespace cyvatro.net
 
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.DisplayAlert("Service system cannot be empty!");
+                Alerts.Show("Service system cannot be empty!");
                 return;
             }
 
             if (TextBoxComponents.Text == string.Empty)
             {
-                Alerts.DisplayAlert("Service Components is mandatory!");
+                Alerts.Show("Service Components is mandatory!");
                 return;
             }
 
@@ -377,7 +377,7 @@ namespace cyvatro.net
             if (DropDownListTimeFrom.SelectedValue == DropDownListTimeTo.SelectedValue &
                 DropDownListTimeFrom.SelectedValue != "00:00")
             {
-                Alerts.DisplayAlert("Start time must not be equal to end time!");
+                Alerts.Show("Start time must not be equal to end time!");
                 return;
             }
 
@@ -425,16 +425,16 @@ namespace cyvatro.net
             DBConnectionHelperObject.cCommandHelper.Parameters.AddWithValue("@IDValue", id);
             
             
-            if (DBConnectionHelperObject.cOleDbConnHelper.State == ConnectionState.Closed)
-                DBConnectionHelperObject.cOleDbConnHelper.Open();
+            if (DBConnectionHelperObject.Connection.State == ConnectionState.Closed)
+                DBConnectionHelperObject.Connection.Open();
             
             // A result of zero rows affected, for example when no row has that ID, is reported as
             // a failure.
             int rows = DBConnectionHelperObject.cCommandHelper.ExecuteNonQuery();
-            DBConnectionHelperObject.cOleDbConnHelper.Close();
+            DBConnectionHelperObject.Connection.Close();
             if (rows < 1)
             {
-                Alerts.DisplayAlert("Database update fails. Please contact administrator");
+                Alerts.Show("Database update fails. Please contact administrator");
             }
             DataGridServicesConfig_Display();
         }
@@ -445,7 +445,7 @@ namespace cyvatro.net
 
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.DisplayAlert("Service system cannot be empty!");
+                Alerts.Show("Service system cannot be empty!");
                 return;
             }
 
@@ -459,14 +459,14 @@ namespace cyvatro.net
             GetSelectedID(ref id, true);
             DBConnectionHelperObject.cCommandDeleteHelper.Parameters.AddWithValue("@IDvalue", id);
 
-            if (DBConnectionHelperObject.cOleDbConnHelper.State == ConnectionState.Closed)
-                DBConnectionHelperObject.cOleDbConnHelper.Open();
+            if (DBConnectionHelperObject.Connection.State == ConnectionState.Closed)
+                DBConnectionHelperObject.Connection.Open();
 
             int rows = DBConnectionHelperObject.cCommandDeleteHelper.ExecuteNonQuery();
-            DBConnectionHelperObject.cOleDbConnHelper.Close();
+            DBConnectionHelperObject.Connection.Close();
             if (rows < 1)
             {
-                Alerts.DisplayAlert("An error was encountered while attempting to delete the grid item!");
+                Alerts.Show("An error was encountered while attempting to delete the grid item!");
             }
 
             // Contacts and e-mail are not cleared here.
@@ -542,7 +542,7 @@ namespace cyvatro.net
 
             if(itemIndex == -1)
             {
-                Alerts.DisplayAlert(String.Format("System'{0}' was not found in the grid configuration", SelectedSystem));
+                Alerts.Show(String.Format("System'{0}' was not found in the grid configuration", SelectedSystem));
                 return;
             }
 
@@ -581,7 +581,7 @@ namespace cyvatro.net
 
             if (TextBoxSystem.Text == string.Empty)
             {
-                Alerts.DisplayAlert("Service system cannot be empty!");
+                Alerts.Show("Service system cannot be empty!");
                 return;
             }
 
@@ -621,17 +621,17 @@ namespace cyvatro.net
             }
             catch
             {
-                Alerts.DisplayAlert("System insert exception. Please contact administrator.");                
+                Alerts.Show("System insert exception. Please contact administrator.");                
                 return;
             }
                                     
-            if (DBConnectionHelperObject.cOleDbConnHelper.State == ConnectionState.Closed)
-                DBConnectionHelperObject.cOleDbConnHelper.Open();
+            if (DBConnectionHelperObject.Connection.State == ConnectionState.Closed)
+                DBConnectionHelperObject.Connection.Open();
             try
             {
                 if (DBConnectionHelperObject.cCommandHelper.ExecuteNonQuery() < 1)
                 {
-                    Alerts.DisplayAlert("System insert exception. Please contact administrator.");
+                    Alerts.Show("System insert exception. Please contact administrator.");
                 }
                 else
                 {
@@ -672,11 +672,11 @@ namespace cyvatro.net
             }
             catch (Exception ex)
             {
-                Alerts.DisplayAlert("System insert exception. Please contact administrator." + ex.Message);
+                Alerts.Show("System insert exception. Please contact administrator." + ex.Message);
             }
             finally
             {
-                DBConnectionHelperObject.cOleDbConnHelper.Close();
+                DBConnectionHelperObject.Connection.Close();
             }
         }
     }

@@ -95,40 +95,40 @@ namespace cyvatro.net
 
             SqlDataReader drServer = null;
             DataAccess oConnection = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-            oConnection.gb.Parameters.AddWithValue(StringDecoder.DecodeString(-1874501634), int.Parse(Session[StringDecoder.DecodeString(-1874489184)].ToString()));
+            oConnection.ServerCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874501634), int.Parse(Session[StringDecoder.DecodeString(-1874489184)].ToString()));
 
             if (Session[StringDecoder.DecodeString(-1874485791)] != null)
             {
                 if (Session[StringDecoder.DecodeString(-1874485791)].ToString() == StringDecoder.DecodeString(-1874475957))
                 {
-                    oConnection.eq.Close();
-                    oConnection.eq.Open();
-                    oConnection.gb.CommandText =
+                    oConnection.Connection.Close();
+                    oConnection.Connection.Open();
+                    oConnection.ServerCommand.CommandText =
                         StringDecoder.DecodeString(-1874514643);
-                    drServer = oConnection.gb.ExecuteReader();
+                    drServer = oConnection.ServerCommand.ExecuteReader();
                 }
                 if (Session[StringDecoder.DecodeString(-1874485791)].ToString() == StringDecoder.DecodeString(-1874464841))
                 {
-                    oConnection.gb.CommandText =
+                    oConnection.ServerCommand.CommandText =
                         StringDecoder.DecodeString(-1874509520);
-                    oConnection.eq.Close();
-                    oConnection.eq.Open();
-                    drServer = oConnection.gb.ExecuteReader();
+                    oConnection.Connection.Close();
+                    oConnection.Connection.Open();
+                    drServer = oConnection.ServerCommand.ExecuteReader();
                 }
             }
             else
             {
-                oConnection.gb.CommandText =
+                oConnection.ServerCommand.CommandText =
                     StringDecoder.DecodeString(-1874509520);
-                oConnection.eq.Close();
-                oConnection.eq.Open();
-                drServer = oConnection.gb.ExecuteReader();
+                oConnection.Connection.Close();
+                oConnection.Connection.Open();
+                drServer = oConnection.ServerCommand.ExecuteReader();
             }
 
             if (!drServer.HasRows)
             {
                 TextBoxSystem.Text = StringDecoder.DecodeString(-1874475535);
-                Alerts.hn(StringDecoder.DecodeString(-1874515455));
+                Alerts.Show(StringDecoder.DecodeString(-1874515455));
             }
             else
             {
@@ -160,7 +160,7 @@ namespace cyvatro.net
                 iTempStatus = int.Parse(drServer[StringDecoder.DecodeString(-1874515027)].ToString());
                 Session.Add(StringDecoder.DecodeString(-1874515027), iTempStatus);
 
-                oConnection.eq.Close();
+                oConnection.Connection.Close();
 
                 if (iTempStatus != 1 & iTempStatus != 9 & iTempStatus != 3 &
                     iTempStatus != 4 & iTempStatus != -1 & iTempStatus != 15)
@@ -192,8 +192,8 @@ namespace cyvatro.net
 
                 /********** ********** ********** **********/
                 DataAccess oConn = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-                oConn.eq.Close();
-                oConn.eq.Open();
+                oConn.Connection.Close();
+                oConn.Connection.Open();
 
                 sIgnoreUntilIfFew = "%" + TextBoxProblem.Text + "%";
                 if (iTempStatus == 9)
@@ -216,10 +216,10 @@ namespace cyvatro.net
                 }
 
                 sSqlStatus = StringDecoder.DecodeString(-1874515159) + sSqlServer + StringDecoder.DecodeString(-1874515726);
-                oConn.fj.CommandText = sSqlStatus;
-                oConn.fj.Parameters.AddWithValue(StringDecoder.DecodeString(-1874476003), TextBoxSystem.Text);
-                oConn.fj.Parameters.AddWithValue(StringDecoder.DecodeString(-1874515811), sIgnoreUntilIfFew);
-                dr = oConn.fj.ExecuteReader();
+                oConn.StatusCommand.CommandText = sSqlStatus;
+                oConn.StatusCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874476003), TextBoxSystem.Text);
+                oConn.StatusCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874515811), sIgnoreUntilIfFew);
+                dr = oConn.StatusCommand.ExecuteReader();
 
                 if (dr.HasRows == true)
                 {
@@ -280,7 +280,7 @@ namespace cyvatro.net
                     TableHistory.Rows.Add(myTableRow);
                 }
 
-                oConn.eq.Close();
+                oConn.Connection.Close();
             }
         }
 
@@ -294,7 +294,7 @@ namespace cyvatro.net
         internal System.Text.StringBuilder CompareFolders(List<string> Paths)
         {
             unit_aspnetFunctions.ImpersonateUser(Session[StringDecoder.DecodeString(-1874470678)].ToString(), 
-                Session[StringDecoder.DecodeString(-1874475280)].ToString(), new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString()));
+                Session[StringDecoder.DecodeString(-1874475280)].ToString(), new PasswordHelper().DecryptString(Session[StringDecoder.DecodeString(-1874469398)].ToString()));
 
             StringBuilder oResult = new StringBuilder();
             if (Paths.Count < 1)
@@ -517,7 +517,7 @@ namespace cyvatro.net
                         string DiffMessageToCopy = sbDiffResult.ToString();
                         DiffMessageToCopy = DiffMessageToCopy.Replace('\'', '`');
                         DiffMessageToCopy = DiffMessageToCopy.Replace(StringDecoder.DecodeString(-1874463285), StringDecoder.DecodeString(-1874469154));
-                        Alerts.hn(DiffMessageToCopy);
+                        Alerts.Show(DiffMessageToCopy);
                     }
                 }
                 #endregion
@@ -586,7 +586,7 @@ namespace cyvatro.net
                 if (iTempStatus == 1)
                 {
                     // The session keeps the password encrypted.
-                    string sPassword = new PasswordHelper().Decrypt(Session[StringDecoder.DecodeString(-1874469398)].ToString());
+                    string sPassword = new PasswordHelper().DecryptString(Session[StringDecoder.DecodeString(-1874469398)].ToString());
                     unit_aspnetFunctions.ImpersonateUser(Session[StringDecoder.DecodeString(-1874470678)].ToString(), 
                         Session[StringDecoder.DecodeString(-1874475280)].ToString(), sPassword);
 
@@ -621,7 +621,7 @@ namespace cyvatro.net
                                 string sProbTemp = sProblemTemp.Substring(sProblemTemp.IndexOf('=') + 1);
                                 sProbTemp = '%' + sProbTemp + '%';
                                 AddHistory(sProbTemp);
-                                Alerts.hn(StringDecoder.DecodeString(-1874516844) + sSrv + StringDecoder.DecodeString(-1874516865));
+                                Alerts.Show(StringDecoder.DecodeString(-1874516844) + sSrv + StringDecoder.DecodeString(-1874516865));
                                 return;
                             }
                         }
@@ -667,7 +667,7 @@ namespace cyvatro.net
                                     oRemoteStatus.TryInvoke(out sTempMsg, StringDecoder.DecodeString(-1874517427),
                                         string.Format(StringDecoder.DecodeString(-1874517327), strService),
                                         StringDecoder.DecodeString(-1874516678));
-                                    Alerts.hn(StringDecoder.DecodeString(-1874516844) + strService + StringDecoder.DecodeString(-1874516865));
+                                    Alerts.Show(StringDecoder.DecodeString(-1874516844) + strService + StringDecoder.DecodeString(-1874516865));
                                 }
                             }
                             else
@@ -683,7 +683,7 @@ namespace cyvatro.net
                                     oRemoteStatus.TryInvoke(out sTempMsg, StringDecoder.DecodeString(-1874486503),
                                         string.Format(StringDecoder.DecodeString(-1874517199), strService),
                                         StringDecoder.DecodeString(-1874517060));
-                                    Alerts.hn(StringDecoder.DecodeString(-1874516844) + strService + StringDecoder.DecodeString(-1874516865));
+                                    Alerts.Show(StringDecoder.DecodeString(-1874516844) + strService + StringDecoder.DecodeString(-1874516865));
 
                                 }
                             }
@@ -693,7 +693,7 @@ namespace cyvatro.net
 
                     if (!TextBoxProblem.Text.ToLower(CultureInfo.InvariantCulture).Contains(StringDecoder.DecodeString(-1874517811)))
                     {
-                        Alerts.hn(StringDecoder.DecodeString(-1874517826));
+                        Alerts.Show(StringDecoder.DecodeString(-1874517826));
                         return;
                     }
 
@@ -751,14 +751,14 @@ namespace cyvatro.net
                                     }
                                     else
                                     {
-                                        Alerts.hn(StringDecoder.DecodeString(-1874518016));
+                                        Alerts.Show(StringDecoder.DecodeString(-1874518016));
                                         return;
                                     }
                                 }
 
                                 if (strReturnCode == StringDecoder.DecodeString(-1874464841))
                                 {
-                                    Alerts.hn(queryObj[StringDecoder.DecodeString(-1874470868)].ToString() + StringDecoder.DecodeString(-1874517568));
+                                    Alerts.Show(queryObj[StringDecoder.DecodeString(-1874470868)].ToString() + StringDecoder.DecodeString(-1874517568));
                                     string sProblemTemp = TextBoxProblem.Text;
                                     string sProbTemp = sProblemTemp.Substring(sProblemTemp.IndexOf('=') + 1);
                                     sProbTemp = '%' + sProbTemp + '%';
@@ -839,7 +839,7 @@ namespace cyvatro.net
                                             sReturnCodeMessage = StringDecoder.DecodeString(-1874510034);
                                             break;
                                     }
-                                    Alerts.hn(
+                                    Alerts.Show(
                                         queryObj[StringDecoder.DecodeString(-1874470868)].ToString() + StringDecoder.DecodeString(-1874510062) +
                                         strReturnCode + StringDecoder.DecodeString(-1874466948) +
                                         sReturnCodeMessage + StringDecoder.DecodeString(-1874510619));
@@ -848,7 +848,7 @@ namespace cyvatro.net
                             catch { }
                             if (strReturnCode == StringDecoder.DecodeString(-1874517950))
                             {
-                                Alerts.hn(StringDecoder.DecodeString(-1874510632) +
+                                Alerts.Show(StringDecoder.DecodeString(-1874510632) +
                                     Session[StringDecoder.DecodeString(-1874504309)].ToString());
                             }
                             unit_aspnetFunctions.RevertToSelf();
@@ -871,7 +871,7 @@ namespace cyvatro.net
 
                         if (iReturnCodeDir == 0)
                         {
-                            Alerts.hn(sDirectoryPath + StringDecoder.DecodeString(-1874517568));
+                            Alerts.Show(sDirectoryPath + StringDecoder.DecodeString(-1874517568));
 
                             string sProblemTemp = TextBoxProblem.Text;
                             string sProbTemp = sProblemTemp.Substring(sProblemTemp.IndexOf('=') + 1);
@@ -957,7 +957,7 @@ namespace cyvatro.net
                                     sReturnCodeMessageDir = string.Empty;
                                     break;
                             }
-                            Alerts.hn(
+                            Alerts.Show(
                                 sDirectoryPath + StringDecoder.DecodeString(-1874510062) +
                                 iReturnCodeDir + StringDecoder.DecodeString(-1874466948) +
                                 sReturnCodeMessageDir + StringDecoder.DecodeString(-1874510619));
@@ -968,7 +968,7 @@ namespace cyvatro.net
             }
             catch (Exception ex)
             {
-                Alerts.hn(
+                Alerts.Show(
                     StringDecoder.DecodeString(-1874510432) + ex.Message);
                 return;
             }
@@ -982,36 +982,36 @@ namespace cyvatro.net
         private void AddHistory(string sProbTemp)
         {
             DataAccess oConnection = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-            oConnection.eq.Close();
-            oConnection.eq.Open();
-            oConnection.fk.CommandText =
+            oConnection.Connection.Close();
+            oConnection.Connection.Open();
+            oConnection.HistoryCommand.CommandText =
                 StringDecoder.DecodeString(-1874510495);
 
-            SqlParameter param = oConnection.fk.Parameters.AddWithValue(
+            SqlParameter param = oConnection.HistoryCommand.Parameters.AddWithValue(
                 StringDecoder.DecodeString(-1874476003), TextBoxSystem.Text);
-            SqlParameter param2 = oConnection.fk.Parameters.AddWithValue(
+            SqlParameter param2 = oConnection.HistoryCommand.Parameters.AddWithValue(
                 StringDecoder.DecodeString(-1874515811), sProbTemp);
-            SqlParameter param3 = oConnection.fk.Parameters.AddWithValue(
+            SqlParameter param3 = oConnection.HistoryCommand.Parameters.AddWithValue(
                 StringDecoder.DecodeString(-1874482470), DateTime.Now);
 
-            oConnection.fk.ExecuteNonQuery();
-            oConnection.fk.Parameters.Remove(param3);
-            oConnection.fk.Parameters.Remove(param);
-            oConnection.fk.Parameters.Remove(param2);
+            oConnection.HistoryCommand.ExecuteNonQuery();
+            oConnection.HistoryCommand.Parameters.Remove(param3);
+            oConnection.HistoryCommand.Parameters.Remove(param);
+            oConnection.HistoryCommand.Parameters.Remove(param2);
 
-            oConnection.fk.CommandText =
+            oConnection.HistoryCommand.CommandText =
                 StringDecoder.DecodeString(-1874511134);
-            param2 = oConnection.fk.Parameters.AddWithValue(
+            param2 = oConnection.HistoryCommand.Parameters.AddWithValue(
                 StringDecoder.DecodeString(-1874515811), sProbTemp);
-            oConnection.fk.ExecuteNonQuery();
-            oConnection.fk.Parameters.Remove(param2);
+            oConnection.HistoryCommand.ExecuteNonQuery();
+            oConnection.HistoryCommand.Parameters.Remove(param2);
 
-            oConnection.fk.CommandText =
+            oConnection.HistoryCommand.CommandText =
                 StringDecoder.DecodeString(-1874510859);
-            oConnection.fk.Parameters.AddWithValue(StringDecoder.DecodeString(-1874476003), TextBoxSystem.Text);
-            oConnection.fk.Parameters.AddWithValue(StringDecoder.DecodeString(-1874515811), sProbTemp);
-            oConnection.fk.ExecuteNonQuery();
-            oConnection.eq.Close();
+            oConnection.HistoryCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874476003), TextBoxSystem.Text);
+            oConnection.HistoryCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874515811), sProbTemp);
+            oConnection.HistoryCommand.ExecuteNonQuery();
+            oConnection.Connection.Close();
         }
 
 
@@ -1019,45 +1019,45 @@ namespace cyvatro.net
         {
             string sProblem = TextBoxProblem.Text;
             DataAccess oConnection = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
-            oConnection.fb.CommandText =
+            oConnection.IgnoreCommand.CommandText =
                 StringDecoder.DecodeString(-1874490997);
-            oConnection.fb.Parameters.AddWithValue(StringDecoder.DecodeString(-1874491664), sProblem);
+            oConnection.IgnoreCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874491664), sProblem);
             try
             {
-                oConnection.fb.Parameters.AddWithValue(
+                oConnection.IgnoreCommand.Parameters.AddWithValue(
                     StringDecoder.DecodeString(-1874491674), DateTime.Parse(TextBoxIgnoreUntil.Text));
             }
             catch
             {
-                Alerts.hn(
+                Alerts.Show(
                     StringDecoder.DecodeString(-1874491695));
                 return;
             }
 
-            if (oConnection.eq.State == System.Data.ConnectionState.Closed)
+            if (oConnection.Connection.State == System.Data.ConnectionState.Closed)
             {
-                oConnection.eq.Open();
+                oConnection.Connection.Open();
             }
 
             try
             {
-                if (oConnection.fb.ExecuteNonQuery() < 1)
+                if (oConnection.IgnoreCommand.ExecuteNonQuery() < 1)
                 {
-                    Alerts.hn(
+                    Alerts.Show(
                         StringDecoder.DecodeString(-1874491734));
                     return;
                 }
-                Alerts.hn(
+                Alerts.Show(
                     StringDecoder.DecodeString(-1874503611) + TextBoxIgnoreUntil.Text);
             }
             catch (Exception ex)
             {
-                Alerts.hn(
+                Alerts.Show(
                     StringDecoder.DecodeString(-1874491781) + ex.Message);
             }
             finally
             {
-                oConnection.eq.Close();
+                oConnection.Connection.Close();
             }
         }
     }

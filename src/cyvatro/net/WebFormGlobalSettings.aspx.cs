@@ -113,11 +113,11 @@ namespace cyvatro.net
             DataAccess oDBfunctions = new DataAccess(Application["ConnectionString"].ToString());
 
             //Make sure the connection is closed
-            oDBfunctions.MyConnection.Close();
-            oDBfunctions.MyConnection.Open();
+            oDBfunctions.Connection.Close();
+            oDBfunctions.Connection.Open();
 
             //Execute the query
-            System.Data.SqlClient.SqlDataReader MyReader = oDBfunctions.MyCommand.ExecuteReader(CommandBehavior.CloseConnection);
+            System.Data.SqlClient.SqlDataReader MyReader = oDBfunctions.GlobalSettingsCommand.ExecuteReader(CommandBehavior.CloseConnection);
             MyReader.Read();
 
             //Insert the values to the user interface objects
@@ -142,7 +142,7 @@ namespace cyvatro.net
 
 
             //Close the connection
-            oDBfunctions.MyConnection.Close();
+            oDBfunctions.Connection.Close();
 
             }
         }
@@ -177,28 +177,28 @@ namespace cyvatro.net
                 DataAccess oDBfunctions = new DataAccess(Application["ConnectionString"].ToString());
 
                 //Make sure the connection is closed
-                oDBfunctions.MyConnection.Close();
-                oDBfunctions.MyConnection.Open();
+                oDBfunctions.Connection.Close();
+                oDBfunctions.Connection.Open();
 
 
                 //Add values to the query
-                oDBfunctions.Mycommand2.Parameters["@insScanTimeOutSec"].Value = TextBoxScanTimeout.Text;
-                oDBfunctions.Mycommand2.Parameters["@insScanIntervalSec"].Value = TextBoxScanInterval.Text;
-                oDBfunctions.Mycommand2.Parameters["@insFirewallRuleName"].Value = TextBoxFirewall.Text;
-                oDBfunctions.Mycommand2.Parameters["@insFirewallPortBlocked"].Value = TextBoxFirewallPort.Text;
-                oDBfunctions.Mycommand2.Parameters["@insDivertObjectSearchPattern"].Value = TextBoxLogFileSearchPattern.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insScanTimeOutSec"].Value = TextBoxScanTimeout.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insScanIntervalSec"].Value = TextBoxScanInterval.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insFirewallRuleName"].Value = TextBoxFirewall.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insFirewallPortBlocked"].Value = TextBoxFirewallPort.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insDivertObjectSearchPattern"].Value = TextBoxLogFileSearchPattern.Text;
                 // Parsed with the current culture. The value must already have passed
                 // RangeValidatorHTTPThreshold.
-                oDBfunctions.Mycommand2.Parameters["@insMaxAllowedHTTPLogErrors"].Value = Double.Parse(TextBoxHttpThreshold.Text);
-                oDBfunctions.Mycommand2.Parameters["@insFirewallObjectIgnorePattern"].Value = TextBoxLogFileIgnorePattern.Text;
-                oDBfunctions.Mycommand2.Parameters["@ForceUserNameToBlock"].Value= TextBoxUsername.Text;
-                oDBfunctions.Mycommand2.Parameters["@DiskSpaceDivertThreshold"].Value = TextBoxDSThreshold.Text;
-                oDBfunctions.Mycommand2.Parameters["@TimeServer"].Value = TextBoxTimeServer.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insMaxAllowedHTTPLogErrors"].Value = Double.Parse(TextBoxHttpThreshold.Text);
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@insFirewallObjectIgnorePattern"].Value = TextBoxLogFileIgnorePattern.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@ForceUserNameToBlock"].Value= TextBoxUsername.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@DiskSpaceDivertThreshold"].Value = TextBoxDSThreshold.Text;
+                oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@TimeServer"].Value = TextBoxTimeServer.Text;
                 //Send the new password string only if the user has specified a new value
                 if (TextBoxPassword.Text==string.Empty)
                 {
                     //User didn't typed in a new password, so revert to existing one.
-                    oDBfunctions.Mycommand2.Parameters["@ForceUserPasswordToBlock"].Value = Session["PasswordSessionVariable"].ToString();
+                    oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@ForceUserPasswordToBlock"].Value = Session["PasswordSessionVariable"].ToString();
                 }
                 else
                 {
@@ -207,7 +207,7 @@ namespace cyvatro.net
                     //the database.
                     PasswordHelper oEncrypt = new PasswordHelper();
                     string sEncryptedString = oEncrypt.EncryptString(TextBoxPassword.Text);
-                    oDBfunctions.Mycommand2.Parameters["@ForceUserPasswordToBlock"].Value = sEncryptedString;
+                    oDBfunctions.GlobalSettingsUpdateCommand.Parameters["@ForceUserPasswordToBlock"].Value = sEncryptedString;
                     
                     //Since we've updated the database with a new password, we need to update
                     //the session variable for future references.
@@ -219,15 +219,15 @@ namespace cyvatro.net
 
 
                 //Execute the query
-                if (oDBfunctions.Mycommand2.ExecuteNonQuery() <= 0)
+                if (oDBfunctions.GlobalSettingsUpdateCommand.ExecuteNonQuery() <= 0)
                 {
-                    Alerts.ShowMessage("Error Saving Changes to Database");
+                    Alerts.Show("Error Saving Changes to Database");
 
                 }
 
 
                 //Close the connection
-                oDBfunctions.MyConnection.Close();
+                oDBfunctions.Connection.Close();
             }
         }
         protected void ButtonBack_Click(object sender, EventArgs e)

@@ -216,7 +216,7 @@ namespace cyvatro.net
             ImageHelp.ToolTip += "'Delete' (delete selected item from select list) buttons.";
 
 
-            oDBfunctions.MyDataAdapter5.Fill(DataSetIgnoredMessages, "IgnoreMessages");
+            oDBfunctions.IgnoreListAdapter.Fill(DataSetIgnoredMessages, "IgnoreMessages");
             DataGridIgnMessages.DataSource = DataSetIgnoredMessages.Tables["IgnoreMessages"];
             try
             {
@@ -292,45 +292,45 @@ namespace cyvatro.net
 
             if (TextBoxFilter.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please specify a value in the Filter text box");
+                Alerts.Show("Please specify a value in the Filter text box");
                 return;
             }
             DataAccess oDBfunctions = new DataAccess(Application["ConnectionString"].ToString());
-            oDBfunctions.MyCommand3.CommandText = "INSERT INTO IgnoreMessages (LogEntry, IgnoreUntil) VALUES (@LogEntry,@IgnoreUntil)";
+            oDBfunctions.IgnoreListCommand.CommandText = "INSERT INTO IgnoreMessages (LogEntry, IgnoreUntil) VALUES (@LogEntry,@IgnoreUntil)";
 
 
-            oDBfunctions.MyCommand3.Parameters.AddWithValue("@LogEntry", TextBoxFilter.Text);
+            oDBfunctions.IgnoreListCommand.Parameters.AddWithValue("@LogEntry", TextBoxFilter.Text);
 
             // A date that cannot be parsed stops the insert before any connection is opened.
             try
             {
-                oDBfunctions.MyCommand3.Parameters.AddWithValue("@IgnoreUntil", DateTime.Parse(TextBoxIgnoreUntil.Text));
+                oDBfunctions.IgnoreListCommand.Parameters.AddWithValue("@IgnoreUntil", DateTime.Parse(TextBoxIgnoreUntil.Text));
             }
             catch
             {
-                Alerts.ShowMessage("Please specify a valud for the Ignore Until Date");
+                Alerts.Show("Please specify a valud for the Ignore Until Date");
                 return;
             }
              
 
-            if (oDBfunctions.MyConnection.State == ConnectionState.Closed)
-                oDBfunctions.MyConnection.Open();
+            if (oDBfunctions.Connection.State == ConnectionState.Closed)
+                oDBfunctions.Connection.Open();
 
 
             try
             {
-                if (oDBfunctions.MyCommand3.ExecuteNonQuery() < 1)
+                if (oDBfunctions.IgnoreListCommand.ExecuteNonQuery() < 1)
                 {
-                    Alerts.ShowMessage("No Changes made");
+                    Alerts.Show("No Changes made");
                 }
             }
             catch (Exception e2)
             {
-                Alerts.ShowMessage("No Changes made" + e2.Message);
+                Alerts.Show("No Changes made" + e2.Message);
             }
             finally
             {
-                oDBfunctions.MyConnection.Close();
+                oDBfunctions.Connection.Close();
             }
 
             // The old selection is cleared and the grid bound again, then the new row is found by
@@ -377,33 +377,33 @@ namespace cyvatro.net
  
             if (TextBoxFilter.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please specify a value in the Filter text box");
+                Alerts.Show("Please specify a value in the Filter text box");
                 return;
             }
             oDBfunctions = new DataAccess(Application["ConnectionString"].ToString());
             // Removes every row whose LogEntry equals the selected text, not just one row.
-            oDBfunctions.MyCommand4.CommandText = "DELETE FROM IgnoreMessages WHERE LogEntry=@LogEntry ";
+            oDBfunctions.IgnoreListDeleteCommand.CommandText = "DELETE FROM IgnoreMessages WHERE LogEntry=@LogEntry ";
 
             // The text to delete comes from the selected grid row, not from the filter box. The
             // box only has to be non-empty.
             FetchFilter(ref strLogEntry, true);
-            oDBfunctions.MyCommand4.Parameters.AddWithValue("@LogEntry", strLogEntry);
+            oDBfunctions.IgnoreListDeleteCommand.Parameters.AddWithValue("@LogEntry", strLogEntry);
 
-            if (oDBfunctions.MyConnection.State == ConnectionState.Closed)
-                oDBfunctions.MyConnection.Open();
+            if (oDBfunctions.Connection.State == ConnectionState.Closed)
+                oDBfunctions.Connection.Open();
 
             int X;
             try
             {
-                X = oDBfunctions.MyCommand4.ExecuteNonQuery();
+                X = oDBfunctions.IgnoreListDeleteCommand.ExecuteNonQuery();
             }
             finally
             {
-                oDBfunctions.MyConnection.Close();
+                oDBfunctions.Connection.Close();
             }
             if (X < 1)
             {
-                Alerts.ShowMessage("No Changes made");
+                Alerts.Show("No Changes made");
             }
 
             TextBoxFilter.Text = string.Empty;
@@ -416,7 +416,7 @@ namespace cyvatro.net
 
             if (TextBoxFilter.Text == string.Empty)
             {
-                Alerts.ShowMessage("Please specify a value in the Filter text box");
+                Alerts.Show("Please specify a value in the Filter text box");
                 return;
             }
 
@@ -425,37 +425,37 @@ namespace cyvatro.net
             FetchFilter(ref strLogEntry, false);
 
             oDBfunctions = new DataAccess(Application["ConnectionString"].ToString());
-            oDBfunctions.MyCommand3.CommandText = "UPDATE IgnoreMessages SET LogEntry=@LogEntry, IgnoreUntil=@IgnoreUntil WHERE LogEntry=@strLogEntry ";
+            oDBfunctions.IgnoreListCommand.CommandText = "UPDATE IgnoreMessages SET LogEntry=@LogEntry, IgnoreUntil=@IgnoreUntil WHERE LogEntry=@strLogEntry ";
 
 
-            oDBfunctions.MyCommand3.Parameters.AddWithValue("@LogEntry", TextBoxFilter.Text);
+            oDBfunctions.IgnoreListCommand.Parameters.AddWithValue("@LogEntry", TextBoxFilter.Text);
 
             try
             {
-                oDBfunctions.MyCommand3.Parameters.AddWithValue("@IgnoreUntil", DateTime.Parse(TextBoxIgnoreUntil.Text));
+                oDBfunctions.IgnoreListCommand.Parameters.AddWithValue("@IgnoreUntil", DateTime.Parse(TextBoxIgnoreUntil.Text));
             }
             catch
             {
-                Alerts.ShowMessage("Please specify a valud for the Ignore Until Date");
+                Alerts.Show("Please specify a valud for the Ignore Until Date");
                 return;
             }
 
-            oDBfunctions.MyCommand3.Parameters.AddWithValue("@strLogEntry", strLogEntry);
-            if (oDBfunctions.MyConnection.State == ConnectionState.Closed)
-                oDBfunctions.MyConnection.Open();
+            oDBfunctions.IgnoreListCommand.Parameters.AddWithValue("@strLogEntry", strLogEntry);
+            if (oDBfunctions.Connection.State == ConnectionState.Closed)
+                oDBfunctions.Connection.Open();
 
             int X;
             try
             {
-                X = oDBfunctions.MyCommand3.ExecuteNonQuery();
+                X = oDBfunctions.IgnoreListCommand.ExecuteNonQuery();
             }
             finally
             {
-                oDBfunctions.MyConnection.Close();
+                oDBfunctions.Connection.Close();
             }
             if (X < 1)
             {
-                Alerts.ShowMessage("No Changes made");
+                Alerts.Show("No Changes made");
             }
             GetData();
 
@@ -522,7 +522,7 @@ namespace cyvatro.net
 
             if (X == -1)
             {
-                Alerts.ShowMessage(string.Format("Couldn't find a match for {0}",sValueSelected));
+                Alerts.Show(string.Format("Couldn't find a match for {0}",sValueSelected));
                 return;
             }
 

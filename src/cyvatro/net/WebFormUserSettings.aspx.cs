@@ -247,9 +247,9 @@ namespace cyvatro.net
                     PanelSystems.Visible = true;
                     ListBoxServers.Items.Clear();
                     DatabaseAccess unit_int = new DatabaseAccess(Application["DBServer"].ToString());
-                    if (unit_int.Unit_Resource_Connection.State == System.Data.ConnectionState.Closed)
+                    if (unit_int.Connection.State == System.Data.ConnectionState.Closed)
                     {
-                        unit_int.Unit_Resource_Connection.Open();
+                        unit_int.Connection.Open();
                     }
 
                     System.Data.SqlClient.SqlDataReader TheSqlDataReader = unit_int.Unit_Resource_Command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
@@ -277,7 +277,7 @@ namespace cyvatro.net
                     ListBoxModules.Items.Add("No Module selected");
                     DatabaseAccess myunit_Resource_Interface1 = new DatabaseAccess(Application["DBServer"].ToString());
                     myunit_Resource_Interface1.Unit_Modules_Command.CommandText = "SELECT ModuleID, ModuleName FROM Modules ORDER BY ModuleName";
-                    myunit_Resource_Interface1.Unit_Resource_Connection.Open();
+                    myunit_Resource_Interface1.Connection.Open();
 
                     System.Data.SqlClient.SqlDataReader unit_module_reader = myunit_Resource_Interface1.Unit_Modules_Command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                     while (unit_module_reader.Read())
@@ -490,7 +490,7 @@ namespace cyvatro.net
         {
             if (this.TextBoxUsername.Text == string.Empty)
             {
-                Alerts.ShowJavascriptMsg("Username must be specified");
+                Alerts.Show("Username must be specified");
                 return;
             }
             try
@@ -513,9 +513,9 @@ namespace cyvatro.net
                     myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@Custom", int.Parse("2").ToString());
                 }
 
-                if (myunit_Resource_Interface.Unit_Resource_Connection.State == System.Data.ConnectionState.Closed)
+                if (myunit_Resource_Interface.Connection.State == System.Data.ConnectionState.Closed)
                 {
-                    myunit_Resource_Interface.Unit_Resource_Connection.Open();
+                    myunit_Resource_Interface.Connection.Open();
                 }
                 int savedRows;
                 try
@@ -524,7 +524,7 @@ namespace cyvatro.net
                 }
                 finally
                 {
-                    myunit_Resource_Interface.Unit_Resource_Connection.Close();
+                    myunit_Resource_Interface.Connection.Close();
                 }
                 if (savedRows >= 1)
                 {
@@ -544,7 +544,7 @@ namespace cyvatro.net
 
                     if (foundIndex == -1)
                     {
-                        Alerts.ShowJavascriptMsg("Settings for selected username could not be found.");
+                        Alerts.Show("Settings for selected username could not be found.");
                     }
                     else
                     {
@@ -559,12 +559,12 @@ namespace cyvatro.net
                 }
                 else
                 {
-                    Alerts.ShowJavascriptMsg("User Settings not saved. An error occured!");
+                    Alerts.Show("User Settings not saved. An error occured!");
                 }
             }
             catch (System.Exception myException)
             {
-                Alerts.ShowJavascriptMsg("An error occurred while inserting. Exception:" + myException.Message);
+                Alerts.Show("An error occurred while inserting. Exception:" + myException.Message);
             }
         }
 
@@ -574,7 +574,7 @@ namespace cyvatro.net
             string myUserName = string.Empty;
             if (this.TextBoxUsername.Text == string.Empty)
             {
-                Alerts.ShowJavascriptMsg("Username must be specified");
+                Alerts.Show("Username must be specified");
                 return;
             }
             try
@@ -624,9 +624,9 @@ namespace cyvatro.net
 
                 myunit_Resource_Interface.Unit_Save_Command.Parameters.AddWithValue("@UserSettingsID", myUserName);
 
-                if (myunit_Resource_Interface.Unit_Resource_Connection.State == System.Data.ConnectionState.Closed)
+                if (myunit_Resource_Interface.Connection.State == System.Data.ConnectionState.Closed)
                 {
-                    myunit_Resource_Interface.Unit_Resource_Connection.Open();
+                    myunit_Resource_Interface.Connection.Open();
                 }
                 int savedRows;
                 try
@@ -635,16 +635,16 @@ namespace cyvatro.net
                 }
                 finally
                 {
-                    myunit_Resource_Interface.Unit_Resource_Connection.Close();
+                    myunit_Resource_Interface.Connection.Close();
                 }
                 if (savedRows < 1)
                 {
-                    Alerts.ShowJavascriptMsg("User Settings not saved. An error occured!");
+                    Alerts.Show("User Settings not saved. An error occured!");
                 }
             }
             catch (System.Exception myException)
             {
-                Alerts.ShowJavascriptMsg("An error occurred while editing. Exception:" + myException.Message);
+                Alerts.Show("An error occurred while editing. Exception:" + myException.Message);
             }
             GetData();
         }
@@ -699,7 +699,7 @@ namespace cyvatro.net
             string myUserName = string.Empty;
             if (this.TextBoxUsername.Text == string.Empty)
             {
-                Alerts.ShowJavascriptMsg("Username must be specified");
+                Alerts.Show("Username must be specified");
                 return;
             }
             DatabaseAccess myunit_Resource_Interface = new DatabaseAccess(Application["DBServer"].ToString());
@@ -709,9 +709,9 @@ namespace cyvatro.net
 
             myunit_Resource_Interface.Unit_Delete_Command.Parameters.AddWithValue("@UserSettingsID", myUserName);
 
-            if (myunit_Resource_Interface.Unit_Resource_Connection.State == System.Data.ConnectionState.Closed)
+            if (myunit_Resource_Interface.Connection.State == System.Data.ConnectionState.Closed)
             {
-                myunit_Resource_Interface.Unit_Resource_Connection.Open();
+                myunit_Resource_Interface.Connection.Open();
             }
             int deletedRows;
             try
@@ -720,11 +720,11 @@ namespace cyvatro.net
             }
             finally
             {
-                myunit_Resource_Interface.Unit_Resource_Connection.Close();
+                myunit_Resource_Interface.Connection.Close();
             }
             if (deletedRows < 1)
             {
-                Alerts.ShowJavascriptMsg("Unable to delete settings for the selected username");
+                Alerts.Show("Unable to delete settings for the selected username");
             }
 
             this.TextBoxUsername.Text = string.Empty;
@@ -781,7 +781,7 @@ namespace cyvatro.net
 
             if (foundIndex == -1)
             {
-                Alerts.ShowJavascriptMsg(string.Format("Could not find settings for selected username '{0}'", targetUser));
+                Alerts.Show(string.Format("Could not find settings for selected username '{0}'", targetUser));
                 return;
             }
 

@@ -47,7 +47,7 @@ namespace cyvatro.net
             }
             if (Session["SQLError"] != null)
             {
-                Alerts.Log(Session["SQLError"].ToString());
+                Alerts.LogError(Session["SQLError"].ToString());
                 Session.Remove("SQLError");
             }
         }
@@ -56,10 +56,10 @@ namespace cyvatro.net
             
             System = GetFQDN(System);
             DataAccess dm = new DataAccess(Application["ConnectionString"].ToString());
-            dm.c.CommandText = "update dbo.ModuleInventory Set CurrentInventoryID = @CurrentVersionID where ModuleID = @ModuleID and [System] = @System";
-            dm.c.Parameters.AddWithValue("@ModuleID", ModuleID);
-            dm.c.Parameters.AddWithValue("@System", System);
-            dm.c.Parameters.AddWithValue("@CurrentVersionID", -1);
+            dm.InventoryUpdateCommand.CommandText = "update dbo.ModuleInventory Set CurrentInventoryID = @CurrentVersionID where ModuleID = @ModuleID and [System] = @System";
+            dm.InventoryUpdateCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
+            dm.InventoryUpdateCommand.Parameters.AddWithValue("@System", System);
+            dm.InventoryUpdateCommand.Parameters.AddWithValue("@CurrentVersionID", -1);
             extracted(dm, "DELETE");
         }
         public String GetFQDN(String System)
@@ -88,9 +88,9 @@ namespace cyvatro.net
             dm.localAPC.Parameters.AddWithValue("@System", System);
             dm.localAPC.Parameters.AddWithValue("@OSName", osName);
             dm.localAPC.Parameters.AddWithValue("@OSArch", osArch);
-            if (dm.localConnection.State == global::System.Data.ConnectionState.Closed)
+            if (dm.Connection.State == global::System.Data.ConnectionState.Closed)
             {
-                dm.localConnection.Open();
+                dm.Connection.Open();
                 dm.localAPC.ExecuteNonQuery();
             }
             dm.localAPC.Parameters.Clear();
@@ -133,8 +133,8 @@ namespace cyvatro.net
         private void extracted(DataAccess dm, String Action)
         {
             Exception SQLException = null;
-            if (dm.localConnection.State == System.Data.ConnectionState.Closed)
-            { dm.localConnection.Open(); }
+            if (dm.Connection.State == System.Data.ConnectionState.Closed)
+            { dm.Connection.Open(); }
             try
             {
                 if (Action.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "insert")
@@ -143,7 +143,7 @@ namespace cyvatro.net
                 }
                 else
                 {
-                    if (dm.c.ExecuteNonQuery() < 1)
+                    if (dm.InventoryUpdateCommand.ExecuteNonQuery() < 1)
                     {
                         Session.Add("SQLError", "Record Not Inserted");
                     }
@@ -156,7 +156,7 @@ namespace cyvatro.net
             }
             finally
             {
-                dm.localConnection.Close();
+                dm.Connection.Close();
             }
         }        
         protected void ButtonDelete_Click(object sender, EventArgs e)
@@ -169,7 +169,7 @@ namespace cyvatro.net
             }
             if (Session["SQLError"] != null)
             {
-                Alerts.Log(Session["SQLError"].ToString());
+                Alerts.LogError(Session["SQLError"].ToString());
                 Session.Remove("SQLError");
             }
         }

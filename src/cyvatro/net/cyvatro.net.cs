@@ -96,15 +96,15 @@ namespace cyvatro.net {
             BodyTag.Attributes.Add(StringDecoder.DecodeString(-1874466755), StringDecoder.DecodeString(-1874466775));
             this.Db = new DataAccess(Application[StringDecoder.DecodeString(-1874466795)].ToString());
             // Closing first resets the connection whatever state the constructor left it in.
-            this.Db.ConnectToDB.Close();
-            this.Db.ConnectToDB.Open();
+            this.Db.Connection.Close();
+            this.Db.Connection.Open();
             if ((this.Page.IsPostBack == false)) {
                 DropDownListSelectedYear.Items.Clear();
-                if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                    this.Db.ConnectToDB.Open();
+                if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                    this.Db.Connection.Open();
                 }
                 System.Data.SqlClient.SqlCommand getMinDateAvailabilityCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874472945));
-                getMinDateAvailabilityCommand.Connection = this.Db.ConnectToDB;
+                getMinDateAvailabilityCommand.Connection = this.Db.Connection;
                 System.Data.SqlClient.SqlDataReader getMinDateAvailabilityReader = getMinDateAvailabilityCommand.ExecuteReader();
                 int fromYear = 0;
                 int toYear = 0;
@@ -125,7 +125,7 @@ namespace cyvatro.net {
                     getMinDateAvailabilityReader.Close();
                     getMinDateAvailabilityReader.Dispose();
                     getMinDateAvailabilityCommand.Dispose();
-                    this.Db.ConnectToDB.Close();
+                    this.Db.Connection.Close();
                 }
                 int itemIndex = -1;
                 for (int curYear = fromYear; (curYear <= toYear); curYear = (curYear + 1)) {
@@ -143,14 +143,14 @@ namespace cyvatro.net {
                 }
                 bool problemServer = false;
                 System.Data.DataSet activeProblemsDataSet = this.GetServers();
-                if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                    this.Db.ConnectToDB.Open();
+                if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                    this.Db.Connection.Open();
                 }
                 foreach (System.Data.DataRow activeProblemsDataRow in activeProblemsDataSet.Tables[0].Rows) {
                     string checkServerName = activeProblemsDataRow[StringDecoder.DecodeString(-1874472529)].ToString().Trim();
                     System.Data.SqlClient.SqlCommand currentOperationsCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874472551));
                     currentOperationsCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874472646), checkServerName);
-                    currentOperationsCommand.Connection = this.Db.ConnectToDB;
+                    currentOperationsCommand.Connection = this.Db.Connection;
                     System.Data.SqlClient.SqlDataReader currentOperationsReader = currentOperationsCommand.ExecuteReader();
                     if (currentOperationsReader.HasRows) {
                         while (currentOperationsReader.Read()) {
@@ -211,7 +211,7 @@ namespace cyvatro.net {
                     currentOperationsReader.Close();
                     currentOperationsCommand.Dispose();
                 }
-                this.Db.ConnectToDB.Close();
+                this.Db.Connection.Close();
                 // History is rebuilt and the scanning time moved forward only when no server has
                 // an active problem. Otherwise the old scanning time stays and is shown.
                 if (problemServer) {
@@ -351,7 +351,7 @@ namespace cyvatro.net {
         
         private System.Data.DataSet FillDataSet(string commandText, System.DateTime scanningTime) {
             System.Data.DataSet result = new System.Data.DataSet();
-            System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(commandText, this.Db.ConnectToDB);
+            System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(commandText, this.Db.Connection);
             dataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874481250), scanningTime);
             dataAdapter.Fill(result);
             dataAdapter.Dispose();
@@ -661,9 +661,9 @@ namespace cyvatro.net {
                         // table is empty or the max is null, because the cast then throws and is
                         // swallowed.
                         System.Data.SqlClient.SqlCommand chartMaxHisGraphIdCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482676));
-                        chartMaxHisGraphIdCommand.Connection = this.Db.ConnectToDB;
-                        if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                            this.Db.ConnectToDB.Open();
+                        chartMaxHisGraphIdCommand.Connection = this.Db.Connection;
+                        if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                            this.Db.Connection.Open();
                         }
                         System.Data.SqlClient.SqlDataReader chartMaxHisGraphIdReader = chartMaxHisGraphIdCommand.ExecuteReader();
                         try {
@@ -714,26 +714,26 @@ namespace cyvatro.net {
                                 // Sentinel pass past the last row. The final group is written here
                                 // before any out-of-range row access.
                                 if ((rangeSubIndex == updatedTable.Rows.Count)) {
-                                    System.Data.SqlClient.SqlCommand chartInsertHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482238), this.Db.ConnectToDB);
+                                    System.Data.SqlClient.SqlCommand chartInsertHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482238), this.Db.Connection);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), chartIntId);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482423), headerFromTime);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482954), headerToTime);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482980), currentServerID);
-                                    if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                                        this.Db.ConnectToDB.Open();
+                                    if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                                        this.Db.Connection.Open();
                                     }
                                     int chartFullHistoryGraphExecRet = chartInsertHistoryGraphCommand.ExecuteNonQuery();
                                     chartInsertHistoryGraphCommand.Dispose();
                                     if ((chartFullHistoryGraphExecRet > 0)) {
-                                        System.Data.SqlClient.SqlCommand chartInsertHGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482994), this.Db.ConnectToDB);
+                                        System.Data.SqlClient.SqlCommand chartInsertHGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482994), this.Db.Connection);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), chartIntId);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482980), currentServerID);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482423), headerFromTime);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482708), headerToTime);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482727), headerToTime.Subtract(headerFromTime).TotalMinutes);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482742), impactingState);
-                                        if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                                            this.Db.ConnectToDB.Open();
+                                        if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                                            this.Db.Connection.Open();
                                         }
                                         chartFullHistoryGraphExecRet = chartInsertHGraphCommand.ExecuteNonQuery();
                                         chartInsertHGraphCommand.Dispose();
@@ -762,13 +762,13 @@ namespace cyvatro.net {
                                     }
                                 }
                                 else {
-                                    System.Data.SqlClient.SqlCommand chartInsertHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482238), this.Db.ConnectToDB);
+                                    System.Data.SqlClient.SqlCommand chartInsertHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482238), this.Db.Connection);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), chartIntId);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482423), headerFromTime);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482954), headerToTime);
                                     chartInsertHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482980), currentServerID);
-                                    if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                                        this.Db.ConnectToDB.Open();
+                                    if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                                        this.Db.Connection.Open();
                                     }
                                     int chartFullHistoryGraphExecRet = chartInsertHistoryGraphCommand.ExecuteNonQuery();
                                     chartInsertHistoryGraphCommand.Dispose();
@@ -776,15 +776,15 @@ namespace cyvatro.net {
                                     // insert reported affected rows. Otherwise the scan keeps
                                     // extending past this row.
                                     if ((chartFullHistoryGraphExecRet > 0)) {
-                                        System.Data.SqlClient.SqlCommand chartInsertHGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482994), this.Db.ConnectToDB);
+                                        System.Data.SqlClient.SqlCommand chartInsertHGraphCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874482994), this.Db.Connection);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), chartIntId);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482980), currentServerID);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482423), headerFromTime);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482708), headerToTime);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482727), headerToTime.Subtract(headerFromTime).TotalMinutes);
                                         chartInsertHGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482742), impactingState);
-                                        if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                                            this.Db.ConnectToDB.Open();
+                                        if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                                            this.Db.Connection.Open();
                                         }
                                         chartFullHistoryGraphExecRet = chartInsertHGraphCommand.ExecuteNonQuery();
                                         chartInsertHGraphCommand.Dispose();
@@ -806,10 +806,10 @@ namespace cyvatro.net {
                 string prepareForDisplayCommand = StringDecoder.DecodeString(-1874482772);
                 string prepareForDisplayReadLastCommand = StringDecoder.DecodeString(-1874482852);
                 string setCurrentForLastCommand = StringDecoder.DecodeString(-1874483534);
-                if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                    this.Db.ConnectToDB.Open();
+                if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                    this.Db.Connection.Open();
                 }
-                System.Data.SqlClient.SqlDataAdapter prepareForDisplayAdapter = new System.Data.SqlClient.SqlDataAdapter(prepareForDisplayCommand, this.Db.ConnectToDB);
+                System.Data.SqlClient.SqlDataAdapter prepareForDisplayAdapter = new System.Data.SqlClient.SqlDataAdapter(prepareForDisplayCommand, this.Db.Connection);
                 prepareForDisplayAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483597), scanningTime);
                 System.Data.DataSet prepareForDisplayDataSet = new System.Data.DataSet();
                 prepareForDisplayAdapter.Fill(prepareForDisplayDataSet);
@@ -818,20 +818,20 @@ namespace cyvatro.net {
                     // processed.
                     try {
                         int hisId = int.Parse(prepareForDisplayDataRow[StringDecoder.DecodeString(-1874483624)].ToString());
-                        System.Data.SqlClient.SqlCommand readLastRecordCommand = new System.Data.SqlClient.SqlCommand(prepareForDisplayReadLastCommand, this.Db.ConnectToDB);
+                        System.Data.SqlClient.SqlCommand readLastRecordCommand = new System.Data.SqlClient.SqlCommand(prepareForDisplayReadLastCommand, this.Db.Connection);
                         readLastRecordCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), hisId);
-                        if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                            this.Db.ConnectToDB.Open();
+                        if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                            this.Db.Connection.Open();
                         }
                         System.Data.SqlClient.SqlDataReader readLastRecordReader = readLastRecordCommand.ExecuteReader();
                         readLastRecordReader.Read();
                         object nullVal = readLastRecordReader[StringDecoder.DecodeString(-1874483644)];
                         readLastRecordReader.Close();
                         if (string.IsNullOrEmpty(nullVal.ToString())) {
-                            System.Data.SqlClient.SqlCommand chartSetCurrentHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(setCurrentForLastCommand, this.Db.ConnectToDB);
+                            System.Data.SqlClient.SqlCommand chartSetCurrentHistoryGraphCommand = new System.Data.SqlClient.SqlCommand(setCurrentForLastCommand, this.Db.Connection);
                             chartSetCurrentHistoryGraphCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874482404), hisId);
-                            if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                                this.Db.ConnectToDB.Open();
+                            if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                                this.Db.Connection.Open();
                             }
                             chartSetCurrentHistoryGraphCommand.ExecuteNonQuery();
                             chartSetCurrentHistoryGraphCommand.Dispose();
@@ -852,7 +852,7 @@ namespace cyvatro.net {
         private void BulkInsertHistory(System.Data.DataTable historyTable) {
             // The table lock, the triggers and the internal transaction apply to this copy as one
             // unit. A failure rolls back the whole batch.
-            System.Data.SqlClient.SqlBulkCopy bulkCopy = new System.Data.SqlClient.SqlBulkCopy(this.Db.ConnectToDB, (System.Data.SqlClient.SqlBulkCopyOptions.TableLock | (System.Data.SqlClient.SqlBulkCopyOptions.FireTriggers | System.Data.SqlClient.SqlBulkCopyOptions.UseInternalTransaction)), null);
+            System.Data.SqlClient.SqlBulkCopy bulkCopy = new System.Data.SqlClient.SqlBulkCopy(this.Db.Connection, (System.Data.SqlClient.SqlBulkCopyOptions.TableLock | (System.Data.SqlClient.SqlBulkCopyOptions.FireTriggers | System.Data.SqlClient.SqlBulkCopyOptions.UseInternalTransaction)), null);
             bulkCopy.ColumnMappings.Add(StringDecoder.DecodeString(-1874482055), StringDecoder.DecodeString(-1874482055));
             bulkCopy.ColumnMappings.Add(StringDecoder.DecodeString(-1874481920), StringDecoder.DecodeString(-1874481920));
             bulkCopy.ColumnMappings.Add(StringDecoder.DecodeString(-1874482470), StringDecoder.DecodeString(-1874482470));
@@ -861,8 +861,8 @@ namespace cyvatro.net {
             bulkCopy.ColumnMappings.Add(StringDecoder.DecodeString(-1874469681), StringDecoder.DecodeString(-1874469681));
             bulkCopy.ColumnMappings.Add(StringDecoder.DecodeString(-1874482082), StringDecoder.DecodeString(-1874482082));
             bulkCopy.DestinationTableName = StringDecoder.DecodeString(-1874483304);
-            if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                this.Db.ConnectToDB.Open();
+            if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                this.Db.Connection.Open();
             }
             bulkCopy.WriteToServer(historyTable);
             bulkCopy.Close();
@@ -877,9 +877,9 @@ namespace cyvatro.net {
         public object GetTSoftwareSetting(string Column) {
             object result = null;
             string checkLasctimeCommand = string.Format(StringDecoder.DecodeString(-1874483321) + Column + StringDecoder.DecodeString(-1874483339), StringDecoder.DecodeString(-1874476537));
-            System.Data.SqlClient.SqlCommand currentOperationsLasctimeCommand = new System.Data.SqlClient.SqlCommand(checkLasctimeCommand, this.Db.ConnectToDB);
-            if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                this.Db.ConnectToDB.Open();
+            System.Data.SqlClient.SqlCommand currentOperationsLasctimeCommand = new System.Data.SqlClient.SqlCommand(checkLasctimeCommand, this.Db.Connection);
+            if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                this.Db.Connection.Open();
             }
             System.Data.SqlClient.SqlDataReader currentOperationsLasctimeReader = currentOperationsLasctimeCommand.ExecuteReader();
             try {
@@ -887,7 +887,7 @@ namespace cyvatro.net {
                 result = currentOperationsLasctimeReader[Column];
             }
             finally {
-                this.Db.ConnectToDB.Close();
+                this.Db.Connection.Close();
                 currentOperationsLasctimeCommand.Dispose();
                 currentOperationsLasctimeReader.Dispose();
             }
@@ -896,10 +896,10 @@ namespace cyvatro.net {
         
         private void SaveLastScanningTime(System.DateTime scanningTime) {
             string setLasctimeCommand = StringDecoder.DecodeString(-1874483377);
-            System.Data.SqlClient.SqlCommand checkBytesSocketsCommand = new System.Data.SqlClient.SqlCommand(setLasctimeCommand, this.Db.ConnectToDB);
+            System.Data.SqlClient.SqlCommand checkBytesSocketsCommand = new System.Data.SqlClient.SqlCommand(setLasctimeCommand, this.Db.Connection);
             checkBytesSocketsCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483430), scanningTime);
-            if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                this.Db.ConnectToDB.Open();
+            if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                this.Db.Connection.Open();
             }
             checkBytesSocketsCommand.ExecuteNonQuery();
             checkBytesSocketsCommand.Dispose();
@@ -908,7 +908,7 @@ namespace cyvatro.net {
         private System.Data.DataSet GetServers() {
             string checkServersCommand = StringDecoder.DecodeString(-1874483446);
             System.Data.DataSet serversDataSet = new System.Data.DataSet();
-            System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(checkServersCommand, this.Db.ConnectToDB);
+            System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(checkServersCommand, this.Db.Connection);
             dataAdapter.Fill(serversDataSet);
             dataAdapter.Dispose();
             return serversDataSet;
@@ -950,7 +950,7 @@ namespace cyvatro.net {
             Session.Add(StringDecoder.DecodeString(-1874481203), toDate);
             string stepCheckAvailabilityCommand = StringDecoder.DecodeString(-1874484166);
             System.Data.DataSet stepChartAvailabilityDataset = new System.Data.DataSet();
-            System.Data.SqlClient.SqlDataAdapter availabilityDataAdapter = new System.Data.SqlClient.SqlDataAdapter(stepCheckAvailabilityCommand, this.Db.ConnectToDB);
+            System.Data.SqlClient.SqlDataAdapter availabilityDataAdapter = new System.Data.SqlClient.SqlDataAdapter(stepCheckAvailabilityCommand, this.Db.Connection);
             availabilityDataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483959), tmpFromMonth1);
             availabilityDataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874484487), tmpToMonth1);
             availabilityDataAdapter.Fill(stepChartAvailabilityDataset);
@@ -994,9 +994,9 @@ namespace cyvatro.net {
                 string serverDescription = serversDataRow[StringDecoder.DecodeString(-1874466966)].ToString();
                 stepCheckAvailabilityCommand = StringDecoder.DecodeString(-1874484569);
                 System.Data.SqlClient.SqlCommand checkBlockCommand = new System.Data.SqlClient.SqlCommand();
-                checkBlockCommand.Connection = this.Db.ConnectToDB;
-                if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                    this.Db.ConnectToDB.Open();
+                checkBlockCommand.Connection = this.Db.Connection;
+                if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                    this.Db.Connection.Open();
                 }
                 checkBlockCommand.CommandText = stepCheckAvailabilityCommand;
                 checkBlockCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483597), tmpFromMonth1);
@@ -1016,9 +1016,9 @@ namespace cyvatro.net {
                 if ((checkBlockHasRows == false)) {
                     string stepCheckAvailabilityBlocklogCommand = StringDecoder.DecodeString(-1874484238);
                     System.Data.SqlClient.SqlCommand checkBlockLogCommand = new System.Data.SqlClient.SqlCommand();
-                    checkBlockLogCommand.Connection = this.Db.ConnectToDB;
-                    if ((this.Db.ConnectToDB.State != System.Data.ConnectionState.Open)) {
-                        this.Db.ConnectToDB.Open();
+                    checkBlockLogCommand.Connection = this.Db.Connection;
+                    if ((this.Db.Connection.State != System.Data.ConnectionState.Open)) {
+                        this.Db.Connection.Open();
                     }
                     checkBlockLogCommand.CommandText = stepCheckAvailabilityBlocklogCommand;
                     checkBlockLogCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483597), tmpFromMonth1);
@@ -1232,7 +1232,7 @@ namespace cyvatro.net {
                 // Check SQL Process List 
                 System.Data.SqlClient.SqlCommand customListCheckCommand = new System.Data.SqlClient.SqlCommand(StringDecoder.DecodeString(-1874477369));
                 customListCheckCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874472646), row[StringDecoder.DecodeString(-1874484480)].ToString());
-                customListCheckCommand.Connection = this.Db.ConnectToDB;
+                customListCheckCommand.Connection = this.Db.Connection;
                 if ((customListCheckCommand.Connection.State != System.Data.ConnectionState.Open)) {
                     customListCheckCommand.Connection.Open();
                 }
@@ -1318,7 +1318,7 @@ namespace cyvatro.net {
                 // Add AccordView to session in order to display all of the outages in the period 
                 stepCheckAvailabilityCommand = StringDecoder.DecodeString(-1874477498);
                 System.Data.DataSet operationOsDataSet = new System.Data.DataSet();
-                System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(stepCheckAvailabilityCommand, this.Db.ConnectToDB);
+                System.Data.SqlClient.SqlDataAdapter dataAdapter = new System.Data.SqlClient.SqlDataAdapter(stepCheckAvailabilityCommand, this.Db.Connection);
                 dataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874483959), tmpFromMonth1);
                 dataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874484487), tmpToMonth1);
                 dataAdapter.SelectCommand.Parameters.AddWithValue(StringDecoder.DecodeString(-1874472646), row[StringDecoder.DecodeString(-1874472529)].ToString());
