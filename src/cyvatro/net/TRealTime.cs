@@ -21,7 +21,6 @@ namespace cyvatro.net
         private static SqlDependency s_staticDependency_hitw = null;
         private static object thisLock = new object();
         public delegate void ChangedEventHandler(object sender, EventArgs e);
-        private ChangedEventHandler Changed__;
         private SqlConnection s_CN = new SqlConnection();
 
         public TRealTime(string SqlConnectionstring)
@@ -33,31 +32,7 @@ namespace cyvatro.net
             SqlDependency.Start(s_CN.ConnectionString);
         }
 
-        public event ChangedEventHandler Changed
-        {
-            add
-            {
-                ChangedEventHandler old;
-                ChangedEventHandler comb;
-                do
-                {
-                    // Compare-and-swap loop: if another thread changes the delegate between read
-                    // and swap, it retries with the new value so no subscription is lost.
-                    old = this.Changed__;
-                    comb = (ChangedEventHandler)Delegate.Combine(old, value);
-                } while (Interlocked.CompareExchange(ref this.Changed__, comb, old) != old);
-            }
-            remove
-            {
-                ChangedEventHandler old;
-                ChangedEventHandler comb;
-                do
-                {
-                    old = this.Changed__;
-                    comb = (ChangedEventHandler)Delegate.Remove(old, value);
-                } while (Interlocked.CompareExchange(ref this.Changed__, comb, old) != old);
-            }
-        }
+        public event ChangedEventHandler Changed;
 
         public void Start()
         {
@@ -90,8 +65,8 @@ namespace cyvatro.net
 
             // Reading the field twice can see a handler removed between the check and the call,
             // giving a null call.
-            if (this.Changed__ != null)
-                this.Changed__(this, e);
+            if (this.Changed != null)
+                this.Changed(this, e);
         }
 
         /// <summary>
