@@ -114,9 +114,8 @@ namespace HitVMWare
             _svcRef.Value = "ServiceInstance";
             ServiceContent _sic = service.RetrieveServiceContent(_svcRef);
 
-            ObjectContent[] ocary = new ObjectContent[20];
-            ocary = service.RetrieveProperties(_sic.propertyCollector,
-                                               new PropertyFilterSpec[] { propFilterSpec });
+            ObjectContent[] ocary = service.RetrieveProperties(_sic.propertyCollector,
+                                                                new PropertyFilterSpec[] { propFilterSpec });
 
 
             // Slots follow the order of the properties array. Any property the server does not
@@ -163,10 +162,8 @@ namespace HitVMWare
             vimService.CookieContainer = new System.Net.CookieContainer();
             CreateServiceRef("ServiceInstance");
             serviceContent = vimService.RetrieveServiceContent(_svcRef);
-            UserSession us = null;
             // The login token depends on the service content fetched just above.
-            us = testLoginBySSPI();
-            return us;
+            return LoginBySSPI();
         }
 
 
@@ -174,17 +171,17 @@ namespace HitVMWare
         /// Two-step SSPI handshake. The first token goes without a challenge, and the server's
         /// SoapException detail carries the challenge for the second token.
         /// </summary>
-        private UserSession testLoginBySSPI()
+        private UserSession LoginBySSPI()
         {
             UserSession us = null;
             HitSSPI.SSPIHelper sspiHelper = new HitSSPI.SSPIHelper();
             // Initialize SSPI client first time (with null challenge)
             byte[] token;
             byte[] clientChallenge = null;
-            bool ci;
+            bool continueNeeded;
             string Base64Token;
 
-            sspiHelper.InitializeClient(out token, clientChallenge, out ci);
+            sspiHelper.InitializeClient(out token, clientChallenge, out continueNeeded);
 
             Base64Token = System.Convert.ToBase64String(token);
 
@@ -203,7 +200,7 @@ namespace HitVMWare
                 clientChallenge = System.Convert.FromBase64String(serverChallenge);
 
                 // Initialize SSPI client again with the binary challenge
-                sspiHelper.InitializeClient(out token, clientChallenge, out ci);
+                sspiHelper.InitializeClient(out token, clientChallenge, out continueNeeded);
                 // If the second login also fails, its exception is not caught here and reaches the
                 // caller.
                 Base64Token = System.Convert.ToBase64String(token);

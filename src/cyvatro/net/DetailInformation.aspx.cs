@@ -115,7 +115,7 @@ namespace cyvatro.net
         }
 
 
-        private bool PingMe(string Stuff)
+        private bool PingMe(string host)
         {
             int PingTimeout = 200;
             bool NetworkIsPingAble = false;
@@ -123,10 +123,7 @@ namespace cyvatro.net
             Ping myPing = new Ping();
             try
             {
-                PingTimeout = 200;
-                PingReply objPingReply = null;
-
-                objPingReply = myPing.Send(Stuff, PingTimeout);
+                PingReply objPingReply = myPing.Send(host, PingTimeout);
                 if (objPingReply.Status == IPStatus.Success)
                     NetworkIsPingAble = true;
             }
@@ -1420,9 +1417,9 @@ namespace cyvatro.net
 
             if (!ClientScript.IsStartupScriptRegistered("JSScript"))
             {
-                string csname1 = unit_aspnetFunctions.GetEmbeddedResource("hitWebBox.cyvatro.net.Code.HitWaitBoxScript.js");
+                string strScript = unit_aspnetFunctions.GetEmbeddedResource("hitWebBox.cyvatro.net.Code.HitWaitBoxScript.js");
 
-                ClientScript.RegisterStartupScript(this.GetType(), "JSScript", csname1);
+                ClientScript.RegisterStartupScript(this.GetType(), "JSScript", strScript);
             }
 
             if (!PingMe(Application["bmcipaddress"].ToString() + Session["SelectedComputerName"].ToString()))

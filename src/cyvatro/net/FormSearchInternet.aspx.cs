@@ -139,8 +139,8 @@ namespace cyvatro.net
                     else
                     {
                         // found appends right info
-                        string appentStr = line.Substring(startPos, (endPos - startPos));
-                        finalLines.Add(appentStr);
+                        string lineText = line.Substring(startPos, (endPos - startPos));
+                        finalLines.Add(lineText);
                     }
                 }
             }
@@ -244,64 +244,64 @@ namespace cyvatro.net
             }
             DataAccessLayer.Connection.Close();
 
-            string responseString1 = GetUri(string.Format("http://www.binerdz.com/featuredproduct/search.php?ErrorCode={0}&ErrorSource={1}",
+            string responseString = GetUri(string.Format("http://www.binerdz.com/featuredproduct/search.php?ErrorCode={0}&ErrorSource={1}",
                 System.Web.HttpUtility.UrlEncode(eventID),
                 System.Web.HttpUtility.UrlEncode(eventSource)),
                 proxy,
                 Application["DefaultUserAgent"].ToString());
 
             // filter result from table 
-            if (responseString1.Contains("<table cellspacing"))
+            if (responseString.Contains("<table cellspacing"))
             {
-                responseString1 = responseString1.Substring(responseString1.IndexOf("<table cellspacing"));
-                responseString1 = FilterHtm(responseString1);
+                responseString = responseString.Substring(responseString.IndexOf("<table cellspacing"));
+                responseString = FilterHtm(responseString);
             }
             else
             {
-                responseString1 = "<b>Unknown eventsource - No Info in binerdz.com</b>";
-                DivMicrosoft.InnerHtml = responseString1;
+                responseString = "<b>Unknown eventsource - No Info in binerdz.com</b>";
+                DivMicrosoft.InnerHtml = responseString;
             }
 
             // return if no info was found (from binerdz.com)
-            if (responseString1.Contains("Unknown eventsource"))
+            if (responseString.Contains("Unknown eventsource"))
             {
-                DivMicrosoft.InnerHtml = responseString1;
-                DivGoogle.InnerHtml = responseString1;
+                DivMicrosoft.InnerHtml = responseString;
+                DivGoogle.InnerHtml = responseString;
                 return;
             }
 
             // Show binerdz.com result in ASP.net
-            DivMicrosoft.InnerHtml = responseString1;
+            DivMicrosoft.InnerHtml = responseString;
 
             // query answers.microsoft.com
-            responseString1 = GetUri(string.Format("http://answers.microsoft.com/en-us/acfewiki/query/~/{0}/{1}",
+            responseString = GetUri(string.Format("http://answers.microsoft.com/en-us/acfewiki/query/~/{0}/{1}",
                 eventID,
                 System.Web.HttpUtility.UrlEncode(eventSource)),
                 proxy,
                 Application["DefaultUserAgent"].ToString());
 
-            if (responseString1.Contains("Unknown eventsource"))
+            if (responseString.Contains("Unknown eventsource"))
             {
-                DivInternet.InnerHtml = FilterHtm(responseString1);
+                DivInternet.InnerHtml = FilterHtm(responseString);
                 return;
             }
-            List<string> list = GetUniqueLinks(responseString1);
+            List<string> list = GetUniqueLinks(responseString);
 
             if (list != null)
             {
-                list = Match_linksUnic(list);
+                list = RemoveDuplicates(list);
 
                 DivInternet.InnerHtml = string.Empty;
-                StringBuilder thisresult = new StringBuilder();
+                StringBuilder sbAnswers = new StringBuilder();
                 foreach (string item in list)
                 {
                     string result = item.Replace("&nbsp;", string.Empty);
-                    thisresult.Append("<p>");
-                    thisresult.Append(String.Format("<a href={0} target=\"_blank\">{0}", System.Web.HttpUtility.HtmlAttributeEncode(result)));
-                    thisresult.Append("</a>");
-                    thisresult.Append("<p>");
+                    sbAnswers.Append("<p>");
+                    sbAnswers.Append(String.Format("<a href={0} target=\"_blank\">{0}", System.Web.HttpUtility.HtmlAttributeEncode(result)));
+                    sbAnswers.Append("</a>");
+                    sbAnswers.Append("<p>");
                 }
-                DivInternet.InnerHtml += thisresult.ToString();
+                DivInternet.InnerHtml += sbAnswers.ToString();
             }
 
             if (list == null)
@@ -315,26 +315,26 @@ namespace cyvatro.net
 
 
             // Query google for related infomation
-            string s11 = String.Empty;
+            string googleResponse = String.Empty;
             if (eventSource == "no source")
             {
                 // use error description to search
-                s11 = GetUri(string.Format("http://www.google.com/search?q={0}% + Error & btnG=Google+Search", TextBoxDescription.Text, string.Empty), proxy, Application["DefaultUserAgent"].ToString());
+                googleResponse = GetUri(string.Format("http://www.google.com/search?q={0}% + Error & btnG=Google+Search", TextBoxDescription.Text, string.Empty), proxy, Application["DefaultUserAgent"].ToString());
             }
             else
             {
-                s11 = GetUri(string.Format("http://www.google.com/search?q={0}% + Error & btnG=Google+Search", eventSource, eventID), proxy, Application["DefaultUserAgent"].ToString());
+                googleResponse = GetUri(string.Format("http://www.google.com/search?q={0}% + Error & btnG=Google+Search", eventSource, eventID), proxy, Application["DefaultUserAgent"].ToString());
             }
-            if (s11.Contains("<h1 id"))
+            if (googleResponse.Contains("<h1 id"))
             {
-                s11 = s11.Substring(s11.IndexOf("<h1 id"));
+                googleResponse = googleResponse.Substring(googleResponse.IndexOf("<h1 id"));
             }
-            if (s11.Contains("<div id=\"res\""))
+            if (googleResponse.Contains("<div id=\"res\""))
             {
-                s11 = s11.Substring(s11.IndexOf("<div id=\"res\""));
+                googleResponse = googleResponse.Substring(googleResponse.IndexOf("<div id=\"res\""));
             }
-            s11 = s11.Replace(Environment.NewLine, string.Empty);
-            List<string> goglelist = GoogleList(s11);
+            googleResponse = googleResponse.Replace(Environment.NewLine, string.Empty);
+            List<string> googleList = GoogleList(googleResponse);
 
             {
 
@@ -342,28 +342,28 @@ namespace cyvatro.net
 
 
 
-                StringBuilder thisreusult = new StringBuilder();
-                foreach (string item in goglelist)
+                StringBuilder sbGoogle = new StringBuilder();
+                foreach (string item in googleList)
                 {
-                    thisreusult.Append("<p>");
+                    sbGoogle.Append("<p>");
                     if (!item.ToLower().Contains("<a href"))
                     {
-                        thisreusult.Append(item.Replace(@"<a href=", @"<br /><a href="));
+                        sbGoogle.Append(item.Replace(@"<a href=", @"<br /><a href="));
                     }
                     else
                     {
-                        thisreusult.Append(item);
+                        sbGoogle.Append(item);
                     }
-                    thisreusult.Append("</a>");
-                    thisreusult.Append("<p>");
+                    sbGoogle.Append("</a>");
+                    sbGoogle.Append("<p>");
                 }
-                DivGoogle.InnerHtml = thisreusult.ToString();
-                if (goglelist == null)
+                DivGoogle.InnerHtml = sbGoogle.ToString();
+                if (googleList == null)
                 {
                     DivGoogle.InnerHtml = "No info";
                     return; // No info
                 }
-                else if (goglelist.Count == 0)
+                else if (googleList.Count == 0)
                 {
                     DivGoogle.InnerHtml = "No info";
                 }
@@ -414,8 +414,8 @@ namespace cyvatro.net
                     proxy.Address = newUri;
                 }
 
-                System.Uri u = new System.Uri(Url);
-                string host = u.Host;
+                System.Uri uri = new System.Uri(Url);
+                string host = uri.Host;
 
                 webRequest = (HttpWebRequest)WebRequest.Create(Url);
                 if (proxy != null)
@@ -496,15 +496,15 @@ namespace cyvatro.net
             return string.Empty;
         }
 
-        private List<string> GetUniqueLinks(string adres)
+        private List<string> GetUniqueLinks(string html)
         {
             string pattern = @"<li class=""content-solution-list-item"">(.+?)*</li>";
 
-            MatchCollection matches2 = Regex.Matches(adres, pattern, RegexOptions.Multiline);
-            if (matches2.Count > 0)
+            MatchCollection matches = Regex.Matches(html, pattern, RegexOptions.Multiline);
+            if (matches.Count > 0)
             {
                 List<string> uLinks = new List<string>();
-                foreach (Match match in matches2)
+                foreach (Match match in matches)
                 {
                     string s = match.Value;
                     if (s.Contains("http://answers.microsoft.com/en-us"))
@@ -515,12 +515,12 @@ namespace cyvatro.net
                         {
                             s = Regex.Replace(item, @"<(.|\n)*?>", string.Empty, RegexOptions.Multiline);
                             s = s.Replace("'", string.Empty);
-                            string ttt = s.Replace("&nbsp;", string.Empty);
+                            string linkNumber = s.Replace("&nbsp;", string.Empty);
                             int intOut = -1;
                             // voi konvertida stringi-int
-                            if (int.TryParse(ttt, NumberStyles.Integer, CultureInfo.CurrentCulture, out intOut))
+                            if (int.TryParse(linkNumber, NumberStyles.Integer, CultureInfo.CurrentCulture, out intOut))
                             {
-                                ListvAsSort(uLinks, s.Trim());
+                                AddIfIndented(uLinks, s.Trim());
 
                             }
                         }
@@ -529,12 +529,12 @@ namespace cyvatro.net
                     {
                         s = Regex.Replace(s, @"<(.|\n)*?>", string.Empty, RegexOptions.Multiline);
                         s = s.Replace("'", string.Empty);
-                        string ttt = s.Replace("&nbsp;", string.Empty);
+                        string linkNumber = s.Replace("&nbsp;", string.Empty);
                         int intOut = -1;
                         // voi konvertida stringi-int
-                        if (int.TryParse(ttt, NumberStyles.Integer, CultureInfo.CurrentCulture, out intOut))
+                        if (int.TryParse(linkNumber, NumberStyles.Integer, CultureInfo.CurrentCulture, out intOut))
                         {
-                            ListvAsSort(uLinks, s.Trim());
+                            AddIfIndented(uLinks, s.Trim());
 
                         }
                     }
@@ -547,25 +547,24 @@ namespace cyvatro.net
             }
         }
 
-        private static void ListvAsSort(List<string> List, string s)
+        private static void AddIfIndented(List<string> List, string s)
         {
-            string result = s;
-            if (result.StartsWith("&nbsp;"))
+            if (s.StartsWith("&nbsp;"))
             {
                 List.Add(s);
             }
         }
 
-        private static List<string> Match_linksUnic(List<string> List)
+        private static List<string> RemoveDuplicates(List<string> List)
         {
             Dictionary<string, int> uLinks = new Dictionary<string, int>();
             List<string> result = new List<string>();
-            foreach (string node1 in List)
+            foreach (string link in List)
             {
-                if (!uLinks.ContainsKey(node1))
+                if (!uLinks.ContainsKey(link))
                 {
-                    uLinks.Add(node1, 0);
-                    result.Add(node1);
+                    uLinks.Add(link, 0);
+                    result.Add(link);
                 }
             }
             return result;

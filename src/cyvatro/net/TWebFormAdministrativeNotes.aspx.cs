@@ -208,15 +208,13 @@ namespace cyvatro.net
         /// </summary>
         private void PopulateEditingTxtboxes(DataGridItem dgi)
         {
-            TextBoxSystem.Text = ((Label)dgi.FindControl("Target")).Text.ToString();
-            TextBoxAdministrativeNote.Text = ((Label)dgi.FindControl("Note")).Text.ToString();
+            TextBoxSystem.Text = ((Label)dgi.FindControl("Target")).Text;
+            TextBoxAdministrativeNote.Text = ((Label)dgi.FindControl("Note")).Text;
 
-            ListItem selSystem = new ListItem();
-            selSystem = (ListItem)DropDownListSystems.Items.FindByText(TextBoxSystem.Text);
+            ListItem selSystem = DropDownListSystems.Items.FindByText(TextBoxSystem.Text);
             DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(selSystem);
 
-            RadioButton rb;
-            rb = (RadioButton)dgi.FindControl("RadioBtn");
+            RadioButton rb = (RadioButton)dgi.FindControl("RadioBtn");
             rb.Checked = true;
         }
 
@@ -226,12 +224,12 @@ namespace cyvatro.net
         /// connection runs as the impersonated identity with packet privacy and a 15-second
         /// timeout.
         /// </summary>
-        private void GetTestingCreds(ManagementObjectSearcher q, string sSearchUserName)
+        private void GetTestingCreds(ManagementObjectSearcher objSearcher, string sSearchUserName)
         {
             unit_aspnetFunctions.ImpersonateUser(sSearchUserName, Session["principal"].ToString(), Session["isp"].ToString());
 
-            q.Scope.Options.Username = sSearchUserName + @"\" + Session["principal"].ToString();
-            q.Scope.Options.Password = Session["isp"].ToString();
+            objSearcher.Scope.Options.Username = sSearchUserName + @"\" + Session["principal"].ToString();
+            objSearcher.Scope.Options.Password = Session["isp"].ToString();
 
 
             //Setting the authentication
@@ -241,7 +239,7 @@ namespace cyvatro.net
 
             //Setting the time out
             Options.Timeout = TimeSpan.FromSeconds(15);
-            q.Scope.Options = Options;
+            objSearcher.Scope.Options = Options;
         }
 
         public void SetVisible(WebControl Control, bool Visible)
@@ -266,7 +264,7 @@ namespace cyvatro.net
             if (e.Item.ItemType == ListItemType.Pager)
             {
                 //Page index starts from 0, we need to add 1
-                int pno = DataGridAdmNotes.CurrentPageIndex + 1;
+                int pageNumber = DataGridAdmNotes.CurrentPageIndex + 1;
 
                 //Use a variable to access the Label control
                 Label lbl = (Label)e.Item.FindControl("lblpos");
@@ -288,7 +286,7 @@ namespace cyvatro.net
                     lbl.Font.Name = "Verdana";
 
                     //Set the Text property to the Page count message
-                    lbl.Text = "Page " + pno.ToString() + " of " + DataGridAdmNotes.PageCount.ToString();
+                    lbl.Text = "Page " + pageNumber.ToString() + " of " + DataGridAdmNotes.PageCount.ToString();
 
                     //Add the Label control to the table cell of the pager
                     if (pager != null) { pager.Controls.Add(lbl); }

@@ -337,12 +337,11 @@ namespace cyvatro.net
                 if (!Identical)
                 {
                     // Select files in first dir missing in second dir
-                    var testIsNotInBoth = list1
-                        .Select(a => { return a; })
+                    var filesNotInBoth = list1
                         .Except(list, FileCompare);  //Except does the removal
 
                     oResult.Append(string.Format(StringDecoder.DecodeString(-1874515577), CheckPath, Path, StringDecoder.DecodeString(-1874498419)));
-                    foreach (FileInfo FInfo in testIsNotInBoth)
+                    foreach (FileInfo FInfo in filesNotInBoth)
                     {
                         oResult.Append(FInfo.FullName);
                     }
@@ -449,10 +448,10 @@ namespace cyvatro.net
                         string sBlockQuote = TextBoxProblem.Text.Replace(StringDecoder.DecodeString(-1874516408), string.Empty);
                         sBlockQuote = sBlockQuote.Substring(0, sBlockQuote.IndexOf(StringDecoder.DecodeString(-1874516426)) + 3);
                         sBlockQuote = sBlockQuote.Replace('\\', '<');
-                        string supsmBlockQuote = TextBoxSystem.Text + StringDecoder.DecodeString(-1874478743) + sBlockQuote;
+                        string sUpSmBlockQuote = TextBoxSystem.Text + StringDecoder.DecodeString(-1874478743) + sBlockQuote;
                         sbScript.Append(StringDecoder.DecodeString(-1874481092) + System.Environment.NewLine);
                         sbScript.Append(
-                            StringDecoder.DecodeString(-1874516440) + supsmBlockQuote +
+                            StringDecoder.DecodeString(-1874516440) + sUpSmBlockQuote +
                             StringDecoder.DecodeString(-1874480703) + Session[StringDecoder.DecodeString(-1874470678)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             Session[StringDecoder.DecodeString(-1874475280)].ToString() + StringDecoder.DecodeString(-1874480703) +
                             StringDecoder.DecodeString(-1874480709) + Application[StringDecoder.DecodeString(-1874474010)].ToString() + StringDecoder.DecodeString(-1874480724) +
@@ -594,8 +593,8 @@ namespace cyvatro.net
                         Session[StringDecoder.DecodeString(-1874470678)].ToString() + '\\' + Session[StringDecoder.DecodeString(-1874475280)].ToString(),
                         sPassword);
                     string sMsg = string.Empty;
-                    bool b = oRemoteStatus.TryIdentify(out sMsg);
-                    if (b == false)
+                    bool bIdentified = oRemoteStatus.TryIdentify(out sMsg);
+                    if (bIdentified == false)
                         if (TextBoxProblem.Text.Contains(StringDecoder.DecodeString(-1874516208).Substring(0,
                             StringDecoder.DecodeString(-1874516208).IndexOf(StringDecoder.DecodeString(-1874516761)))))
                         {
@@ -626,7 +625,7 @@ namespace cyvatro.net
                             }
                         }
 
-                    if (b == true)
+                    if (bIdentified == true)
                         if (TextBoxProblem.Text.Contains(StringDecoder.DecodeString(-1874516208).Substring(0,
                             StringDecoder.DecodeString(-1874516208).IndexOf(StringDecoder.DecodeString(-1874516761)))))
                         {
@@ -697,7 +696,7 @@ namespace cyvatro.net
                         return;
                     }
 
-                    if (!b)
+                    if (!bIdentified)
                     {
                         ManagementScope scope = new ManagementScope();
                         scope.Path.Server = TextBoxSystem.Text;
