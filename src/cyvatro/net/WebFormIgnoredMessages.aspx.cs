@@ -85,10 +85,10 @@ namespace cyvatro.net
                 if (strSelectedID == chkRow.ClientID)
                 {
                     chkRow.Checked = true;
-                    TextBoxFilter.Text = (Row.FindControl("LabelMessageText") as Label).Text.ToString();
-                    TextBoxIgnoreUntil.Text = (Row.FindControl("LabelUntill") as Label).Text.ToString();
+                    TextBoxFilter.Text = (Row.FindControl("LabelMessageText") as Label).Text;
+                    TextBoxIgnoreUntil.Text = (Row.FindControl("LabelUntill") as Label).Text;
                     //Strip the time (if any) from the date
-                    TextBoxIgnoreUntil.Text = DateTime.Parse(TextBoxIgnoreUntil.Text.ToString()).ToString("d");
+                    TextBoxIgnoreUntil.Text = DateTime.Parse(TextBoxIgnoreUntil.Text).ToString("d");
 
                     //Set the grid as well
                     DataGridIgnMessages.SelectedIndex = I;
@@ -553,10 +553,10 @@ namespace cyvatro.net
         /// <param name="oItem"></param>
         private void FetchFilterAndUntil(System.Web.UI.WebControls.DataGridItem oItem)
         {
-            TextBoxFilter.Text =(oItem.FindControl("LabelMessageText") as Label).Text.ToString();
-            TextBoxIgnoreUntil.Text = (oItem.FindControl("LabelUntill") as Label).Text.ToString();
+            TextBoxFilter.Text =(oItem.FindControl("LabelMessageText") as Label).Text;
+            TextBoxIgnoreUntil.Text = (oItem.FindControl("LabelUntill") as Label).Text;
              //Strip the time (if any) from the date
-            TextBoxIgnoreUntil.Text = DateTime.Parse(TextBoxIgnoreUntil.Text.ToString()).ToString("d");
+            TextBoxIgnoreUntil.Text = DateTime.Parse(TextBoxIgnoreUntil.Text).ToString("d");
 
         
         }
