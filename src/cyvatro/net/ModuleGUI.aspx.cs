@@ -413,25 +413,25 @@ namespace cyvatro.net
             try
             {
 
-                DataGridItem myS = DataGridModules.SelectedItem;
+                DataGridItem selectedItem = DataGridModules.SelectedItem;
                 
-                if (myS != null)
+                if (selectedItem != null)
                 {
-                    RadioButton myRadio = (RadioButton)myS.FindControl("RadioButtonSelect");
+                    RadioButton myRadio = (RadioButton)selectedItem.FindControl("RadioButtonSelect");
                     myRadio.Checked = true;
-                    RowSelectProp(myS);
+                    RowSelectProp(selectedItem);
                 }
             }
             catch
             {
                 DataGridModules.SelectedIndex = 0;
-                DataGridItem myS = DataGridModules.SelectedItem;
+                DataGridItem selectedItem = DataGridModules.SelectedItem;
 
-                if (myS != null)
+                if (selectedItem != null)
                 {
-                    RadioButton myRadio = (RadioButton)myS.FindControl("RadioButtonSelect");
+                    RadioButton myRadio = (RadioButton)selectedItem.FindControl("RadioButtonSelect");
                     myRadio.Checked = true;
-                    RowSelectProp(myS);
+                    RowSelectProp(selectedItem);
                 }
             }
 
@@ -576,21 +576,10 @@ namespace cyvatro.net
             {
                 dataAccess.SqlDataAdap.SelectCommand.CommandText = StringDecoder.DecodeString(-1874507084); 
                 dataAccess.SqlDataAdap.Fill(DataSetModules, "TSettings");
-                IEnumerator ia = DataSetModules.Tables["TSettings"].Rows.GetEnumerator();
-
-                try
+                foreach (DataRow R in DataSetModules.Tables["TSettings"].Rows)
                 {
-                    while (ia.MoveNext())
-                    {
-                        DataRow R = (DataRow)ia.Current;
-                        R["EXPECTPATTERN"] = Server.HtmlEncode(R["EXPECTPATTERN"].ToString()); 
-                    }
+                    R["EXPECTPATTERN"] = Server.HtmlEncode(R["EXPECTPATTERN"].ToString()); 
                 }
-                finally
-                {
-                    IDisposable disposable = ia as IDisposable;
-                    if (disposable != null) disposable.Dispose();
-                } 
 
                 DataGridModules.Columns[6].Visible = true;
                 DataGridModules.Columns[11].Visible = true;
@@ -3651,175 +3640,165 @@ namespace cyvatro.net
         {
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874500149))
             {
-                TextBoxSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                System.Web.UI.WebControls.CheckBox checko = CheckBoxSystem;
-                bool tmpBool = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
-                checko.Checked = bool.Parse(tmpBool.ToString());
+                TextBoxSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxSystem.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874500264))
             {
-                TextBoxESXSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                System.Web.UI.WebControls.CheckBox checko = CheckBoxESXSystem;
-                bool tmpBool = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
-                checko.Checked = bool.Parse(tmpBool.ToString());
+                TextBoxESXSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxESXSystem.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxESXSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498944))
             {
-                TextBoxGHSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                System.Web.UI.WebControls.CheckBox checko = CheckBoxGlobalHealth;
-                bool tmpBool = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
-                checko.Checked = bool.Parse(tmpBool.ToString());
+                TextBoxGHSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxGlobalHealth.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxGHSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874500916))
             {
-                TextBoxLogfile.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506732))).Text.ToString();
-                System.Web.UI.WebControls.CheckBox checko = CheckBoxLogFile;
-                bool tmpBool = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
-                checko.Checked = bool.Parse(tmpBool.ToString());
+                TextBoxLogfile.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506732))).Text;
+                CheckBoxLogFile.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxLogfile.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498221))
             {
-                TextBoxNetlogon.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499688))).Text.ToString();
-                System.Web.UI.WebControls.CheckBox checko = CheckBoxNetlogon;
-                bool tmpBool = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
-                checko.Checked = bool.Parse(tmpBool.ToString());
+                TextBoxNetlogon.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499688))).Text;
+                CheckBoxNetlogon.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxNetlogon.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498289))
             {
-                TextBoxEventLogSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                TextBoxEvtLogSource.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500065))).Text.ToString();
-                CheckBoxEventLog.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxEventLogSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                TextBoxEvtLogSource.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500065))).Text;
+                CheckBoxEventLog.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxEventLogSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874500813))
             {
-                TextBoxTCPServer.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                TextBoxTCPPort.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506746))).Text.ToString();
-                CheckBoxTCPService.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxTCPServer.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                TextBoxTCPPort.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506746))).Text;
+                CheckBoxTCPService.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxTCPServer.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874501515))
             {
-                TextBoxSystemTask.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                TextBoxTaskname.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499621))).Text.ToString();
-                CheckBoxTask.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxSystemTask.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                TextBoxTaskname.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499621))).Text;
+                CheckBoxTask.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxSystemTask.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874499402))
             {
-                TextBoxSystemProcessChecker.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                TextBoxProcessCheckerProcess.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500087))).Text.ToString();
-                TextBoxProcessCheckerDescription.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874466966))).Text.ToString();
-                CheckBoxProcessChecker.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxSystemProcessChecker.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                TextBoxProcessCheckerProcess.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500087))).Text;
+                TextBoxProcessCheckerDescription.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874466966))).Text;
+                CheckBoxProcessChecker.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxSystemProcessChecker.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498719))
             {
-                TextBoxSystemTimeDif.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxTimeDif.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxSystemTimeDif.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxTimeDif.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxSystemTimeDif.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874499583))
             {
-                TextBoxDFSSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxDFS.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxDFSSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxDFS.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxDFSSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498776))
             {
-                TextBoxPingSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxPing.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxPingSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxPing.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxPingSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874499339))
             {
-                TextBoxPrintSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxPrint.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxPrintSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxPrint.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxPrintSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874498086))
             {
-                TextBoxDiskspaceSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxDiskspace.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxDiskspaceSystem.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxDiskspace.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxDiskspaceSystem.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874501305))
             {
-                TextBoxURL.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499615))).Text.ToString();
-                CheckBoxFirewall.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506252))).Checked.ToString());
-                CheckBoxURL.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxURL.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499615))).Text;
+                CheckBoxFirewall.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506252))).Checked;
+                CheckBoxURL.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxURL.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874499064))
             {
-                TextBoxClustername.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499799))).Text.ToString();
-                CheckBoxCluster.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxClustername.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499799))).Text;
+                CheckBoxCluster.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxClustername.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874499473))
             {
-                TextBoxConnectionString.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874494425))).Text.ToString();
-                TextBoxUsername.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874475280))).Text.ToString();
-                TextBoxPassword.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874469398))).Text.ToString();
-                TextBoxSqlCommand.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500365))).Text.ToString();
-                CheckBoxDatabaseCheck.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxConnectionString.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874494425))).Text;
+                TextBoxUsername.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874475280))).Text;
+                TextBoxPassword.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874469398))).Text;
+                TextBoxSqlCommand.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874500365))).Text;
+                CheckBoxDatabaseCheck.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxConnectionString.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874493795))
             {
-                TextBoxEditURLtHttpContent.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499615))).Text.ToString();
-                CheckBoxFWtHttpContent.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506252))).Checked.ToString());
-                CheckBoxtHttpContent.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
-                TextBoxEditPattern.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506270))).Text.ToString();
+                TextBoxEditURLtHttpContent.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499615))).Text;
+                CheckBoxFWtHttpContent.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506252))).Checked;
+                CheckBoxtHttpContent.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
+                TextBoxEditPattern.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874506270))).Text;
                 TextBoxEditPattern.Text = Server.HtmlDecode(TextBoxEditPattern.Text);
-                TextBoxEditCustomer.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499782))).Text.ToString();
+                TextBoxEditCustomer.Text = ((Label)R.FindControl(StringDecoder.DecodeString(-1874499782))).Text;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxEditURLtHttpContent.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);
             }
             if (Session["schnittstelle"].ToString() == StringDecoder.DecodeString(-1874501295))
             {
-                TextBoxTNSPing.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text.ToString();
-                CheckBoxTNSPing.Checked = bool.Parse(((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked.ToString());
+                TextBoxTNSPing.Text = ((Label)R.FindControl("MONITOREDSYSTEM")).Text;
+                CheckBoxTNSPing.Checked = ((CheckBox)R.FindControl(StringDecoder.DecodeString(-1874506710))).Checked;
 
                 ListItem systemToSelect = DropDownListSystems.Items.FindByText(TextBoxTNSPing.Text);
                 DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(systemToSelect);

@@ -180,20 +180,20 @@ namespace cyvatro.net
         private void GetDataGridSelectedIndexDetail(DataGridItem dgItem)
         {
             //update the admin note controls with this selected values
-            TextBoxSystem.Text = ((Label)dgItem.FindControl("LabelServiceName")).Text.ToString().Trim();
-            TextBoxAdministrativeNote.Text = ((Label)dgItem.FindControl("LabelAdministrativeNote_")).Text.ToString().Trim();
-            TextBoxComponents.Text = ((Label)dgItem.FindControl("LabelAdmNoteComponents_")).Text.ToString().Trim();
-            TextBoxServers.Text = ((Label)dgItem.FindControl("LabelAdminNoteServers_")).Text.ToString().Trim();
-            TextBoxContacts.Text = ((Label)dgItem.FindControl("LabelAdministrativeContacts_")).Text.ToString().Trim();
-            TextBoxEMail.Text = ((Label)dgItem.FindControl("LabelAdministrativeContEMail_")).Text.ToString().Trim();
+            TextBoxSystem.Text = ((Label)dgItem.FindControl("LabelServiceName")).Text.Trim();
+            TextBoxAdministrativeNote.Text = ((Label)dgItem.FindControl("LabelAdministrativeNote_")).Text.Trim();
+            TextBoxComponents.Text = ((Label)dgItem.FindControl("LabelAdmNoteComponents_")).Text.Trim();
+            TextBoxServers.Text = ((Label)dgItem.FindControl("LabelAdminNoteServers_")).Text.Trim();
+            TextBoxContacts.Text = ((Label)dgItem.FindControl("LabelAdministrativeContacts_")).Text.Trim();
+            TextBoxEMail.Text = ((Label)dgItem.FindControl("LabelAdministrativeContEMail_")).Text.Trim();
 
             ListItem selectedsystem = DropDownListSystems.Items.FindByText(TextBoxSystem.Text);
             DropDownListSystems.SelectedIndex = DropDownListSystems.Items.IndexOf(selectedsystem);
 
-            ListItem d = DropDownListDays.Items.FindByText(((Label)dgItem.FindControl("LabelMaintenancePeriod_")).Text.ToString().Trim());
+            ListItem d = DropDownListDays.Items.FindByText(((Label)dgItem.FindControl("LabelMaintenancePeriod_")).Text.Trim());
             DropDownListDays.SelectedIndex = DropDownListDays.Items.IndexOf(d);
 
-            String time = ((Label)dgItem.FindControl("LabelMaintenanceTime_")).Text.ToString().Trim();
+            String time = ((Label)dgItem.FindControl("LabelMaintenanceTime_")).Text.Trim();
 
             // The stored window is whole hours as "from-to", e.g. "9-17". Each side becomes a list
             // text such as "9:00", and a one-digit hour is padded to "09:00" so it matches the

@@ -213,8 +213,7 @@ namespace cyvatro.net
             int rowCount = -1;
             foreach (System.Web.UI.WebControls.DataGridItem tempDataGridItem1 in DataGridUsers.Items)
             {
-                System.Web.UI.WebControls.RadioButton tempRadioButton = null;
-                tempRadioButton = tempDataGridItem1.FindControl("RadioButtonSelected") as RadioButton;
+                System.Web.UI.WebControls.RadioButton tempRadioButton = tempDataGridItem1.FindControl("RadioButtonSelected") as RadioButton;
                 rowCount++;
 
                 if (rowCount == DataGridUsers.SelectedIndex && tempRadioButton != null)
@@ -429,19 +428,19 @@ namespace cyvatro.net
                 {
                     tempRadioButton.Checked = true;
 
-                    this.TextBoxUsername.Text = (tempDataGridItem.FindControl("LabelUsername") as Label).Text.ToString();
-                    this.DropDownListUserrole.SelectedValue = (tempDataGridItem.FindControl("LabelUserrole") as Label).Text.ToString();
-                    if ((tempDataGridItem.FindControl("LabelCustom") as Label).Text.ToString() == "1")
+                    this.TextBoxUsername.Text = (tempDataGridItem.FindControl("LabelUsername") as Label).Text;
+                    this.DropDownListUserrole.SelectedValue = (tempDataGridItem.FindControl("LabelUserrole") as Label).Text;
+                    if ((tempDataGridItem.FindControl("LabelCustom") as Label).Text == "1")
                     {
                         this.RadioButtonSelectBasedOnSystem.Checked = true;
                         this.RadioButtonSelectBasedOnModule.Checked = false;
-                        FillListBoxes(1, (tempDataGridItem.FindControl("LabelSetting") as Label).Text.ToString());
+                        FillListBoxes(1, (tempDataGridItem.FindControl("LabelSetting") as Label).Text);
                     }
-                    if ((tempDataGridItem.FindControl("LabelCustom") as Label).Text.ToString() == "2")
+                    if ((tempDataGridItem.FindControl("LabelCustom") as Label).Text == "2")
                     {
                         this.RadioButtonSelectBasedOnModule.Checked = true;
                         this.RadioButtonSelectBasedOnSystem.Checked = false;
-                        FillListBoxes(2, (tempDataGridItem.FindControl("LabelSetting") as Label).Text.ToString());
+                        FillListBoxes(2, (tempDataGridItem.FindControl("LabelSetting") as Label).Text);
                     }
                     this.DataGridUsers.SelectedIndex = rowCount;
 
@@ -535,7 +534,7 @@ namespace cyvatro.net
                     int foundIndex = -1;
                     for (int rowIndex = 0; rowIndex < myDataSet.Tables["UserSettings"].Rows.Count; rowIndex++)
                     {
-                        if (myDataSet.Tables["UserSettings"].Rows[rowIndex]["Username"].ToString().ToLower(System.Globalization.CultureInfo.InvariantCulture) == this.TextBoxUsername.Text.ToString().ToLower(System.Globalization.CultureInfo.InvariantCulture))
+                        if (myDataSet.Tables["UserSettings"].Rows[rowIndex]["Username"].ToString().ToLower(System.Globalization.CultureInfo.InvariantCulture) == this.TextBoxUsername.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture))
                         {
                             foundIndex = rowIndex;
                             break;
@@ -802,19 +801,19 @@ namespace cyvatro.net
 
         private void FillFormFields(System.Web.UI.WebControls.DataGridItem foundUserRow)
         {
-            this.TextBoxUsername.Text = (foundUserRow.FindControl("LabelUsername") as Label).Text.ToString();
-            this.DropDownListUserrole.SelectedValue = (foundUserRow.FindControl("LabelUserrole") as Label).Text.ToString();
-            if ((foundUserRow.FindControl("LabelCustom") as Label).Text.ToString() == "1")
+            this.TextBoxUsername.Text = (foundUserRow.FindControl("LabelUsername") as Label).Text;
+            this.DropDownListUserrole.SelectedValue = (foundUserRow.FindControl("LabelUserrole") as Label).Text;
+            if ((foundUserRow.FindControl("LabelCustom") as Label).Text == "1")
             {
                 this.RadioButtonSelectBasedOnSystem.Checked = true;
                 this.RadioButtonSelectBasedOnModule.Checked = false;
-                FillListBoxes(1, (foundUserRow.FindControl("LabelSetting") as Label).Text.ToString());
+                FillListBoxes(1, (foundUserRow.FindControl("LabelSetting") as Label).Text);
             }
-            if ((foundUserRow.FindControl("LabelCustom") as Label).Text.ToString() == "2")
+            if ((foundUserRow.FindControl("LabelCustom") as Label).Text == "2")
             {
                 this.RadioButtonSelectBasedOnModule.Checked = true;
                 this.RadioButtonSelectBasedOnSystem.Checked = false;
-                FillListBoxes(2, (foundUserRow.FindControl("LabelSetting") as Label).Text.ToString());
+                FillListBoxes(2, (foundUserRow.FindControl("LabelSetting") as Label).Text);
             }
 
             System.Web.UI.WebControls.RadioButton tempRadioButton = (System.Web.UI.WebControls.RadioButton)foundUserRow.FindControl("RadioButtonSelected");
