@@ -57,7 +57,7 @@ namespace cyvatro.net
         public SqlCommand NetworkInfoCommand;
         public SqlCommand cCommandHelper;
         public SqlCommand cCommandDeleteHelper;
-        public SqlCommand localAPC;
+        public SqlCommand InventoryCommand;
         public SqlCommand InventoryUpdateCommand;
         public SqlCommand IgnoreCommand;
         public SqlCommand StatusCommand;
@@ -127,7 +127,7 @@ namespace cyvatro.net
             NetworkInfoCommand.Parameters.Add("@computername", SqlDbType.NVarChar, 255);
             cCommandHelper = new SqlCommand(string.Empty, Connection);
             cCommandDeleteHelper = new SqlCommand(string.Empty, Connection);
-            localAPC = new SqlCommand(string.Empty, Connection);
+            InventoryCommand = new SqlCommand(string.Empty, Connection);
             InventoryUpdateCommand = new SqlCommand(string.Empty, Connection);
             IgnoreCommand = new SqlCommand(string.Empty, Connection);
             StatusCommand = new SqlCommand(string.Empty, Connection);

@@ -60,17 +60,14 @@ namespace cyvatro.net
             dm.InventoryUpdateCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
             dm.InventoryUpdateCommand.Parameters.AddWithValue("@System", System);
             dm.InventoryUpdateCommand.Parameters.AddWithValue("@CurrentVersionID", -1);
-            extracted(dm, "DELETE");
+            ExecuteAction(dm, "DELETE");
         }
         public String GetFQDN(String System)
         {
-            global::System.Net.IPHostEntry hostEntry;
             String result = System;
             try
             {
-                global::System.Net.IPHostEntry ipHostEntry = global::System.Net.Dns.GetHostEntry(System);
-                hostEntry = ipHostEntry;
-                String hostName = hostEntry.HostName;result = hostName;
+                result = global::System.Net.Dns.GetHostEntry(System).HostName;
             }
             catch
             { }
@@ -83,63 +80,62 @@ namespace cyvatro.net
             String osArch = String.Empty;
             String osName = String.Empty;
             TWebFormModules.GetOSInfo(System, out osArch, out osName);
-            dm.localAPC.CommandText = "Update Server set OSArch = @OSArch, OSName = @OSName where System = @System";
-            dm.localAPC.Parameters.Clear();
-            dm.localAPC.Parameters.AddWithValue("@System", System);
-            dm.localAPC.Parameters.AddWithValue("@OSName", osName);
-            dm.localAPC.Parameters.AddWithValue("@OSArch", osArch);
+            dm.InventoryCommand.CommandText = "Update Server set OSArch = @OSArch, OSName = @OSName where System = @System";
+            dm.InventoryCommand.Parameters.Clear();
+            dm.InventoryCommand.Parameters.AddWithValue("@System", System);
+            dm.InventoryCommand.Parameters.AddWithValue("@OSName", osName);
+            dm.InventoryCommand.Parameters.AddWithValue("@OSArch", osArch);
             if (dm.Connection.State == global::System.Data.ConnectionState.Closed)
             {
                 dm.Connection.Open();
-                dm.localAPC.ExecuteNonQuery();
+                dm.InventoryCommand.ExecuteNonQuery();
             }
-            dm.localAPC.Parameters.Clear();
+            dm.InventoryCommand.Parameters.Clear();
 
             if (ModuleID == 1)
             {
-                dm.localAPC.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
-                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
-                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
-                dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
+                dm.InventoryCommand.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
+                dm.InventoryCommand.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.InventoryCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.InventoryCommand.Parameters.AddWithValue("@System", System);
+                dm.InventoryCommand.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 9)
             {
-                dm.localAPC.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
-                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
-                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
-                dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@DateScanned", DateTime.Now);
+                dm.InventoryCommand.CommandText = "INSERT INTO LastScan(System,ModuleID,ScanSuccessful,DateScanned) VALUES (@System,@ModuleID,@ScanSuccessful,@DateScanned);";
+                dm.InventoryCommand.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.InventoryCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.InventoryCommand.Parameters.AddWithValue("@System", System);
+                dm.InventoryCommand.Parameters.AddWithValue("@DateScanned", DateTime.Now);
             }
             if (ModuleID == 3)
             {
-                dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
-                dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
-                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
-                dm.localAPC.Parameters.AddWithValue("@Action", "New");
-                dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
+                dm.InventoryCommand.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
+                dm.InventoryCommand.Parameters.AddWithValue("@System", System);
+                dm.InventoryCommand.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.InventoryCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.InventoryCommand.Parameters.AddWithValue("@Action", "New");
+                dm.InventoryCommand.Parameters.AddWithValue("@ActionDate", DateTime.Now);
 
-                dm.localAPC.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
-                dm.localAPC.Parameters.Clear();
-                dm.localAPC.Parameters.AddWithValue("@System", System);
-                dm.localAPC.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
-                dm.localAPC.Parameters.AddWithValue("@ModuleID", ModuleID);
-                dm.localAPC.Parameters.AddWithValue("@ActionDate", DateTime.Now);
-                dm.localAPC.Parameters.AddWithValue("@Action", "New");
+                dm.InventoryCommand.CommandText = "insert into ModuleInventory(System,CurrentInventoryID,ModuleID) Values (@System,0,@ModuleID);";
+                dm.InventoryCommand.Parameters.Clear();
+                dm.InventoryCommand.Parameters.AddWithValue("@System", System);
+                dm.InventoryCommand.Parameters.AddWithValue("@ScanSuccessful", bool.TrueString);
+                dm.InventoryCommand.Parameters.AddWithValue("@ModuleID", ModuleID);
+                dm.InventoryCommand.Parameters.AddWithValue("@ActionDate", DateTime.Now);
+                dm.InventoryCommand.Parameters.AddWithValue("@Action", "New");
             }
-            extracted(dm, "INSERT");
+            ExecuteAction(dm, "INSERT");
         }
-        private void extracted(DataAccess dm, String Action)
+        private void ExecuteAction(DataAccess dm, String Action)
         {
-            Exception SQLException = null;
             if (dm.Connection.State == System.Data.ConnectionState.Closed)
             { dm.Connection.Open(); }
             try
             {
                 if (Action.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "insert")
                 {
-                    dm.localAPC.ExecuteNonQuery();
+                    dm.InventoryCommand.ExecuteNonQuery();
                 }
                 else
                 {
@@ -151,8 +147,7 @@ namespace cyvatro.net
             }
             catch (Exception ex)
             {
-                SQLException = ex;
-                Session.Add("SQLError", Action + " Action Failed :" + SQLException.Message);
+                Session.Add("SQLError", Action + " Action Failed :" + ex.Message);
             }
             finally
             {
