@@ -609,8 +609,8 @@ namespace cyvatro.net {
                             foreach (System.Data.DataRow row in tempDataTable.Rows) {
                                 System.DateTime prDT1 = ((System.DateTime)(row[StringDecoder.DecodeString(-1874481920)]));
                                 System.DateTime prDT2 = ((System.DateTime)(row[StringDecoder.DecodeString(-1874482470)]));
-                                string dayOfWeek1 = ((object)(prDT1.DayOfWeek)).ToString();
-                                string dayOfWeek2 = ((object)(prDT2.DayOfWeek)).ToString();
+                                string dayOfWeek1 = prDT1.DayOfWeek.ToString();
+                                string dayOfWeek2 = prDT2.DayOfWeek.ToString();
                                 if ((((checkProc.ToLower().Contains(dayOfWeek1.ToLower()) == true)
                                             | (checkProc.ToLower().Contains(dayOfWeek2.ToLower()) == true))
                                             && (checkHours.ToLower().Trim().Contains(StringDecoder.DecodeString(-1874475535)) == false))) {
