@@ -38,12 +38,12 @@ namespace cyvatro.net {
 			LabelBottom.Text =	Application["CompanyName"].ToString() + Environment.NewLine +
 								Application["ApplicationName"].ToString();
 
-			string Browser = Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture);
+			string Browser = Request.Browser.Browser.ToUpper(CultureInfo.InvariantCulture);
 
 			if (Browser != "IE") {
 
 				// Log non IE browser as a warning.
-				Alerts.Show("Browser detected as '" + Request.Browser.Browser.ToString() + "' instead of IE");
+				Alerts.Show("Browser detected as '" + Request.Browser.Browser + "' instead of IE");
 
 				// If we detect Chrome Or FireFox that we support we show the instructions instead of only relying on JavaScript not working.
 				if(Browser.Contains("CHROME")) {
@@ -73,7 +73,7 @@ namespace cyvatro.net {
 				ver = double.Parse(Request.Browser.Version, NumberStyles.Any, currentci);
 
 				if (ver < 8) {
-					Alerts.Show("Browser detected as '" + Request.Browser.Browser.ToString() + "' Revision='" + ver.ToString() + "' instead of >= 8");
+					Alerts.Show("Browser detected as '" + Request.Browser.Browser + "' Revision='" + ver.ToString() + "' instead of >= 8");
 				}
 
 				string autoRedirectTo = System.Web.HttpUtility.JavaScriptStringEncode(Request.Url.OriginalString.Replace(Request.Url.AbsolutePath, string.Empty));
@@ -115,7 +115,7 @@ namespace cyvatro.net {
 		public void SetVisible(System.Web.UI.WebControls.WebControl Control, bool Visible) {
 			// This has an effect only for non-IE browsers. Under IE the control keeps its markup
 			// state.
-			if (Request.Browser.Browser.ToString().ToUpper(CultureInfo.InvariantCulture) != "IE") {
+			if (Request.Browser.Browser.ToUpper(CultureInfo.InvariantCulture) != "IE") {
 				Control.Visible = Visible;
 				Control.Enabled = Visible;
 			}
