@@ -131,7 +131,7 @@ namespace cyvatro.net
 					unit_aspnetFunctions.LogEvent(ResourceStrings._aEventLog_Source,
 							ResourceStrings._aEventLog_Source,
 							ResourceStrings.msg_StartFailed + ex.Message + Environment.NewLine
-							+ ResourceStrings.msg_StartInnerException + ex.InnerException.ToString() + Environment.NewLine
+							+ ResourceStrings.msg_InnerException + ex.InnerException.ToString() + Environment.NewLine
 							+ ResourceStrings.msg_CheckSettings,
 							EventLogEntryType.Error,
 							95);

@@ -67,7 +67,6 @@ namespace cyvatro.net
 
         // Texts.
         internal const string msg_StartFailed = "The application could not start: ";
-        internal const string msg_StartInnerException = "Inner exception: ";
         internal const string msg_CheckSettings = "Check the appSettings of web.config and the database server.";
         internal const string msg_SettingsLoaded = "The application settings are loaded.";
         internal const string msg_CleanupStarted = "The message cleanup is started.";
